@@ -1,0 +1,9 @@
+namespace VelveLor.Pipes
+{
+    public enum PipeFileType
+{
+    Excel,
+    CSV,
+    TXT
+}
+}

@@ -1,0 +1,11 @@
+namespace VelveLor.Pipes.pipefixer.Models
+{
+    /// <summary>
+    /// No members yet; constructing it does nothing.
+    /// </summary>
+    class PipeFixerSettings
+    {
+        public PipeFixerSettings() { }
+        
+    }
+}

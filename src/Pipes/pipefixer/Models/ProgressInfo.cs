@@ -1,0 +1,12 @@
+namespace VelveLor.Pipes.pipefixer.Models
+{
+    /// <summary>
+    /// No members yet; constructing it does nothing.
+    /// </summary>
+    class ProgressInfo
+    {
+        public ProgressInfo()
+        {
+        }
+    }
+}

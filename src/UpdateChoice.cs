@@ -1,0 +1,9 @@
+namespace VelveLor
+{
+    public enum UpdateChoice
+    {
+        Install,
+        Later,
+        Skip
+    }
+}

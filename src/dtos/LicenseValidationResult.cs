@@ -1,0 +1,8 @@
+namespace VelveLor.dtos
+{
+    internal class LicenseValidationResult
+    {
+        public bool IsValid { get; set; }
+        public string Message { get; set; }
+    }
+}
