@@ -71,8 +71,8 @@ namespace VelveLor.Helpers
         internal static bool EsLibreriaPropia(string nombreSimple)
         {
             return !string.IsNullOrEmpty(nombreSimple)
-                && System.MemoryExtensions.Contains(
-                     (System.ReadOnlySpan<string>)LibreriasPropias,
+                && System.Linq.Enumerable.Contains(
+                     LibreriasPropias,
                      nombreSimple, System.StringComparer.OrdinalIgnoreCase);
         }
 

@@ -16,16 +16,4 @@ namespace VelveLor.Pipes
         public double ClearanceViolation { get; set; }
         public string Severity { get; set; }
     }
-
-    /// <summary>
-    /// Holds the outcome of testing one pair of pipes, including the closest point found on each
-    /// pipe.
-    /// </summary>
-    public class InterferenceResult
-    {
-        public bool HasInterference { get; set; }
-        public double Distance { get; set; }
-        public Point3d ClosestPoint1 { get; set; }
-        public Point3d ClosestPoint2 { get; set; }
-    }
 }
