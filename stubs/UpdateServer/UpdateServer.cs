@@ -29,6 +29,9 @@ namespace UpdateServer
         }
 
         public int Port { get; }
+        /// <summary>How many times the latest release was asked for.</summary>
+        public int LatestRequests => _latestRequests;
+        private int _latestRequests;
         public string BaseUrl => "http://127.0.0.1:" + Port;
 
         /// <summary>A port that nothing listens on now.</summary>
@@ -59,6 +62,7 @@ namespace UpdateServer
             string[] parts = ctx.Request.Url.AbsolutePath.Trim('/').Split('/');
             if (parts.Length == 5 && parts[0] == "api" && parts[1] == "v1" && parts[2] == "tools" && parts[4] == "latest")
             {
+                Interlocked.Increment(ref _latestRequests);
                 string newest = Directory.GetFiles(_folder)
                     .Where(f => VersionInName.IsMatch(Path.GetFileName(f)))
                     .OrderByDescending(f => Version.Parse(VersionInName.Match(Path.GetFileName(f)).Value))
