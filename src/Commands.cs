@@ -650,7 +650,9 @@ namespace VelveLor
             CivilDocument civDoc = CivilApplication.ActiveDocument;
 
             // Selection for target Profile View
-            PromptEntityOptions pEntOpt = new PromptEntityOptions("\nSelect structures");
+            PromptEntityOptions pEntOpt = new PromptEntityOptions("\nSelect Profile View");
+            pEntOpt.SetRejectMessage("\nObject must be a Profile View.");
+            pEntOpt.AddAllowedClass(typeof(ProfileView), true);
             PromptEntityResult pEntRes = edAD.GetEntity(pEntOpt);
 
             if (pEntRes.Status == PromptStatus.OK)
@@ -658,6 +660,16 @@ namespace VelveLor
                 using (Transaction tr = adCurDb.TransactionManager.StartTransaction())
                 {
                     ProfileView targetPV = (ProfileView)tr.GetObject(pEntRes.ObjectId, OpenMode.ForWrite);
+                    // Every pipe and structure of every pipe network in the drawing is drawn into
+                    // the picked profile view.
+                    foreach (ObjectId networkId in civDoc.GetPipeNetworkIds())
+                    {
+                        Network network = (Network)tr.GetObject(networkId, OpenMode.ForRead);
+                        foreach (ObjectId pipeId in network.GetPipeIds())
+                            ((Pipe)tr.GetObject(pipeId, OpenMode.ForWrite)).AddToProfileView(targetPV.ObjectId);
+                        foreach (ObjectId structureId in network.GetStructureIds())
+                            ((Structure)tr.GetObject(structureId, OpenMode.ForWrite)).AddToProfileView(targetPV.ObjectId);
+                    }
                     tr.Commit();
                 }
             }
@@ -718,6 +730,12 @@ namespace VelveLor
             {
                 using (Transaction dbTran = adCurDb.TransactionManager.StartTransaction())
                 {
+                    // The polyline's segments, in vertex order, as the lines and arcs it explodes
+                    // into (in memory only), and its area go to the closure report.
+                    Polyline pLine = (Polyline)dbTran.GetObject(pSelRes.Value[0].ObjectId, OpenMode.ForRead);
+                    DBObjectCollection segments = new DBObjectCollection();
+                    pLine.Explode(segments);
+                    CG_Utils.ClosureReport(segments.Cast<Entity>().ToList(), pLine.Area);
                     dbTran.Commit();
                 }
             }
@@ -858,7 +876,7 @@ namespace VelveLor
                                         if (pointStyle.Orientation == MarkerOrientationType.ViewportOrthogonal) { rotationAngle = adDoc.GetCurrentView().ViewTwist; }
                                         DisplayStyle displayStyle = pointStyle.GetMarkerDisplayStylePlan();
                                         Scale3d scale = new Scale3d(1, 1, 1);
-                                        if (pointStyle.SizeType == MarkerSizeType.Scalable)
+                                        if (pointStyle.SizeType == MarkerSizeType.UseDrawingScale)
                                         {
                                             // For example, a marker size of 0.1 with ScaleXY 50
                                             // inserts the block at a scale of 5 in X and Y, while
@@ -866,8 +884,8 @@ namespace VelveLor
                                             double blockSize = pointStyle.MarkerSize * constantScale;
                                             scale = new Scale3d(blockSize, blockSize, 1);
                                         }
-                                        else if (pointStyle.SizeType == MarkerSizeType.AbsolutePaperSize) { scale = new Scale3d(pointStyle.MarkerSize * constantScale, pointStyle.MarkerSize * constantScale, 1); }
-                                        else if (pointStyle.SizeType == MarkerSizeType.Fixed) { scale = new Scale3d(pointStyle.MarkerFixedScale.X * constantScale, pointStyle.MarkerFixedScale.Y * constantScale, 1); }
+                                        else if (pointStyle.SizeType == MarkerSizeType.UseSizeInAbsoluteUnits) { scale = new Scale3d(pointStyle.MarkerSize * constantScale, pointStyle.MarkerSize * constantScale, 1); }
+                                        else if (pointStyle.SizeType == MarkerSizeType.UseFixedScale) { scale = new Scale3d(pointStyle.MarkerFixedScale.X * constantScale, pointStyle.MarkerFixedScale.Y * constantScale, 1); }
                                         Helpers.Helper.InsertBlock(blockName, offsetPoint, rotationAngle, scale,
                                                displayStyle, pointStyle.SizeType, annoScale);
                                     }
@@ -880,13 +898,13 @@ namespace VelveLor
                                             rotationAngle = adDoc.GetCurrentView().ViewTwist;
                                         }
                                         Scale3d scale = new Scale3d(1, 1, 1);
-                                        if (pointStyle.SizeType == MarkerSizeType.Scalable)
+                                        if (pointStyle.SizeType == MarkerSizeType.UseDrawingScale)
                                         {
                                             double markerSize = pointStyle.MarkerSize * constantScale;
                                             scale = new Scale3d(markerSize, markerSize, 1);
                                         }
-                                        else if (pointStyle.SizeType == MarkerSizeType.AbsolutePaperSize) { scale = new Scale3d(pointStyle.MarkerSize * constantScale, pointStyle.MarkerSize * constantScale, 1); }
-                                        else if (pointStyle.SizeType == MarkerSizeType.Fixed) { scale = new Scale3d(pointStyle.MarkerFixedScale.X * constantScale, pointStyle.MarkerFixedScale.Y * constantScale, 1); }
+                                        else if (pointStyle.SizeType == MarkerSizeType.UseSizeInAbsoluteUnits) { scale = new Scale3d(pointStyle.MarkerSize * constantScale, pointStyle.MarkerSize * constantScale, 1); }
+                                        else if (pointStyle.SizeType == MarkerSizeType.UseFixedScale) { scale = new Scale3d(pointStyle.MarkerFixedScale.X * constantScale, pointStyle.MarkerFixedScale.Y * constantScale, 1); }
                                     }
                                 }
                             }

@@ -243,7 +243,32 @@ namespace VelveLor
             }
         }
 
-        public void NoBoundary()
+        /// <summary>
+        /// The "Use Polyline Boundary" run: the normal grid, with the swath and the number of
+        /// offset lines taken from the boundary's widest offset and the cross lines kept to its
+        /// station range.
+        /// </summary>
+        public void IsBoundary()
+        {
+            if (plBoundary == null)
+            {
+                MessageBox.Show("Please pick a Polyline Boundary.");
+                return;
+            }
+            // Recomputed as in BtnPickBoundary_Click, in case the offset spacing changed after the pick.
+            if (double.TryParse(TxtOffsetGridLinesSpacing.Text, out double dOffsetSpacing) && dOffsetSpacing > 0)
+            {
+                TxtSectionGridLinesSwath.Text = (dMaxOffset * 2).ToString();
+                TxtNumOffsetGridLines.Text = Math.Truncate(dMaxOffset / dOffsetSpacing).ToString();
+            }
+            NoBoundary(dStationLow, dStationHigh);
+        }
+
+        /// <summary>
+        /// Draws the grid and its labels. Cross lines fall at the alignment's starting station plus
+        /// whole sectional spacings, and only from dStationFrom up to (not including) dStationTo.
+        /// </summary>
+        public void NoBoundary(double dStationFrom = double.MinValue, double dStationTo = double.MaxValue)
         {
             if (this.CmbAlignments.SelectedIndex < 0)
             {
@@ -387,11 +412,13 @@ namespace VelveLor
 
                         //create sectional lines
                         double dStation = align.StartingStation;
+                        while (dStation < dStationFrom)
+                            dStation += Convert.ToDouble(TxtSectionalGridLinesSpacing.Text);
                         // Cross lines start at the starting station and step by the sectional
                         // spacing, and a line is drawn only while the station is below the ending
                         // station. With start 0, end 110 and spacing 25, lines fall at 0, 25, 50,
                         // 75 and 100.
-                        while (dStation < align.EndingStation)
+                        while (dStation < Math.Min(align.EndingStation, dStationTo))
                         {
                             double dEasting = 0;
                             double dNorthing = 0;

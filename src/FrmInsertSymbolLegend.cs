@@ -20,6 +20,75 @@ namespace VelveLor
             InitializeComponent();
         }
 
+        /// <summary>
+        /// Fills the lists from the drawing: its point styles, its named blocks (no layouts, no
+        /// anonymous blocks), its table styles and annotation scales, the current ones chosen.
+        /// </summary>
+        private void FrmInsertSymbolLegend_Load(object sender, EventArgs e)
+        {
+            Database db = Application.DocumentManager.MdiActiveDocument.Database;
+            CivilDocument civDoc = CivilApplication.ActiveDocument;
+
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                foreach (ObjectId ptStyleId in civDoc.Styles.PointStyles)
+                {
+                    LstPointStyles.Items.Add(((PointStyle)tr.GetObject(ptStyleId, OpenMode.ForRead)).Name);
+                }
+
+                BlockTable blockTable = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForRead);
+                foreach (ObjectId btrId in blockTable)
+                {
+                    BlockTableRecord btr = (BlockTableRecord)tr.GetObject(btrId, OpenMode.ForRead);
+                    if (btr.IsLayout == false && btr.IsAnonymous == false)
+                    {
+                        LstBlocks.Items.Add(btr.Name);
+                    }
+                }
+
+                DBDictionary tableStyles = (DBDictionary)tr.GetObject(db.TableStyleDictionaryId, OpenMode.ForRead);
+                foreach (DBDictionaryEntry tableStyle in tableStyles)
+                {
+                    CmbTableStyle.Items.Add(tableStyle.Key);
+                    if (tableStyle.Value == db.Tablestyle)
+                    {
+                        CmbTableStyle.SelectedIndex = CmbTableStyle.Items.Count - 1;
+                    }
+                }
+
+                foreach (AnnotationScale acAnnoScale in db.ObjectContextManager.GetContextCollection("ACDB_ANNOTATIONSCALES"))
+                {
+                    CmbAnnotationScale.Items.Add(acAnnoScale.Name);
+                    if (acAnnoScale.Name == db.Cannoscale.Name)
+                    {
+                        CmbAnnotationScale.SelectedIndex = CmbAnnotationScale.Items.Count - 1;
+                    }
+                }
+
+                tr.Commit();
+            }
+        }
+
+        /// <summary>
+        /// The id of the named table style; the drawing's current table style when none has that
+        /// name.
+        /// </summary>
+        private ObjectId GetTableStyleByName(string styleName)
+        {
+            Database db = Application.DocumentManager.MdiActiveDocument.Database;
+            ObjectId tableStyleId = db.Tablestyle;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                DBDictionary tableStyles = (DBDictionary)tr.GetObject(db.TableStyleDictionaryId, OpenMode.ForRead);
+                if (tableStyles.Contains(styleName))
+                {
+                    tableStyleId = tableStyles.GetAt(styleName);
+                }
+                tr.Commit();
+            }
+            return tableStyleId;
+        }
+
         private void ChkCivil3dPoints_CheckedChanged(object sender, EventArgs e)
         {
             this.GrpCivil3dPoints.Enabled = ChkCivil3dPoints.Checked;
@@ -62,7 +131,7 @@ namespace VelveLor
                 // Row count is one per checked style, plus one for the title and one for the
                 // header unless the table style suppresses them. With 3 styles and neither
                 // suppressed, that gives 5 rows.
-                int imaxRows = LstPointStyles.CheckedItems.Count;
+                int imaxRows = LstPointStyles.CheckedItems.Count + (ChkAutoCADBlocks.Checked ? LstBlocks.CheckedItems.Count : 0);
                 if (acTable.IsTitleSuppressed == false)
                 {
                     imaxRows++;
@@ -154,6 +223,31 @@ namespace VelveLor
                                 ed.WriteMessage("\n" + ex.Message);
                             }
                         }
+                    }
+                }
+
+                // The ticked blocks follow, in their list order, a row each: the block in the
+                // symbol column and its name as the description.
+                for (int j = 0; ChkAutoCADBlocks.Checked && j < LstBlocks.CheckedItems.Count; j++)
+                {
+                    string blockName = LstBlocks.CheckedItems[j].ToString();
+                    try
+                    {
+                        if (i >= acTable.Rows.Count)
+                        {
+                            acTable.InsertRows(i, 1, 1);
+                        }
+                        acTable.SetAutoScale(i, 0, false);
+                        acTable.Cells[i, 0].BlockTableRecordId = blockTable[blockName];
+                        acTable.Cells[i, 0].Alignment = CellAlignment.MiddleCenter;
+                        acTable.Cells[i, 1].TextString = blockName;
+                        acTable.Cells[i, 1].TextHeight = 0.1 * annoScale;
+                        acTable.Cells[i, 1].Alignment = CellAlignment.MiddleLeft;
+                        i++;
+                    }
+                    catch (System.Exception ex)
+                    {
+                        ed.WriteMessage("\n" + ex.Message);
                     }
                 }
 

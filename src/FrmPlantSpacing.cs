@@ -77,6 +77,55 @@ namespace VelveLor
             }
         }
 
+        /// <summary>
+        /// Shows the polyline's area, length and layer, and draws its outline in the preview,
+        /// fitted inside a 10 pixel margin with Y up; a picked base point is marked with a cross.
+        /// </summary>
+        private void PreviewBorder()
+        {
+            if (oID.IsNull)
+                return;
+
+            Database db = Application.DocumentManager.MdiActiveDocument.Database;
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                Polyline pLine = (Polyline)tr.GetObject(oID, OpenMode.ForRead);
+                TxtPlineArea.Text = string.Format("{0:N2}", pLine.Area);
+                TxtPlineLength.Text = string.Format("{0:N2}", pLine.Length);
+                TxtPlineLayer.Text = pLine.Layer;
+
+                Extents3d ext = pLine.GeometricExtents;
+                double dScale = Math.Min((picBox.Width - 20) / Math.Max(ext.MaxPoint.X - ext.MinPoint.X, 1e-9),
+                                         (picBox.Height - 20) / Math.Max(ext.MaxPoint.Y - ext.MinPoint.Y, 1e-9));
+                Func<Point3d, PointF> toPixel = pt => new PointF((float)(10 + (pt.X - ext.MinPoint.X) * dScale),
+                                                                (float)(picBox.Height - 10 - (pt.Y - ext.MinPoint.Y) * dScale));
+
+                // The outline is sampled about once a pixel along the curve, so arc segments show
+                // as arcs and corners are off by less than a pixel.
+                int iSamples = (int)Math.Min(10000, Math.Max(2, pLine.Length * dScale));
+                PointF[] outline = new PointF[iSamples + 1];
+                for (int i = 0; i <= iSamples; i++)
+                    outline[i] = toPixel(pLine.GetPointAtDist(Math.Min(pLine.Length, pLine.Length * i / iSamples)));
+
+                Bitmap bmp = new Bitmap(picBox.Width, picBox.Height);
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    g.Clear(Color.White);
+                    g.DrawLines(Pens.Black, outline);
+                    if (TxtBasePoint.Text != "")
+                    {
+                        PointF ptBase = toPixel(ptUserBase);
+                        g.DrawLine(Pens.Red, ptBase.X - 5, ptBase.Y, ptBase.X + 5, ptBase.Y);
+                        g.DrawLine(Pens.Red, ptBase.X, ptBase.Y - 5, ptBase.X, ptBase.Y + 5);
+                    }
+                }
+                picBox.Image?.Dispose();
+                picBox.Image = bmp;
+
+                tr.Commit();
+            }
+        }
+
         private void BtnCancel_Click(object sender, EventArgs e)
         {
             Close();

@@ -55,7 +55,40 @@ public class FrmPointStyleLabelStyle : Form
 		if (CmbPointStyle.SelectedIndex == -1 || CmbPointLabelStyle.SelectedIndex == -1)
 		{
 			MessageBox.Show("Please select a Point Style and Point Label Style.");
+			return;
 		}
+		// The group is made from the one point pre-selected when the context menu was opened.
+		Autodesk.AutoCAD.ApplicationServices.Document Doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+		Autodesk.AutoCAD.EditorInput.PromptSelectionResult Psr = Doc.Editor.SelectImplied();
+		if (Psr.Status != Autodesk.AutoCAD.EditorInput.PromptStatus.OK || Psr.Value.Count != 1)
+		{
+			MessageBox.Show("Please select one point.");
+			return;
+		}
+		Autodesk.Civil.ApplicationServices.CivilDocument cDoc = Autodesk.Civil.ApplicationServices.CivilApplication.ActiveDocument;
+		using (Autodesk.AutoCAD.ApplicationServices.DocumentLock Lock = Doc.LockDocument())
+		using (Autodesk.AutoCAD.DatabaseServices.Transaction Trans = Doc.Database.TransactionManager.StartTransaction())
+		{
+			Autodesk.Civil.DatabaseServices.CogoPoint Point = Trans.GetObject(Psr.Value[0].ObjectId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as Autodesk.Civil.DatabaseServices.CogoPoint;
+			if (Point == null)
+			{
+				MessageBox.Show("Please select one point.");
+				return;
+			}
+			// The group is named after the raw description; a name already taken gets " (2)", " (3)", ...
+			string GroupName = Point.RawDescription;
+			for (int n = 2; cDoc.PointGroups.Contains(GroupName); n++) GroupName = Point.RawDescription + " (" + n + ")";
+			Autodesk.Civil.DatabaseServices.PointGroup Group = (Autodesk.Civil.DatabaseServices.PointGroup)Trans.GetObject(cDoc.PointGroups.Add(GroupName), Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+			Autodesk.Civil.DatabaseServices.StandardPointGroupQuery Query = new Autodesk.Civil.DatabaseServices.StandardPointGroupQuery();
+			Query.IncludeRawDescriptions = Point.RawDescription;
+			Group.SetQuery(Query);
+			// "_None" sets no style on the group, so its points keep their own.
+			if (CmbPointStyle.Text != "_None") Group.PointStyleId = cDoc.Styles.PointStyles[CmbPointStyle.Text];
+			if (CmbPointLabelStyle.Text != "_None") Group.PointLabelStyleId = cDoc.Styles.LabelStyles.PointLabelStyles.LabelStyles[CmbPointLabelStyle.Text];
+			Group.Update();
+			Trans.Commit();
+		}
+		Close();
 	}
 
 	private void BtnCancel_Click(object sender, EventArgs e)

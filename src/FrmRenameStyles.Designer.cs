@@ -28,6 +28,9 @@ namespace VelveLor
             this.TvStyles.Name = "TvStyles";
             this.TvStyles.Size = new System.Drawing.Size(254, 489);
             this.TvStyles.TabIndex = 0;
+            this.TvStyles.LabelEdit = true;
+            this.TvStyles.BeforeLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.TvStyles_BeforeLabelEdit);
+            this.TvStyles.AfterLabelEdit += new System.Windows.Forms.NodeLabelEditEventHandler(this.TvStyles_AfterLabelEdit);
             // 
             // FrmRenameStyles
             // 

@@ -81,6 +81,47 @@ namespace VelveLor
 
             return string.Empty;
         }
+
+        /// <summary>
+        /// Only a style's node can be edited; the collection nodes keep their names.
+        /// </summary>
+        private void TvStyles_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
+        {
+            e.CancelEdit = !(e.Node.Tag is Autodesk.Civil.DatabaseServices.Styles.StyleBase);
+        }
+
+        /// <summary>
+        /// Renames the style to the edited label. A cancelled or unchanged edit gives a null label
+        /// and does nothing; an empty name, or one the drawing refuses, puts the old label back.
+        /// </summary>
+        private void TvStyles_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
+        {
+            if (e.Label == null)
+                return;
+            if (e.Label.Trim() == "")
+            {
+                e.CancelEdit = true;
+                return;
+            }
+            // The dialog is modeless, so the document is locked for the change.
+            Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            try
+            {
+                using (doc.LockDocument())
+                using (Transaction trans = doc.Database.TransactionManager.StartTransaction())
+                {
+                    Autodesk.Civil.DatabaseServices.Styles.StyleBase style = (Autodesk.Civil.DatabaseServices.Styles.StyleBase)trans.GetObject(
+                        ((Autodesk.Civil.DatabaseServices.Styles.StyleBase)e.Node.Tag).ObjectId, OpenMode.ForWrite);
+                    style.Name = e.Label;
+                    trans.Commit();
+                }
+            }
+            catch (Exception ex)
+            {
+                e.CancelEdit = true;
+                MessageBox.Show(ex.Message);
+            }
+        }
         #endregion
     }
 }

@@ -26,6 +26,7 @@ using System.Drawing; // Si usas System.Drawing
 using System.Drawing.Imaging;
 using AcAp = Autodesk.AutoCAD.ApplicationServices.Application;
 using Entity = Autodesk.AutoCAD.DatabaseServices.Entity;
+using Assembly = System.Reflection.Assembly;
 
 namespace VelveLor.Helpers
 {

@@ -6,6 +6,7 @@ using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
 using Xunit;
 using AcApp = Autodesk.AutoCAD.ApplicationServices.Core.Application;
+using Application = System.Windows.Forms.Application;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 

@@ -1,0 +1,9 @@
+// Stand-in of the host's API (AutoCAD .NET): DBObject.AcadObject, the object's COM face. In the stand-in an object
+// is its own COM object (a TIN surface is an AeccTinSurface, a feature line an IAeccLandFeatureLine).
+namespace Autodesk.AutoCAD.DatabaseServices
+{
+    public partial class DBObject
+    {
+        public object AcadObject => this;
+    }
+}
