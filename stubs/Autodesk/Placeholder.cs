@@ -1,22 +1,7 @@
-namespace Autodesk.AECC.Interop.Land { class __P {} }
-namespace Autodesk.Aec.DatabaseServices { class __P {} }
-namespace Autodesk.AutoCAD { class __P {} }
-namespace Autodesk.AutoCAD.ApplicationServices { class __P {} }
-namespace Autodesk.AutoCAD.ApplicationServices.Core { class __P {} }
-namespace Autodesk.AutoCAD.Colors { class __P {} }
-namespace Autodesk.AutoCAD.Customization { class __P {} }
-namespace Autodesk.AutoCAD.DatabaseServices { class __P {} }
-namespace Autodesk.AutoCAD.DatabaseServices.Filters { class __P {} }
-namespace Autodesk.AutoCAD.EditorInput { class __P {} }
-namespace Autodesk.AutoCAD.Geometry { class __P {} }
-namespace Autodesk.AutoCAD.Internal { class __P {} }
-namespace Autodesk.AutoCAD.Interop { class __P {} }
-namespace Autodesk.AutoCAD.Interop.Common { class __P {} }
-namespace Autodesk.AutoCAD.Runtime { class __P {} }
-namespace Autodesk.AutoCAD.Windows { class __P {} }
-namespace Autodesk.Civil { class __P {} }
-namespace Autodesk.Civil.ApplicationServices { class __P {} }
-namespace Autodesk.Civil.DatabaseServices { class __P {} }
-namespace Autodesk.Civil.DatabaseServices.Styles { class __P {} }
-namespace Autodesk.Civil.Settings { class __P {} }
-namespace Autodesk.Windows { class __P {} }
+// Stand-in of the host's API: namespaces that the add-in imports but whose types it never calls. A namespace
+// exists for another assembly only through a type in it, so each holds one empty internal type.
+namespace Autodesk.Aec.DatabaseServices { internal static class NamespaceMarker { } }
+namespace Autodesk.AutoCAD { internal static class NamespaceMarker { } }
+namespace Autodesk.AutoCAD.DatabaseServices.Filters { internal static class NamespaceMarker { } }
+namespace Autodesk.AutoCAD.Interop { internal static class NamespaceMarker { } }
+namespace Autodesk.AutoCAD.Interop.Common { internal static class NamespaceMarker { } }
