@@ -1406,12 +1406,13 @@ namespace VelveLor
                                         // The loop tries at most up to number 999999. Each failed
                                         // Add is swallowed and tried again, and after a success
                                         // the next number moves to one past the number actually
-                                        // assigned.
+                                        // assigned (when that number is used already, the write is
+                                        // refused and the point is not added a second time).
                                         for (uint k = spts.PointIdentity.NextPointNumber.Value; k < 1000000; k++)
                                         {
                                             try { ObjectId idCogo = civDoc.CogoPoints.Add(str.Location, str.Name, true);
                                                 CogoPoint cogoPt = (CogoPoint)dbTran.GetObject(idCogo, OpenMode.ForRead);
-                                                spts.PointIdentity.NextPointNumber.Value = cogoPt.PointNumber + 1; break; }
+                                                try { spts.PointIdentity.NextPointNumber.Value = cogoPt.PointNumber + 1; } catch { } break; }
                                             catch { }
                                         }
                                     }
@@ -1421,7 +1422,7 @@ namespace VelveLor
                                         {
                                             try { ObjectId idCogo = civDoc.CogoPoints.Add(str.Location, str.Name, true);
                                                 CogoPoint cogoPt = (CogoPoint)dbTran.GetObject(idCogo, OpenMode.ForRead);
-                                                spts.PointIdentity.NextPointNumber.Value = cogoPt.PointNumber + 1; break; }
+                                                try { spts.PointIdentity.NextPointNumber.Value = cogoPt.PointNumber + 1; } catch { } break; }
                                             catch { }
                                         }
                                     }
@@ -1485,22 +1486,16 @@ namespace VelveLor
                             Corridor tempMainCorridor = (Corridor)dbTran.GetObject(idTempMain, OpenMode.ForWrite);
                             BaselineCollection baselinesBase = baseMainCorridor.Baselines;
                             BaselineCollection baselinesTemp = tempMainCorridor.Baselines;
-                            foreach (Baseline baseBaseline in baselinesBase)
+                            foreach (Baseline baseTemp in baselinesTemp)
                             {
-                                foreach (Baseline baseTemp in baselinesTemp)
-                                {
-                                    bool sameBaseline = false;
                                     // Two baselines count as the same only when neither follows a
                                     // feature line and both use the same alignment. In that case
-                                    // regions are added to the existing baseline instead of
-                                    // creating a new one.
-                                    if (!baseBaseline.IsFeatureLineBased() && !baseTemp.IsFeatureLineBased() && baseBaseline.AlignmentId == baseTemp.AlignmentId) { sameBaseline = true; }
+                                    // regions are added to the first such base baseline instead of
+                                    // creating a new one; otherwise the baseline is added once.
+                                    Baseline baseBaseline = baselinesBase.Cast<Baseline>().FirstOrDefault(b => !b.IsFeatureLineBased() && !baseTemp.IsFeatureLineBased() && b.AlignmentId == baseTemp.AlignmentId);
+                                    bool sameBaseline = baseBaseline != null;
                                     if (!sameBaseline)
                                     {
-                                        // This sits inside the loop over base baselines, so a temp
-                                        // baseline is added once for each base baseline it does
-                                        // not match. With two base baselines, a non-matching temp
-                                        // baseline is added twice.
                                         Baseline newBaseline = baselinesBase.Add(baseTemp.Name, baseTemp.AlignmentId, baseTemp.ProfileId);
                                         foreach (BaselineRegion baseTempRegion in baseTemp.BaselineRegions)
                                         {
@@ -1535,7 +1530,6 @@ namespace VelveLor
                                             baseBaselineRegion.SetTargets(newTargetCollection);
                                         }
                                     }
-                                }
                             }
 
                             //rebuild base corridor
@@ -1616,13 +1610,11 @@ namespace VelveLor
             Database adCurDb = adDoc.Database;
             Editor edAD = adDoc.Editor;
 
-            // The low search starts at 100000, so a surface whose points are all at or above
-            // 100000 reports that no low point was found.
-            double Lowest2 = 100000;
+            // The searches start beyond any elevation, so only a surface without triangles
+            // reports that no low or high point was found.
+            double Lowest2 = double.MaxValue;
             Point3d pointLow = new Point3d(0, 0, 0);
-            // The high search starts at 0, so a surface that lies entirely at or below zero
-            // reports that no high point was found.
-            double elevHigh = 0; // high pt z
+            double elevHigh = double.MinValue; // high pt z
             Point3d pointHigh = new Point3d(0, 0, 0); // high pt point3d
 
             PromptEntityOptions pEntOpt = new PromptEntityOptions("\nSelect TIN Surface");
@@ -1646,7 +1638,7 @@ namespace VelveLor
                         if (tinSurfTriangle.Vertex2.Location.Z < Lowest2) { Lowest2 = tinSurfTriangle.Vertex2.Location.Z; pointLow = tinSurfTriangle.Vertex2.Location; }
                         if (tinSurfTriangle.Vertex3.Location.Z < Lowest2) { Lowest2 = tinSurfTriangle.Vertex3.Location.Z; pointLow = tinSurfTriangle.Vertex3.Location; }
                     }
-                    if (Lowest2 == 100000) { edAD.WriteMessage("\nLow Point not found."); }
+                    if (Lowest2 == double.MaxValue) { edAD.WriteMessage("\nLow Point not found."); }
                     else
                     {
                         edAD.WriteMessage("\nLow Point X,Y found at: " + pointLow.X.ToString() + "," + pointLow.Y.ToString());
@@ -1661,7 +1653,7 @@ namespace VelveLor
                         if (tinSurfTriangle.Vertex2.Location.Z > elevHigh) { elevHigh = tinSurfTriangle.Vertex2.Location.Z; pointHigh = tinSurfTriangle.Vertex2.Location; }
                         if (tinSurfTriangle.Vertex3.Location.Z > elevHigh) { elevHigh = tinSurfTriangle.Vertex3.Location.Z; pointHigh = tinSurfTriangle.Vertex3.Location; }
                     }
-                    if (elevHigh == 0) { edAD.WriteMessage("\nHigh Point not found."); }
+                    if (elevHigh == double.MinValue) { edAD.WriteMessage("\nHigh Point not found."); }
                     else
                     {
                         edAD.WriteMessage("\nHigh Point X,Y found at: " + pointHigh.X.ToString() + "," + pointHigh.Y.ToString());
@@ -1718,24 +1710,26 @@ namespace VelveLor
 
                     Polyline3d poly0 = (Polyline3d)dbCol[1];
                     bTR.AppendEntity(poly0);
+                    dbTran.AddNewlyCreatedDBObject(poly0, true);
                     ObjectIdCollection pvIdColl0 = new ObjectIdCollection();
                     foreach (ObjectId v0 in poly0)
                     {
                         pvIdColl0.Add(v0);
                     }
-                    // The vertex at the split is removed only when more than two vertices would
-                    // remain. Only in that case is the piece added to the transaction; otherwise
-                    // it was appended but never registered.
+                    // The vertex at the split is removed when more than two vertices would
+                    // remain; a piece of two vertices lies wholly on the picked segment and is
+                    // erased.
                     if (pvIdColl0.Count > 2)
                     {
                         PolylineVertex3d pvx0 = (PolylineVertex3d)dbTran.GetObject(pvIdColl0[0], OpenMode.ForWrite);
                         pvx0.Erase();
                         poly0.LayerId = oIdLayer;
-                        dbTran.AddNewlyCreatedDBObject(poly0, true);
                     }
+                    else { poly0.Erase(); }
 
                     Polyline3d poly1 = (Polyline3d)dbCol[0];
                     bTR.AppendEntity(poly1);
+                    dbTran.AddNewlyCreatedDBObject(poly1, true);
                     ObjectIdCollection pvIdColl1 = new ObjectIdCollection();
                     foreach (ObjectId v1 in poly1)
                     {
@@ -1746,8 +1740,8 @@ namespace VelveLor
                         PolylineVertex3d pvx1 = (PolylineVertex3d)dbTran.GetObject(pvIdColl1[pvIdColl1.Count - 1], OpenMode.ForWrite);
                         pvx1.Erase();
                         poly1.LayerId = oIdLayer;
-                        dbTran.AddNewlyCreatedDBObject(poly1, true);
                     }
+                    else { poly1.Erase(); }
                     sFig.Erase();
                     dbTran.Commit();
                 }
@@ -2663,10 +2657,9 @@ namespace VelveLor
                                     double distance = 0;
                                     double angle = 0;
                                     int index = 0;
-                                    bool rejected = false;
+                                    bool rejected = true;
                                     for (int j = 0; j < candidateIds.Count; j++)
                                     {
-                                        rejected = false;
                                         Point3d testPoint = ((CogoPoint)dbTran.GetObject(candidateIds[j], OpenMode.ForRead)).Location;
                                         distance = Helpers.Helper.Get2dDistance(currentPoint, testPoint);
                                         // The angle difference is not wrapped, so headings on
@@ -2675,26 +2668,27 @@ namespace VelveLor
                                         angle = Math.Atan2(testPoint.Y - currentPoint.Y, testPoint.X - currentPoint.X);
                                         if (distance < minDistance)
                                         {
-                                            // A nearer candidate that turns more than the maximum
-                                            // deflection from the last heading marks the round as
-                                            // rejected. The deflection check is skipped on the
-                                            // first segment.
+                                            // A candidate that turns more than the maximum
+                                            // deflection from the last heading is passed over; it
+                                            // is taken out (round rejected) only when no candidate
+                                            // of the round is accepted. The deflection check is
+                                            // skipped on the first segment.
                                             if ((Math.Abs(angle - lastAngle) > maxDeflection & straightestPath) && !firstSegment)
                                             {
-                                                index = j;
-                                                rejected = true;
+                                                if (rejected) { index = j; }
                                             }
                                             else
                                             {
                                                 minDistance = distance;
                                                 nextPoint = testPoint;
                                                 index = j;
+                                                rejected = false;
                                             }
                                         }
                                     }
-                                    // A candidate is removed in every round whether or not it was
-                                    // accepted, so the loop always ends. A rejected point is never
-                                    // revisited.
+                                    // A candidate is removed in every round: the accepted one, else
+                                    // a rejected one, so the loop always ends. A rejected point
+                                    // that is removed is never revisited.
                                     candidateIds.RemoveAt(index);
                                     if (!rejected)
                                     {

@@ -266,7 +266,7 @@ namespace VelveLor
 
         /// <summary>
         /// Draws the grid and its labels. Cross lines fall at the alignment's starting station plus
-        /// whole sectional spacings, and only from dStationFrom up to (not including) dStationTo.
+        /// whole sectional spacings, and only from dStationFrom up to dStationTo.
         /// </summary>
         public void NoBoundary(double dStationFrom = double.MinValue, double dStationTo = double.MaxValue)
         {
@@ -418,7 +418,7 @@ namespace VelveLor
                         // spacing, and a line is drawn only while the station is below the ending
                         // station. With start 0, end 110 and spacing 25, lines fall at 0, 25, 50,
                         // 75 and 100.
-                        while (dStation < Math.Min(align.EndingStation, dStationTo))
+                        while (dStation < align.EndingStation && dStation <= dStationTo)
                         {
                             double dEasting = 0;
                             double dNorthing = 0;

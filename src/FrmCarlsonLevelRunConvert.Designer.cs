@@ -66,7 +66,7 @@ namespace VelveLor
 
 
             StreamWriter CSV = new StreamWriter(TxtOutput.Text);
-            CSV.WriteLine("PLUS,HI,MINUS,ELEV,,DESC");
+            CSV.WriteLine("PLUS,HI,MINUS,ELEV,DESC");
             StreamReader TRV = new StreamReader(TxtCarlson.Text);
             string HEADER = TRV.ReadLine();
             if (string.IsNullOrWhiteSpace(HEADER))

@@ -412,12 +412,10 @@ namespace VelveLor
         private void BtnDelete_Click(object sender, EventArgs e)
         {
             int iCurrentRow = Convert.ToInt32(TxtRowNumber.Text);
-            // Removal shifts every later row down by one, so one-based numbers after the deleted
-            // row drop by one.
-            dtLegend.Rows.RemoveAt(iCurrentRow-1); //this will remove the row
             LstLegend.Items.Clear();
 
-            // When one row remains, its three values are blanked and it is shown as row 1.
+            // When only one row is left, it is not removed: its three values are blanked and it is
+            // shown as row 1.
             if (dtLegend.Rows.Count == 1)
             {
                 TxtRowNumber.Text = "1";
@@ -443,6 +441,9 @@ namespace VelveLor
             }
             else
             {
+                // Removal shifts every later row down by one, so one-based numbers after the deleted
+                // row drop by one.
+                dtLegend.Rows.RemoveAt(iCurrentRow-1); //this will remove the row
                 if (iCurrentRow > 1)
                 {
                     // The row before the deleted one is shown. Deleting row 3 of 5 leaves 4 rows

@@ -238,8 +238,9 @@ namespace VelveLor
 
                 // Only the first 10 records are shown, matching the group title, while
                 // _importRecords keeps every parsed row for the import.
+                // The grid has columns up to PartSizeName; the record's later fields are not shown.
                 foreach (var rec in _importRecords.Take(10))
-                    dgv_Preview.Rows.Add(rec.ToStringArray());
+                    dgv_Preview.Rows.Add(rec.ToStringArray().Take(dgv_Preview.Columns.Count).ToArray());
 
                 string status = $"Total records in file: {_importRecords.Count}" +
                                 (errors.Count > 0 ? $"   |   Parse warnings: {errors.Count}" : string.Empty);
@@ -803,7 +804,7 @@ namespace VelveLor
                             {
                                 var fam = tr.GetObject(famId, OpenMode.ForRead) as PartFamily;
                                 if (fam == null) continue;
-                                string famName = fam.Description ?? string.Empty;
+                                string famName = fam.Name ?? string.Empty;
 
                                 for (int i = 0; i < fam.PartSizeCount; i++)
                                 {
@@ -1433,6 +1434,7 @@ namespace VelveLor
             cmb_Network.Name = "cmb_Network";
             cmb_Network.Size = new Size(520, 28);
             cmb_Network.TabIndex = 1;
+            cmb_Network.SelectedIndexChanged += (s, e) => PopulateDefaultPartCombos();
             //
             // grp_DefaultPart
             //

@@ -128,9 +128,9 @@ namespace VelveLor
                 //Set the table style
                 acTable.TableStyle = GetTableStyleByName(CmbTableStyle.Text);
 
-                // Row count is one per checked style, plus one for the title and one for the
-                // header unless the table style suppresses them. With 3 styles and neither
-                // suppressed, that gives 5 rows.
+                // Row count is one per checked style and ticked block, plus one for the title and
+                // one for the header unless the table style suppresses them. With 3 styles and
+                // neither suppressed, that gives 5 rows.
                 int imaxRows = LstPointStyles.CheckedItems.Count + (ChkAutoCADBlocks.Checked ? LstBlocks.CheckedItems.Count : 0);
                 if (acTable.IsTitleSuppressed == false)
                 {

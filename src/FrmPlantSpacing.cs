@@ -452,9 +452,9 @@ namespace VelveLor
                     if (ent.IsErased == true)
                         continue;
 
-                    // The far end must lie outside every boundary this is used on. If a boundary
-                    // reaches past that point, the parity test gives wrong answers.
-                    Line boundary = new Line(ent.Center, new Point3d(101101.0, 101101.0, 0.0));
+                    // The far end lies beyond the boundary's extents, so it is outside the
+                    // boundary wherever the drawing is, and the parity test holds.
+                    Line boundary = new Line(ent.Center, pline_offset.GeometricExtents.MaxPoint + new Vector3d(101.0, 103.0, 0.0));
                     Point3dCollection py3coll = new Point3dCollection();
                   
                   

@@ -313,7 +313,7 @@ namespace VelveLor
                 if(ppr.Status == PromptStatus.OK)
                 {
                     Dbx.ProfileView.Create
-                        (idAlignment, ppr.Value);
+                        (idAlignment, ppr.Value, TxtProfileViewName.Text, idProfileViewBandSet, idProfileViewStyle);
                     tr.Commit();
                 }
                 else
@@ -441,8 +441,8 @@ namespace VelveLor
             try
             {
                 Civil.CivilDocument civilDoc = Civil.CivilApplication.ActiveDocument;
-                // These fields are filled here for the profile view, but the ProfileView.Create
-                // call in BtnOK_Click passes only the alignment and the point.
+                // The style and band set found here go to ProfileView.Create in BtnOK_Click with the
+                // view's name; the layer setting is only read.
                 oProfileViewLayer = civilDoc.Settings.DrawingSettings.ObjectLayerSettings.GetObjectLayerSetting(Set.SettingsObjectLayerType.ProfileView);
                 idProfileViewStyle = civilDoc.Styles.ProfileViewStyles[CmbProfileViewStyle.Text];
                 idProfileViewBandSet = civilDoc.Styles.ProfileViewBandSetStyles[CmbProfileViewBandSet.Text];

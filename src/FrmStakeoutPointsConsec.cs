@@ -614,7 +614,7 @@ namespace VelveLor
                     string strDescription = "";
 
                     writer.WriteLine();
-                    writer.WriteLine("Point  Angle-Right  Distance  Northing  Easting  Elevation  Description");
+                    writer.WriteLine("BS  Point  Angle-Right  Distance  FS  Northing  Easting  Elevation  Description");
                     foreach (DataGridViewRow dr in DgvPreview.Rows)
                     {
                         strBS = dr.Cells[0].Value.ToString();

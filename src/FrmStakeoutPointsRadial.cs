@@ -336,8 +336,8 @@ namespace VelveLor
         }
 
         /// <summary>
-        /// Converts an angle picked on screen into an azimuth and writes it as plain decimal
-        /// degrees.
+        /// Converts an angle picked on screen into an azimuth and writes it in the selected angle
+        /// units.
         /// </summary>
         private void BtnPickAzimuth_Click(object sender, EventArgs e)
         {
@@ -353,7 +353,7 @@ namespace VelveLor
 
                 if (PRes.Status == PromptStatus.OK)
                 {
-                    TxtAzimuth.Text = CalcAzimuth(PRes.Value).ToString();
+                    TxtAzimuth.Text = OptDMS.Checked ? DecimalToDMS(CalcAzimuth(PRes.Value)) : CalcAzimuth(PRes.Value).ToString();
                 }
             }
         }

@@ -170,7 +170,7 @@ namespace VelveLor
             // 
             // ColRadius
             // 
-            ColRadius.HeaderText = "Radius";
+            ColRadius.HeaderText = "Diameter";
             ColRadius.MinimumWidth = 6;
             ColRadius.Name = "ColRadius";
             ColRadius.ReadOnly = true;

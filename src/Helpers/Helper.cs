@@ -100,12 +100,10 @@ namespace VelveLor.Helpers
                             OpenMode.ForWrite);
                 Autodesk.AutoCAD.DatabaseServices.BlockReference objBlkRef =
                     new Autodesk.AutoCAD.DatabaseServices.BlockReference(insPt, objId);
-                // Non-annotative blocks drop the caller's scale and use 1:1, and they get the
-                // current annotation scale added as a context.
+                // Non-annotative blocks keep the caller's scale, and they get the current
+                // annotation scale added as a context.
                 if (objBTR.Annotative == AnnotativeStates.False)
                 {
-                    dScale = new Autodesk.AutoCAD.Geometry.Scale3d(1, 1, 1);
-
                     // Get the annotation scales Object Context Data (OCD)
                     // collection
                     ObjectContextCollection occ =

@@ -98,8 +98,8 @@ namespace VelveLor.Pipes
                                 var family = tr.GetObject(partFamilyId, OpenMode.ForRead) as PartFamily;
                                 if (family != null)
                                 {
-                                    // The family description is used as the part family name.
-                                    partFamilyName = family.Description ?? string.Empty;
+                                    // The family name is written, the one the import looks up in the parts list.
+                                    partFamilyName = family.Name ?? string.Empty;
                                     if (string.IsNullOrEmpty(partType))
                                     {
                                         try { partType = ((dynamic)family).PartType?.ToString() ?? string.Empty; } catch { }
@@ -142,8 +142,8 @@ namespace VelveLor.Pipes
                         if (!string.IsNullOrEmpty(partFamilyName) && !string.IsNullOrEmpty(sizeKey))
                         {
                             var cat = BuildCatalogIndex();
-                            // The key is family description plus rounded size number, e.g.
-                            // "Concrete Pipe|300". It matches only if the description equals a
+                            // The key is family name plus rounded size number, e.g.
+                            // "Concrete Pipe|300". It matches only if the name equals a
                             // catalog PrtD or PrtNm, ignoring case.
                             if (cat.TryGetValue($"{partFamilyName}|{sizeKey}", out var entry))
                             {
@@ -556,7 +556,7 @@ namespace VelveLor.Pipes
                                 var family = tr.GetObject(famId, OpenMode.ForRead) as PartFamily;
                                 if (family == null) continue;
 
-                                string familyDesc = family.Description ?? string.Empty;
+                                string familyDesc = family.Name ?? string.Empty;
                                 for (int i = 0; i < family.PartSizeCount; i++)
                                 {
                                     ObjectId sizeId = family[i];
@@ -565,10 +565,9 @@ namespace VelveLor.Pipes
                                     try
                                     {
                                         dynamic partSize = tr.GetObject(sizeId, OpenMode.ForRead);
-                                        // The size name written here is the part size Description,
-                                        // so check it matches what the import's family[...] lookup
-                                        // expects before relying on round-trips.
-                                        string sizeName = partSize.Description?.ToString() ?? string.Empty;
+                                        // The size name written here is the one the import's
+                                        // family[...] lookup expects.
+                                        string sizeName = partSize.Name?.ToString() ?? string.Empty;
 
                                         double inner = 0, outer = 0;
                                         try { inner = (double)partSize.InnerDiameterOrWidth; } catch { }
@@ -863,7 +862,7 @@ namespace VelveLor.Pipes
                 case "InnerDiameterOrWidth":     return "Inner Pipe Diameter [InnerDiameterOrWidth]";
                 case "OuterDiameterOrWidth":     return "Outer Diameter [OuterDiameterOrWidth]";
                 case "CrossSectionalShape":      return "Cross Sectional Shape [CrossSectionalShape]";
-                case "PartFamilyName":           return "Part Description [PartFamilyName]";
+                case "PartFamilyName":           return "Part Family Name [PartFamilyName]";
                 case "PartSizeName":             return "Part Size Name [PartSizeName]";
                 case "WallThickness":            return "Wall Thickness [WallThickness]";
                 case "Material":                 return "Material [Material]";

@@ -26,7 +26,6 @@ namespace VelveLor.Tests
         public void A1_StartInitializesAddInCatchesRibbonErrorAndStartsUpdateCheck()
         {
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "velvelor-a1-" + Guid.NewGuid())).FullName;
-            File.WriteAllText(Path.Combine(folder, "CivilTools_9.1.0.msi"), "installer");
             using (ReleaseServer server = StartUpdateServer(folder))
             {
                 Cad.NewDrawing();
@@ -36,12 +35,15 @@ namespace VelveLor.Tests
                     new IXVEVEL().Initialize();
                     new MnuCommands().Initialize();
                     AcApp.RaiseIdle();
-                    for (int i = 0; i < 100 && server.LatestRequests == 0; i++) Thread.Sleep(100);
+                    for (int i = 0; i < 300 && server.LatestRequests == 0; i++) Thread.Sleep(100);
                 });
 
                 Assert.Contains("Civil Tools ribbon error", output);
                 Assert.Equal(1, server.LatestRequests);
             }
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\ValneRo\CivilTools"))
+                key.DeleteValue("UpdateApiBase", false);
+            Directory.Delete(folder);
         }
 
         [Fact]

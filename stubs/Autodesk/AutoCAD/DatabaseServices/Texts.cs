@@ -83,15 +83,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
             set { AssertWriteEnabled(); textString = value ?? ""; Adjust(); }
         }
 
-        /// <summary>Start of the baseline (for justified text it follows the alignment point).</summary>
+        /// <summary>Start of the baseline (for justified text with an alignment point it is computed from that point).</summary>
         public Point3d Position
         {
             get => position;
             set
             {
                 AssertWriteEnabled();
-                if (!IsDefaultAlignment && alignmentSet) alignmentPoint += value - position;
                 position = value;
+                Adjust();
             }
         }
 

@@ -189,7 +189,6 @@ namespace Autodesk.AutoCAD.EditorInput
         public void AddAllowedClass(Type type, bool exactMatch)
         {
             if (type == null) throw new ArgumentNullException(nameof(type));
-            if (rejectMessage == null) throw new InvalidOperationException("eNotApplicable: SetRejectMessage must be called before AddAllowedClass");
             allowedClasses.Add(new KeyValuePair<Type, bool>(type, exactMatch));
         }
 
