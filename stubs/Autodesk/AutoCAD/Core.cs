@@ -143,7 +143,6 @@ namespace Autodesk.AutoCAD.Runtime
         /// <summary>DXF name, e.g. TEXT, AECC_COGO_POINT.</summary>
         public string DxfName { get; }
 
-        public bool IsDerivedFrom(RXClass other) => other != null && other.ManagedType.IsAssignableFrom(ManagedType);
 
         public override string ToString() => Name;
     }
@@ -173,7 +172,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public static readonly ObjectId Null = default;
         public bool IsNull => db == null || handle == 0;
         public Database Database => db;
-        public Database OriginalDatabase => db;
         public Handle Handle => new Handle(handle);
         /// <summary>The live object, or null when there is none.</summary>
         internal DBObject Target => db?.Lookup(handle);
@@ -225,8 +223,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public bool IsErased => erased;
 
-        /// <summary>Open for write in a transaction, or not in a drawing at all.</summary>
-        public bool IsWriteEnabled => writeEnabled || ObjectId.IsNull;
 
         /// <summary>Marks the object changed in the drawing's top transaction: it is snapshot there once (Core.cs point 1).</summary>
         public void AssertWriteEnabled()
@@ -492,7 +488,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         /// <summary>The innermost open transaction, or null.</summary>
         public Transaction TopTransaction => db.transactions.Count == 0 ? null : db.transactions[db.transactions.Count - 1];
 
-        public int NumberOfActiveTransactions => db.transactions.Count;
 
         public DBObject GetObject(ObjectId id, OpenMode mode) => GetObject(id, mode, false);
 

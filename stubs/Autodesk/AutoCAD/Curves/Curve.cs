@@ -129,7 +129,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         public virtual Point3d GetPointAtDist(double value) => GetPointAtParameter(GetParameterAtDistance(value));
-        public virtual double GetDistAtPoint(Point3d point) => GetDistanceAtParameter(GetParameterAtPoint(point));
 
         /// <summary>Derivative of the point with respect to the parameter (the tangent, pointing forward).</summary>
         public virtual Vector3d GetFirstDerivative(double value)

@@ -192,7 +192,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
         public double Diameter { get => 2 * radius; set => Radius = value / 2; }
         public Vector3d Normal { get => normal; set { AssertWriteEnabled(); normal = value.GetNormal(); } }
-        public double Circumference => 2 * Math.PI * radius;
 
         internal override CurveSeg[] GeomSegs()
         {

@@ -46,14 +46,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
             v = list.ToArray();
         }
 
-        public void RemoveVertexAt(int index)
-        {
-            Check(index);
-            AssertWriteEnabled();
-            var list = new List<Vtx>(v);
-            list.RemoveAt(index);
-            v = list.ToArray();
-        }
 
         private void Check(int index)
         {
@@ -71,11 +63,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Point2d GetPoint2dAt(int index) { Check(index); return v[index].P; }
         public Point3d GetPoint3dAt(int index) { Check(index); return new Point3d(v[index].P.X, v[index].P.Y, elevation); }
-        public void SetPointAt(int index, Point2d pt) => Set(index, x => { x.P = pt; return x; });
         public double GetBulgeAt(int index) { Check(index); return v[index].Bulge; }
-        public void SetBulgeAt(int index, double bulge) => Set(index, x => { x.Bulge = bulge; return x; });
-        public double GetStartWidthAt(int index) { Check(index); return v[index].StartWidth; }
-        public double GetEndWidthAt(int index) { Check(index); return v[index].EndWidth; }
 
         private int SegmentCount => v.Length < 2 ? (v.Length == 1 ? 1 : 0) : (closed ? v.Length : v.Length - 1);
 
@@ -150,17 +138,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return v[index].Bulge == 0 ? SegmentType.Line : SegmentType.Arc;
         }
 
-        public LineSegment3d GetLineSegmentAt(int index)
-        {
-            if (GetSegmentType(index) != SegmentType.Line) throw new InvalidOperationException("Segment " + index + " is not a line.");
-            return new LineSegment3d(GetPoint3dAt(index), GetPoint3dAt((index + 1) % v.Length));
-        }
 
-        public LineSegment2d GetLineSegment2dAt(int index)
-        {
-            if (GetSegmentType(index) != SegmentType.Line) throw new InvalidOperationException("Segment " + index + " is not a line.");
-            return new LineSegment2d(v[index].P, v[(index + 1) % v.Length].P);
-        }
 
         private CurveSeg ArcSeg(int index)
         {
@@ -168,24 +146,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return CurveSeg.Bulge(GetPoint3dAt(index), GetPoint3dAt((index + 1) % v.Length), v[index].Bulge, Vector3d.ZAxis, index, index + 1);
         }
 
-        /// <summary>The arc of a segment; a clockwise segment has the normal -Z.</summary>
-        public CircularArc3d GetArcSegmentAt(int index)
-        {
-            var s = ArcSeg(index);
-            bool cw = s.Sweep < 0;
-            double a = Math.Atan2(s.A.Y - s.C.Y, s.A.X - s.C.X);
-            double sa = NormAngle(cw ? -a : a);
-            return new CircularArc3d(s.C, cw ? -Vector3d.ZAxis : Vector3d.ZAxis, Vector3d.XAxis, s.R, sa, sa + Math.Abs(s.Sweep));
-        }
 
-        public CircularArc2d GetArcSegment2dAt(int index)
-        {
-            var s = ArcSeg(index);
-            bool cw = s.Sweep < 0;
-            double a = Math.Atan2(s.A.Y - s.C.Y, s.A.X - s.C.X);
-            double sa = NormAngle(cw ? -a : a);
-            return new CircularArc2d(new Point2d(s.C.X, s.C.Y), s.R, sa, sa + Math.Abs(s.Sweep), Vector2d.XAxis, cw);
-        }
 
         public override void TransformBy(Matrix3d transform)
         {

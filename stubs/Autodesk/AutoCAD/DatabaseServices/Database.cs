@@ -13,9 +13,6 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public ObjectId BlockTableId => blockTableId;
         public ObjectId LayerTableId => layerTableId;
-        public ObjectId TextStyleTableId => textStyleTableId;
-        public ObjectId LinetypeTableId => linetypeTableId;
-        public ObjectId NamedObjectsDictionaryId => namedObjectsDictionaryId;
 
         /// <summary>The ACAD_TABLESTYLE dictionary of the named objects dictionary.</summary>
         public ObjectId TableStyleDictionaryId => DictionaryEntry(namedObjectsDictionaryId, "ACAD_TABLESTYLE");

@@ -48,7 +48,6 @@ namespace Autodesk.AutoCAD.Colors
 
         public static Color FromRgb(byte red, byte green, byte blue) => new Color(ColorMethod.ByColor, NearestAci(red, green, blue), red, green, blue);
 
-        public static Color FromColor(System.Drawing.Color value) => FromRgb(value.R, value.G, value.B);
 
         public ColorMethod ColorMethod { get; }
         /// <summary>The ACI index: 0 by block, 256 by layer, 1..255; for an RGB colour the nearest ACI.</summary>
@@ -56,12 +55,6 @@ namespace Autodesk.AutoCAD.Colors
         public byte Red => r;
         public byte Green => g;
         public byte Blue => b;
-        public bool IsByLayer => ColorMethod == ColorMethod.ByLayer;
-        public bool IsByBlock => ColorMethod == ColorMethod.ByBlock;
-        public bool IsByAci => ColorMethod == ColorMethod.ByAci;
-        public bool IsByColor => ColorMethod == ColorMethod.ByColor;
-        public bool IsNone => ColorMethod == ColorMethod.None;
-        public System.Drawing.Color ColorValue => System.Drawing.Color.FromArgb(r, g, b);
 
         public string ColorNameForDisplay
         {

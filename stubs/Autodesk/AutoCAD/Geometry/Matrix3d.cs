@@ -22,7 +22,6 @@ namespace Autodesk.AutoCAD.Geometry
         public double this[int row, int column] => Data[row * 4 + column];
         public double[] ToArray() => (double[])Data.Clone();
 
-        public static Matrix3d Identity => new Matrix3d(Id());
 
         public static Matrix3d Displacement(Vector3d vector)
         {
@@ -75,16 +74,7 @@ namespace Autodesk.AutoCAD.Geometry
             });
         }
 
-        public static Matrix3d WorldToPlane(Vector3d normal) => PlaneToWorld(normal).Inverse();
 
-        /// <summary>Maps the world coordinate system onto the given one.</summary>
-        public static Matrix3d AlignCoordinateSystem(Point3d fromOrigin, Vector3d fromXAxis, Vector3d fromYAxis, Vector3d fromZAxis,
-            Point3d toOrigin, Vector3d toXAxis, Vector3d toYAxis, Vector3d toZAxis)
-        {
-            Matrix3d from = CoordSys(fromOrigin, fromXAxis, fromYAxis, fromZAxis);
-            Matrix3d to = CoordSys(toOrigin, toXAxis, toYAxis, toZAxis);
-            return to * from.Inverse();
-        }
 
         private static Matrix3d CoordSys(Point3d o, Vector3d x, Vector3d y, Vector3d z) => new Matrix3d(new double[]
         {
@@ -119,8 +109,6 @@ namespace Autodesk.AutoCAD.Geometry
             return new Matrix3d(r);
         }
 
-        public Matrix3d PreMultiplyBy(Matrix3d left) => left * this;
-        public Matrix3d PostMultiplyBy(Matrix3d right) => this * right;
 
         public Matrix3d Inverse()
         {

@@ -85,8 +85,6 @@ namespace Autodesk.AutoCAD.Geometry
             return new Vector3d(X / l, Y / l, Z / l);
         }
         public Vector3d Negate() => new Vector3d(-X, -Y, -Z);
-        public Vector3d MultiplyBy(double f) => this * f;
-        public Vector3d DivideBy(double f) => this / f;
         public Vector3d Add(Vector3d v) => this + v;
         public Vector3d Subtract(Vector3d v) => this - v;
         public double DotProduct(Vector3d v) => X * v.X + Y * v.Y + Z * v.Z;
@@ -116,20 +114,9 @@ namespace Autodesk.AutoCAD.Geometry
             double l = Length * vector.Length;
             return l > 0 && CrossProduct(vector).Length / l <= Math.Max(tolerance.EqualVector, 1e-10);
         }
-        public bool IsPerpendicularTo(Vector3d vector)
-        {
-            double l = Length * vector.Length;
-            return l > 0 && Math.Abs(DotProduct(vector)) / l <= 1e-10;
-        }
         public bool IsEqualTo(Vector3d vector) => IsEqualTo(vector, Tolerance.Global);
         public bool IsEqualTo(Vector3d vector, Tolerance tolerance) => (this - vector).Length <= tolerance.EqualVector;
 
-        /// <summary>A unit vector perpendicular to this one.</summary>
-        public Vector3d GetPerpendicularVector()
-        {
-            Vector3d a = Math.Abs(X) < 0.9 ? XAxis : YAxis;
-            return CrossProduct(a).GetNormal();
-        }
 
         public static Vector3d operator +(Vector3d a, Vector3d b) => new Vector3d(a.X + b.X, a.Y + b.Y, a.Z + b.Z);
         public static Vector3d operator -(Vector3d a, Vector3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);

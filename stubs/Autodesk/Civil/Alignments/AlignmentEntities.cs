@@ -156,14 +156,6 @@ namespace Autodesk.Civil.DatabaseServices
             return line;
         }
 
-        /// <summary>Adds a fixed curve through three points at the end of the alignment (plan only).</summary>
-        public AlignmentArc AddFixedCurve(Point3d startPoint, Point3d middlePoint, Point3d endPoint)
-        {
-            var arc = AlignmentArc.ThroughPoints(new Point2d(startPoint.X, startPoint.Y),
-                new Point2d(middlePoint.X, middlePoint.Y), new Point2d(endPoint.X, endPoint.Y));
-            owner.AddEntity(arc);
-            return arc;
-        }
 
         public IEnumerator GetEnumerator() => owner.EntityList.ToArray().GetEnumerator();
     }

@@ -77,23 +77,7 @@ namespace Autodesk.Civil.DatabaseServices
             return Tuple.Create(lo, hi);
         }
 
-        /// <summary>Drawing point of a station and an elevation; false when they are outside the view.</summary>
-        public bool FindXYAtStationAndElevation(double station, double elevation, ref double x, ref double y)
-        {
-            double s0 = StationStart, s1 = StationEnd, e0 = ElevationMin, e1 = ElevationMax;
-            x = Location.X + (station - s0);
-            y = Location.Y + (elevation - e0) * VerticalExaggeration;
-            return station >= s0 && station <= s1 && elevation >= e0 && elevation <= e1;
-        }
 
-        /// <summary>Station and elevation of a drawing point; false when the point is outside the view.</summary>
-        public bool FindStationAndElevationAtXY(double x, double y, ref double station, ref double elevation)
-        {
-            double s0 = StationStart, s1 = StationEnd, e0 = ElevationMin, e1 = ElevationMax;
-            station = s0 + (x - Location.X);
-            elevation = e0 + (y - Location.Y) / VerticalExaggeration;
-            return station >= s0 && station <= s1 && elevation >= e0 && elevation <= e1;
-        }
 
         /// <summary>A new profile view of the alignment with its lower left corner at the point.</summary>
         public static ObjectId Create(ObjectId alignmentId, Point3d insertPosition)
