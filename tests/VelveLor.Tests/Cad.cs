@@ -103,6 +103,36 @@ namespace VelveLor.Tests
             for (int i = 0; i < 20; i++) Application.DoEvents();
         }
 
+        /// <summary>
+        /// When the next open or save file dialog opens, types the path and presses its Open/Save button, as a
+        /// person would (Mono's dialog keeps its parts in private fields of FileDialog).
+        /// </summary>
+        public static void OnFileDialog(string path)
+        {
+            EventHandler handler = null;
+            handler = (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
+                if (form == null) return;
+                Application.Idle -= handler;
+                var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+                var dialog = (FileDialog)form.GetType().GetField("owner", flags).GetValue(form);
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
+                ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
+            };
+            Application.Idle += handler;
+        }
+
+        /// <summary>The drawing's model-space entities of type T that are not erased.</summary>
+        public static System.Collections.Generic.List<T> ModelSpace<T>(Database db) where T : Entity
+        {
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
+                return ms.Cast<ObjectId>().Select(id => tr.GetObject(id, OpenMode.ForRead, true)).OfType<T>().Where(e => !e.IsErased).ToList();
+            }
+        }
+
         public static C Find<C>(Control parent, string name) where C : Control
         {
             Control[] found = parent.Controls.Find(name, true);

@@ -40,32 +40,7 @@ namespace VelveLor.Tests
             return netId;
         }
 
-        private static List<T> ModelSpace<T>(Database db) where T : Entity
-        {
-            using (Transaction tr = db.TransactionManager.StartTransaction())
-            {
-                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
-                return ms.Cast<ObjectId>().Select(id => tr.GetObject(id, OpenMode.ForRead)).OfType<T>().ToList();
-            }
-        }
-
-        private static Pipe PipeNamed(Database db, string name) => ModelSpace<Pipe>(db).Single(p => p.Name == name);
-
-        /// <summary>When the next open or save file dialog opens, types the path as its file name and confirms.</summary>
-        private static void OnFileDialog(string path)
-        {
-            EventHandler handler = null;
-            handler = (s, e) =>
-            {
-                Form dlg = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
-                if (dlg == null) return;
-                Application.Idle -= handler;
-                List<Control> all = Descendants(dlg).ToList();
-                all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
-                all.OfType<Button>().First(b => b.Text == "Save" || b.Text == "Open").PerformClick();
-            };
-            Application.Idle += handler;
-        }
+        private static Pipe PipeNamed(Database db, string name) => Cad.ModelSpace<Pipe>(db).Single(p => p.Name == name);
 
         private static IEnumerable<Control> Descendants(Control c)
             => c.Controls.Cast<Control>().SelectMany(k => new[] { k }.Concat(Descendants(k)));
@@ -102,7 +77,7 @@ namespace VelveLor.Tests
                     .Select(r => r.Cells[2].Value + "/" + r.Cells[5].Value + "/" + r.Cells[9].Value));
                 ClickField(f, "btn_createTable");
                 ClickField(f, "btn_drawMarkers");
-                OnFileDialog(csv);
+                Cad.OnFileDialog(csv);
                 ClickField(f, "btn_export");
                 ClickField(f, "btn_close");
             });
@@ -112,14 +87,14 @@ namespace VelveLor.Tests
             Assert.Contains("Detected 2 interference(s)", output);
             Assert.Equal("S1/W2/Critical;S1/W1/High", grid);
             // Markers at the closest points on the Storm main, red for critical, yellow for high.
-            List<Circle> markers = ModelSpace<Circle>(db);
+            List<Circle> markers = Cad.ModelSpace<Circle>(db);
             Assert.Equal(new[] { "15,0,10 1", "10,0,10 2" }, markers.OrderByDescending(c => c.Center.X)
                 .Select(c => $"{c.Center.X:0.###},{c.Center.Y:0.###},{c.Center.Z:0.###} {c.ColorIndex}"));
             Assert.All(markers, c => Assert.Equal(0.45 * 0.75, c.Radius, 6));
-            List<string> texts = ModelSpace<DBText>(db).Select(t => t.TextString).ToList();
+            List<string> texts = Cad.ModelSpace<DBText>(db).Select(t => t.TextString).ToList();
             Assert.Contains("Pipe Interference Table", texts);
             // Enter: the table's top left corner is 10 right of the drawing's extents (the pipes), at their top.
-            Assert.Equal(new Point3d(30 + 27, 50 - 1.8, 0), ModelSpace<DBText>(db).Single(t => t.TextString == "Pipe Interference Table").AlignmentPoint);
+            Assert.Equal(new Point3d(30 + 27, 50 - 1.8, 0), Cad.ModelSpace<DBText>(db).Single(t => t.TextString == "Pipe Interference Table").AlignmentPoint);
             Assert.Contains("0.85", texts);
             Assert.Contains("0.35", texts);
             Assert.Contains("Markers drawn for 2 interference(s).", Cad.Messages);
@@ -157,7 +132,7 @@ namespace VelveLor.Tests
             Cad.OnDialog<FrmImpExpPipes>(f =>
             {
                 Cad.Find<RadioButton>(f, fileType).Checked = true;
-                OnFileDialog(file);
+                Cad.OnFileDialog(file);
                 Cad.Click(f, "btn_Export");
                 Cad.Click(f, "btn_Close");
             });
@@ -189,7 +164,7 @@ namespace VelveLor.Tests
             Cad.OnDialog<FrmImpExpPipes>(f =>
             {
                 Cad.Find<RadioButton>(f, fileType).Checked = true;
-                OnFileDialog(file);
+                Cad.OnFileDialog(file);
                 Cad.Click(f, "btn_Browse");
                 Cad.Find<ComboBox>(f, "cmb_Network").SelectedItem = "Storm";
                 ComboBox fam = Cad.Find<ComboBox>(f, "cmb_PartFamily");
@@ -213,7 +188,7 @@ namespace VelveLor.Tests
             Assert.Equal("Concrete Pipe", p2.PartFamilyName);
             Assert.Equal("600 mm Concrete Pipe", p2.PartSizeName);
             Assert.Equal(0.72, p2.OuterDiameterOrWidth, 6);
-            Assert.Equal(2, ModelSpace<Pipe>(b).Count);
+            Assert.Equal(2, Cad.ModelSpace<Pipe>(b).Count);
             File.Delete(file);
         }
 
@@ -249,7 +224,7 @@ namespace VelveLor.Tests
             Cad.OnDialog<FrmImpExpPipes>(f =>
             {
                 Cad.Find<RadioButton>(f, "rdo_TXT").Checked = true;
-                OnFileDialog(file);
+                Cad.OnFileDialog(file);
                 Cad.Click(f, "btn_Browse");
                 Cad.Click(f, "btn_Import");
                 Cad.Click(f, "btn_Close");
@@ -258,7 +233,7 @@ namespace VelveLor.Tests
 
             Assert.Contains(Cad.Messages, m => m.Contains("Line 4: invalid 'StartX': 'abc'."));
             Assert.Contains("Import completed: 0 updated, 2 created, 0 not found.", output);
-            Assert.Equal(new[] { "Storm 2" }, ModelSpace<Pipe>(db).Select(p => p.NetworkName).Distinct());
+            Assert.Equal(new[] { "Storm 2" }, Cad.ModelSpace<Pipe>(db).Select(p => p.NetworkName).Distinct());
             Assert.Equal("450 mm Concrete Pipe", PipeNamed(db, "Q1").PartSizeName);
             Assert.Equal(new Point3d(10, 0, 4.9), PipeNamed(db, "Q1").EndPoint);
             Assert.Equal("750 mm Concrete Pipe", PipeNamed(db, "Q2").PartSizeName);
@@ -288,7 +263,7 @@ namespace VelveLor.Tests
             Database db = Cad.NewDrawing().Database;
             AddNetwork(db, "Storm", ("A", "300 mm Concrete Pipe", new Point3d(0, 0, 10), new Point3d(30, 40, 10)),
                                     ("B", "300 mm Concrete Pipe", new Point3d(30, 40, 9), new Point3d(30, 60, 8)));
-            string handles = string.Join(" ", ModelSpace<Pipe>(db).Select(p => p.ObjectId.Handle.ToString()));
+            string handles = string.Join(" ", Cad.ModelSpace<Pipe>(db).Select(p => p.ObjectId.Handle.ToString()));
 
             foreach (bool holdStart in new[] { true, false })
             {
@@ -352,7 +327,7 @@ namespace VelveLor.Tests
 
             Cad.Run(Commands.GARDERA_StructuresToSurface, string.Join(" ", ids.Select(i => i.Handle.ToString())));
 
-            var structures = ModelSpace<Structure>(db);
+            var structures = Cad.ModelSpace<Structure>(db);
             Assert.Equal(new[] { 103.5, 107.5 }, structures.Select(s => Math.Round(s.RimElevation, 9)));
             Assert.All(structures, s => Assert.Equal(0, s.SurfaceAdjustmentValue));
         }

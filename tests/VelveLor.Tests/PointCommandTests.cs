@@ -28,12 +28,6 @@ namespace VelveLor.Tests
             }
         }
 
-        private static List<T> ModelSpace<T>(Database db) where T : Entity
-        {
-            var ms = Get<BlockTableRecord>(SymbolUtilityServices.GetBlockModelSpaceId(db));
-            return ms.Cast<ObjectId>().Select(Get<DBObject>).OfType<T>().Where(e => !e.IsErased).ToList();
-        }
-
         private static T Get<T>(ObjectId id) where T : DBObject
         {
             using (Transaction tr = id.Database.TransactionManager.StartTransaction())
@@ -71,7 +65,7 @@ namespace VelveLor.Tests
 
             Cad.Run(Commands.GARDERA_LineByPointName, "P1-P4,Q3");
 
-            var lines = ModelSpace<Line>(db).Select(l => (l.StartPoint, l.EndPoint)).ToList();
+            var lines = Cad.ModelSpace<Line>(db).Select(l => (l.StartPoint, l.EndPoint)).ToList();
             Assert.Equal(new[]
             {
                 (new Point3d(0, 0, 1), new Point3d(10, 0, 2)),
@@ -93,7 +87,7 @@ namespace VelveLor.Tests
 
             Cad.Run(Commands.GARDERA_LineByPointDescription, H(start), "", "3d", "Yes", "45", "All");
 
-            Polyline3d pl = Assert.Single(ModelSpace<Polyline3d>(db));
+            Polyline3d pl = Assert.Single(Cad.ModelSpace<Polyline3d>(db));
             var vertices = pl.Cast<ObjectId>().Select(id => Get<PolylineVertex3d>(id).Position).ToArray();
             Assert.Equal(new[] { new Point3d(0, 0, 1), new Point3d(10, 0, 2), new Point3d(20, 0, 3), new Point3d(40, 0, 5) }, vertices);
         }
@@ -111,7 +105,7 @@ namespace VelveLor.Tests
             Cad.Run(Commands.GARDERA_LineByPointDescription, H(start), "RawDescription", "2d", "No", "Selection", H(a) + " " + H(b) + " " + H(blank));
             string output = Cad.Run(Commands.GARDERA_LineByPointDescription, H(blank), "");
 
-            Polyline pl = Assert.Single(ModelSpace<Polyline>(db));
+            Polyline pl = Assert.Single(Cad.ModelSpace<Polyline>(db));
             Assert.Equal(new[] { new Point2d(0, 0), new Point2d(5, 5), new Point2d(10, 0) },
                 Enumerable.Range(0, pl.NumberOfVertices).Select(pl.GetPoint2dAt).ToArray());
             Assert.Contains("Please select a COGO Point with a full description.", output);
@@ -127,7 +121,7 @@ namespace VelveLor.Tests
 
             Cad.Run(Commands.GARDERA_SpotLabels, H(p1) + " " + H(p2), "1", "", "0.1");
 
-            var texts = ModelSpace<DBText>(db);
+            var texts = Cad.ModelSpace<DBText>(db);
             Assert.Equal(new[] { "12.3", "7.3" }, texts.Select(t => t.TextString).ToArray());
             Assert.All(texts, t => Assert.Equal(5.0, t.Height, 9));
             // "12.3": 2 digits left of the point, 1 right: shifted left by 1/4 of 4 chars * 0.55 * 5.
@@ -197,14 +191,14 @@ namespace VelveLor.Tests
             Cad.Run(Commands.GARDERA_ExtractPtBlocksNew, "Markers", H(p1) + " " + H(p2));
             Cad.Run(Commands.GARDERA_ExtractPtBlocksNew, "Labels", H(p1));
 
-            var refs = ModelSpace<BlockReference>(db);
+            var refs = Cad.ModelSpace<BlockReference>(db);
             Assert.Equal(2, refs.Count);
             Assert.Equal(new Point3d(10, 20, 5), refs[0].Position);
             Assert.Equal(new Scale3d(5, 5, 1), refs[0].ScaleFactors);
             Assert.Equal(0.5, refs[0].Rotation);
             Assert.Equal(new Point3d(30, 40, 6), refs[1].Position);
             Assert.Equal(new Scale3d(2, 3, 1), refs[1].ScaleFactors);
-            MText label = Assert.Single(ModelSpace<MText>(db));
+            MText label = Assert.Single(Cad.ModelSpace<MText>(db));
             Assert.Contains("MH", label.Contents);
             Assert.Equal(new Point3d(10, 20, 5), label.Location);
         }
@@ -258,7 +252,7 @@ namespace VelveLor.Tests
             Cad.Run(Commands.SetPointsOnStructures, "ALL", "5", "4", "");
 
             Assert.Contains("Please start with an unused number.", Cad.Messages);
-            var points = ModelSpace<CogoPoint>(db).Where(p => p.PointNumber != 5).OrderBy(p => p.PointNumber).ToList();
+            var points = Cad.ModelSpace<CogoPoint>(db).Where(p => p.PointNumber != 5).OrderBy(p => p.PointNumber).ToList();
             Assert.Equal(new uint[] { 4, 6 }, points.Select(p => p.PointNumber).ToArray());
             Assert.Equal(new[] { new Point3d(1, 2, 3), new Point3d(7, 8, 9) }, points.Select(p => p.Location).ToArray());
             Assert.Equal(new[] { Get<Structure>(s1).Name, Get<Structure>(s2).Name }, points.Select(p => p.RawDescription).ToArray());

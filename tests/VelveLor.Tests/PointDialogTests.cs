@@ -38,32 +38,6 @@ namespace VelveLor.Tests
 
         private static string TempFile(string name) => Path.Combine(Path.GetTempPath(), "velvelor-p2-" + Guid.NewGuid() + "-" + name);
 
-        private static T[] ModelSpace<T>(Database db) where T : Entity
-        {
-            var ms = Open<BlockTableRecord>(SymbolUtilityServices.GetBlockModelSpaceId(db));
-            return ms.Cast<ObjectId>().Select(id => Open<DBObject>(id)).OfType<T>().ToArray();
-        }
-
-        /// <summary>Answers the next open/save file dialog (Mono's) with the path: types it as the file name and clicks Open/Save.</summary>
-        private static void AnswerFileDialog(string path)
-        {
-            EventHandler handler = null;
-            handler = (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
-                if (form == null) return;
-                Application.Idle -= handler;
-                FieldInfo owner = null;
-                for (Type t = form.GetType(); owner == null && t != null; t = t.BaseType)
-                    owner = t.GetField("owner", BindingFlags.NonPublic | BindingFlags.Instance);
-                object dialog = owner.GetValue(form);
-                Func<string, object> part = name => typeof(FileDialog).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog);
-                ((ComboBox)part("fileNameComboBox")).Text = path;
-                ((Button)part("openSaveButton")).PerformClick();
-            };
-            Application.Idle += handler;
-        }
-
         /// <summary>Clicks OK of a stakeout dialog whose text report is opened with the shell afterwards.</summary>
         private static void ClickOkOpeningReport(Form form)
         {
@@ -108,7 +82,7 @@ namespace VelveLor.Tests
 
             Cad.Run(Commands.GARDERA_StakePointsRadial, H(setup), H(back), "0,0");
 
-            Table table = ModelSpace<Table>(doc.Database).Single();
+            Table table = Cad.ModelSpace<Table>(doc.Database).Single();
             Assert.Equal("Stakeout Report - Setup : 1 Backsight : 2", table.Cells[0, 0].TextString);
             string[] Row(int r) => Enumerable.Range(0, 7).Select(c => table.Cells[r, c].TextString).ToArray();
             Assert.Equal(new[] { "3", "90.0000", "100.000", "1,000.0000", "1,100.0000", "102.50", "IP" }, Row(2));
@@ -154,7 +128,7 @@ namespace VelveLor.Tests
                 Cad.Find<RadioButton>(f, "OptPointRange").Checked = true;
                 Cad.Find<TextBox>(f, "TxtPointRange").Text = "1-4";
                 Cad.Click(f, "BtnPreview");
-                AnswerFileDialog(file);
+                Cad.OnFileDialog(file);
                 ClickOkOpeningReport(f);
             });
 
@@ -183,7 +157,7 @@ namespace VelveLor.Tests
             string file = TempFile("labels.txt");
             Cad.OnDialog<FrmExportPointLabelPositions>(f =>
             {
-                AnswerFileDialog(file);
+                Cad.OnFileDialog(file);
                 Cad.Click(f, "BtnBrowse");
                 Cad.Click(f, "BtnExport");
                 Cad.Click(f, "BtnCancel");
@@ -201,7 +175,7 @@ namespace VelveLor.Tests
             File.AppendAllText(file, "9|1|2|0|0" + Environment.NewLine);
             Cad.OnDialog<FrmImportPointLabelPositions>(f =>
             {
-                AnswerFileDialog(file);
+                Cad.OnFileDialog(file);
                 Cad.Click(f, "BtnBrowse");
                 Cad.Click(f, "BtnImport");
             });
@@ -221,7 +195,7 @@ namespace VelveLor.Tests
             File.WriteAllText(file, text);
             Cad.OnDialog<FrmImportPoints>(f =>
             {
-                AnswerFileDialog(file);
+                Cad.OnFileDialog(file);
                 Cad.Click(f, "BtnBrowse");
                 beforeFormat(f);
                 Cad.Find<ComboBox>(f, "CmbFileFormat").SelectedIndex = format;
@@ -238,12 +212,12 @@ namespace VelveLor.Tests
             ImportPoints("1,0,0,10,EP B\n2,0,10,10,EP BC\n3,10,20,10.5,EP\n4,0,30,10,EP E\n5,50,50,12,TREE\n", f => { }, 0);
 
             Assert.Contains("The points have been imported successfully", Cad.Messages);
-            CogoPoint[] points = ModelSpace<CogoPoint>(doc.Database);
+            var points = Cad.ModelSpace<CogoPoint>(doc.Database);
             Assert.Equal(new uint[] { 1, 2, 3, 4, 5 }, points.Select(p => p.PointNumber));
             Assert.Equal(new Point3d(20, 10, 10.5), points[2].Location);
             Assert.Equal("TREE", points[4].RawDescription);
             // B starts the figure, BC makes the next point an arc's middle point, E ends it; TREE draws nothing.
-            Polyline figure = ModelSpace<Polyline>(doc.Database).Single();
+            Polyline figure = Cad.ModelSpace<Polyline>(doc.Database).Single();
             Assert.Equal(3, figure.NumberOfVertices);
             Assert.Equal(new Point2d(10, 0), figure.GetPoint2dAt(1));
             Assert.Equal(-1, figure.GetBulgeAt(1), 9);
@@ -262,8 +236,8 @@ namespace VelveLor.Tests
                 Cad.Find<TextBox>(f, "TxtStartingPointNumber").Text = "100";
             }, 3);
 
-            Assert.Empty(ModelSpace<CogoPoint>(doc.Database));
-            BlockReference[] blocks = ModelSpace<BlockReference>(doc.Database);
+            Assert.Empty(Cad.ModelSpace<CogoPoint>(doc.Database));
+            var blocks = Cad.ModelSpace<BlockReference>(doc.Database);
             Assert.Equal(new[] { new Point3d(500, 600, 0), new Point3d(510, 620, 0) }, blocks.Select(b => b.Position));
             Assert.All(blocks, b => Assert.Equal("COGO_POINT", b.Name));
             Assert.All(blocks, b => Assert.Equal("COGO_POINTS", b.Layer));

@@ -47,36 +47,11 @@ namespace VelveLor.Tests
             }
         }
 
-        private static Entity[] ModelSpace(Database db)
-        {
-            using (Transaction tr = db.TransactionManager.StartTransaction())
-            {
-                var ms = (BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForRead);
-                return ms.Cast<ObjectId>().Select(id => (Entity)tr.GetObject(id, OpenMode.ForRead)).ToArray();
-            }
-        }
-
         private static DBText Text(string s, double x, double y)
             => new DBText { TextString = s, Position = new Point3d(x, y, 0), Height = 1 };
 
         private static object Field(object o, Type t, string name)
             => t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-
-        /// <summary>When the next open or save file dialog opens, types the path and presses its Open/Save button.</summary>
-        private static void OnFileDialog(string path)
-        {
-            EventHandler handler = null;
-            handler = (s, e) =>
-            {
-                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.GetType().Name == "DialogForm");
-                if (form == null) return;
-                Application.Idle -= handler;
-                var dialog = (FileDialog)Field(form, form.GetType(), "owner");
-                ((ComboBox)Field(dialog, typeof(FileDialog), "fileNameComboBox")).Text = path;
-                ((Button)Field(dialog, typeof(FileDialog), "openSaveButton")).PerformClick();
-            };
-            Application.Idle += handler;
-        }
 
         private static string TempFile(string name, params string[] lines)
         {
@@ -270,7 +245,7 @@ namespace VelveLor.Tests
             {
                 Commands.GARDERA_TxtCirc();
                 FrmTextToCircles form = Application.OpenForms.OfType<FrmTextToCircles>().Single();
-                OnFileDialog(file);
+                Cad.OnFileDialog(file);
                 Cad.Click(form, "BtnBrowse");
                 check?.Invoke(form);
                 Cad.Click(form, "BtnImport");
@@ -288,7 +263,7 @@ namespace VelveLor.Tests
             RunTextToCircles(file, form => header = Cad.Find<DataGridView>(form, "DgvPreview").Columns[4].HeaderText);
 
             Assert.Equal("Diameter", header);
-            Circle[] circles = ModelSpace(db).OfType<Circle>().ToArray();
+            Circle[] circles = Cad.ModelSpace<Entity>(db).OfType<Circle>().ToArray();
             Assert.Equal(2, circles.Length);
             Assert.Equal(new Point3d(500, 1000, 0), circles[0].Center);
             Assert.Equal(1.25, circles[0].Radius, Precision);
@@ -305,7 +280,7 @@ namespace VelveLor.Tests
 
             RunTextToCircles(file);
 
-            Assert.Empty(ModelSpace(db).OfType<Circle>());
+            Assert.Empty(Cad.ModelSpace<Entity>(db).OfType<Circle>());
             Assert.Contains("An error has occurred drawing circles", Cad.Messages);
         }
 
@@ -324,12 +299,12 @@ namespace VelveLor.Tests
             DefineBlock(db, "TREE");
             string csv = TempFile("legend.csv", "CATEGORY,NAME,DESCRIPTION", "UTIL,MH,Manhole", "CONTROL,BM,Benchmark",
                 "UTIL,CB,Catch basin", "PLANT,TREE,Tree", "short line");
-            int before = ModelSpace(db).Length;
+            int before = Cad.ModelSpace<Entity>(db).Count;
 
-            OnFileDialog(csv);
+            Cad.OnFileDialog(csv);
             Cad.Run(Commands.GARDERA_DrawLegend, "100,200", "4");
 
-            Entity[] added = ModelSpace(db).Skip(before).ToArray();
+            Entity[] added = Cad.ModelSpace<Entity>(db).Skip(before).ToArray();
             Assert.Equal(new[] { "BM", "Benchmark", "CB", "Catch basin", "MH", "Manhole" },
                 added.Select(e => e is BlockReference b ? b.Name : ((DBText)e).TextString));
             for (int row = 0; row < 3; row++)
@@ -374,7 +349,7 @@ namespace VelveLor.Tests
 
             RunEditLegend(form =>
             {
-                OnFileDialog(csv);
+                Cad.OnFileDialog(csv);
                 Cad.Click(form, "BtnNewFile");
                 Cad.Click(form, "BtnNew");
                 EditValue(form, 0, "CONTROL");
@@ -387,7 +362,7 @@ namespace VelveLor.Tests
 
             RunEditLegend(form =>
             {
-                OnFileDialog(csv);
+                Cad.OnFileDialog(csv);
                 Cad.Click(form, "BtnChange");
                 Cad.Click(form, "BtnNext");
                 EditValue(form, 0, "UTIL");
@@ -412,7 +387,7 @@ namespace VelveLor.Tests
 
             RunEditLegend(form =>
             {
-                OnFileDialog(csv);
+                Cad.OnFileDialog(csv);
                 Cad.Click(form, "BtnChange");
                 Cad.Click(form, "BtnDelete");
                 shown = Cad.Find<ListView>(form, "LstLegend").Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
@@ -422,7 +397,7 @@ namespace VelveLor.Tests
 
             RunEditLegend(form =>
             {
-                OnFileDialog(csv);
+                Cad.OnFileDialog(csv);
                 Cad.Click(form, "BtnChange");
                 Cad.Click(form, "BtnDelete");
             });
