@@ -157,18 +157,18 @@ namespace VelveLor
 
                 //Set title header
                 acTable.Cells[0, 0].TextString = TxtTableTitle.Text;
-                // Text heights are 0.1 times the chosen scale, so a scale with 50 drawing units
-                // gives text 5 units high.
-                acTable.Cells[0, 0].TextHeight = 0.1 * annoScale;
+                // Text heights are 0.1 here and grow with the table by the chosen scale, so a scale
+                // with 50 drawing units gives text 5 units high.
+                acTable.Cells[0, 0].TextHeight = 0.1;
 
                 //Set column headers
                 acTable.Cells[1, 0].TextString = TxtSymbolHeader.Text;
                 acTable.Cells[1, 0].Alignment = CellAlignment.MiddleCenter;
-                acTable.Cells[1, 0].TextHeight = 0.1 * annoScale;
+                acTable.Cells[1, 0].TextHeight = 0.1;
 
                 acTable.Cells[1, 1].TextString = TxtDescriptionHeader.Text;
                 acTable.Cells[1, 1].Alignment = CellAlignment.MiddleCenter;
-                acTable.Cells[1, 1].TextHeight = 0.1 * annoScale;
+                acTable.Cells[1, 1].TextHeight = 0.1;
 
                 //Iterate through point styles		
                 List<PointStyle> pointStyles = new List<PointStyle>();
@@ -210,7 +210,7 @@ namespace VelveLor
 
                                 //set the description of the point style and fix the text height
                                 acTable.Cells[i, 1].TextString = ptStyle.Description;
-                                acTable.Cells[i, 1].TextHeight = 0.1 * annoScale;
+                                acTable.Cells[i, 1].TextHeight = 0.1;
                                 acTable.Cells[i, 1].Alignment = CellAlignment.MiddleLeft;
 
                                 i++;
@@ -241,7 +241,7 @@ namespace VelveLor
                         acTable.Cells[i, 0].BlockTableRecordId = blockTable[blockName];
                         acTable.Cells[i, 0].Alignment = CellAlignment.MiddleCenter;
                         acTable.Cells[i, 1].TextString = blockName;
-                        acTable.Cells[i, 1].TextHeight = 0.1 * annoScale;
+                        acTable.Cells[i, 1].TextHeight = 0.1;
                         acTable.Cells[i, 1].Alignment = CellAlignment.MiddleLeft;
                         i++;
                     }
