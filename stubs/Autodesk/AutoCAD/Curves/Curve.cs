@@ -211,6 +211,31 @@ namespace Autodesk.AutoCAD.DatabaseServices
             throw new NotSupportedException(GetType().Name + " cannot be split.");
         }
 
+        /// <summary>
+        /// SplitAt for a curve whose parameter runs over its n vertices: the pieces between the split parameters,
+        /// each made by sub(from, to) (to may pass the end of a closed curve and wrap).
+        /// </summary>
+        internal static DBObjectCollection SplitByVertexParams(int n, bool closed, double[] parameters, Func<double, double, DBObject> sub)
+        {
+            var res = new DBObjectCollection();
+            if (n < 2) { res.Add(sub(0, 0)); return res; }
+            if (!closed)
+            {
+                double prev = 0;
+                foreach (double p in parameters) { res.Add(sub(prev, p)); prev = p; }
+                res.Add(sub(prev, n - 1));
+                return res;
+            }
+            if (parameters.Length == 0) { res.Add(sub(0, n)); return res; }
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                double a = parameters[i];
+                double b = i + 1 < parameters.Length ? parameters[i + 1] : parameters[0] + n;
+                res.Add(sub(a, b));
+            }
+            return res;
+        }
+
         /// <summary>Parallel copies at the given distance: positive to the right of the direction of travel
         /// (outside for a counter-clockwise loop; a larger radius for arcs and circles).</summary>
         public virtual DBObjectCollection GetOffsetCurves(double offsetDist)

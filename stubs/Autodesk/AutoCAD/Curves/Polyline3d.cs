@@ -153,26 +153,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         }
 
         internal override DBObjectCollection SplitAt(double[] parameters)
-        {
-            var res = new DBObjectCollection();
-            int n = LiveVertices().Count;
-            if (n < 2) { res.Add(Sub(0, 0)); return res; }
-            if (!closed)
-            {
-                double prev = 0;
-                foreach (double p in parameters) { res.Add(Sub(prev, p)); prev = p; }
-                res.Add(Sub(prev, n - 1));
-                return res;
-            }
-            if (parameters.Length == 0) { res.Add(Sub(0, n)); return res; }
-            for (int i = 0; i < parameters.Length; i++)
-            {
-                double a = parameters[i];
-                double b = i + 1 < parameters.Length ? parameters[i + 1] : parameters[0] + n;
-                res.Add(Sub(a, b));
-            }
-            return res;
-        }
+            => SplitByVertexParams(LiveVertices().Count, closed, parameters, Sub);
 
         /// <summary>The open 3D polyline from parameter a to b (b may pass the end of a closed polyline and wrap), with new vertices.</summary>
         private Polyline3d Sub(double a, double b)
