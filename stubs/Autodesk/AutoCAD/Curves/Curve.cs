@@ -17,6 +17,9 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return s;
         }
 
+        /// <summary>The length of the curve's pieces; 0 when it has none.</summary>
+        internal double SegsLength => GeomSegs()?.Sum(x => x.Length) ?? 0;
+
         public virtual Point3d StartPoint
         {
             get => Segs()[0].A;

@@ -67,16 +67,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         private int SegmentCount => v.Length < 2 ? (v.Length == 1 ? 1 : 0) : (closed ? v.Length : v.Length - 1);
 
-        public double Length
-        {
-            get
-            {
-                double l = 0;
-                var s = GeomSegs();
-                if (s != null) foreach (var x in s) l += x.Length;
-                return l;
-            }
-        }
+        public double Length => SegsLength;
 
         internal override bool GeomClosed => closed;
 

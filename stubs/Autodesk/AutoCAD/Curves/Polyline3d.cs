@@ -88,16 +88,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
             return ids.GetEnumerator();
         }
 
-        public double Length
-        {
-            get
-            {
-                double l = 0;
-                var s = GeomSegs();
-                if (s != null) foreach (var x in s) l += x.Length;
-                return l;
-            }
-        }
+        public double Length => SegsLength;
 
         internal override bool GeomClosed => closed;
 
