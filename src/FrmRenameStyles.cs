@@ -55,7 +55,7 @@ namespace VelveLor
                         {
                             object dbObj = trans.GetObject(id, OpenMode.ForRead);
                             // The opened object is kept as the tag so later renaming can reach it.
-                            AddTreeNode(subNode.Nodes, dbObj.ToString(), dbObj);
+                            AddTreeNode(subNode.Nodes, ((Autodesk.Civil.DatabaseServices.Styles.StyleBase)dbObj).Name, dbObj);
                         }
                     }
                 }

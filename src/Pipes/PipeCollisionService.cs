@@ -274,26 +274,25 @@ namespace VelveLor.Pipes
             // Check if lines are parallel
             if (denom < 1e-8)
             {
-                // For near-parallel segments any s gives the same line distance, so s is pinned to
-                // Pipe1's start and t is solved against that. The denominator is chosen by
-                // comparing b with c.
+                // For near-parallel segments any s gives the same line distance, so s starts at
+                // Pipe1's start and t is solved against that below.
                 s = 0.0;
-                t = (b > c ? d / b : e / c);
             }
             else
             {
-                // This is the general case: the solution for the closest points of the infinite
-                // lines, before clamping.
+                // This is the general case: s of the closest points of the infinite lines.
                 s = (b * e - c * d) / denom;
-                t = (a * e - b * d) / denom;
             }
 
-            // Clamp to segment
+            // Clamp to segment: s is clamped, t is solved for it and clamped, and if t was clamped
+            // s is solved again for that t, so the points are the segments' true closest points.
             s = Math.Max(0, Math.Min(1, s));
-            // s and t are clamped independently, without re-solving one after the other is
-            // clamped. Near segment ends the reported distance can therefore exceed the true
-            // segment-to-segment minimum.
-            t = Math.Max(0, Math.Min(1, t));
+            t = (b * s + e) / c;
+            if (t < 0 || t > 1)
+            {
+                t = Math.Max(0, Math.Min(1, t));
+                s = Math.Max(0, Math.Min(1, (b * t - d) / a));
+            }
 
             // Concise method: Direct calculation of points on each segment
             closestPoint1 = p1 + s * d1;

@@ -54,6 +54,18 @@ namespace VelveLor.Tests
 
         // ------------------------------------------------ N1 ------------------------------------------------
 
+        /// <summary>Answers the interference dialog: all networks, clearance 0.5, Find Collisions.</summary>
+        private static void FindCollisionsOfAllNetworks() => Cad.OnDialog<FrmPipeInterference>(f =>
+        {
+            Cad.Click(f, "btn_selectAll");
+            Cad.Find<TextBox>(f, "txt_ClearanceDistance").Text = "0.5";
+            Cad.Click(f, "btn_execute");
+        });
+
+        /// <summary>The results grid's rows, each as the given cells joined by "/", joined by ";".</summary>
+        private static string ResultRows(Form f, params int[] cells) => string.Join(";", Field<DataGridView>(f, "dgv_results").Rows
+            .Cast<DataGridViewRow>().Select(r => string.Join("/", cells.Select(c => r.Cells[c].Value))));
+
         [Fact]
         public void N1_PipeInterferenceFindsClashesDrawsMarkersTableAndCsv()
         {
@@ -65,16 +77,10 @@ namespace VelveLor.Tests
                                     ("W2", "450 mm Concrete Pipe", new Point3d(15, -10, 10.1), new Point3d(15, 10, 10.1)));
             string csv = TempFile("csv");
             string grid = null;
-            Cad.OnDialog<FrmPipeInterference>(f =>
-            {
-                Cad.Click(f, "btn_selectAll");
-                Cad.Find<TextBox>(f, "txt_ClearanceDistance").Text = "0.5";
-                Cad.Click(f, "btn_execute");
-            });
+            FindCollisionsOfAllNetworks();
             Cad.OnDialog<FrmPipeInterferenceResults>(f =>
             {
-                grid = string.Join(";", Field<DataGridView>(f, "dgv_results").Rows.Cast<DataGridViewRow>()
-                    .Select(r => r.Cells[2].Value + "/" + r.Cells[5].Value + "/" + r.Cells[9].Value));
+                grid = ResultRows(f, 2, 5, 9);
                 ClickField(f, "btn_createTable");
                 ClickField(f, "btn_drawMarkers");
                 Cad.OnFileDialog(csv);
@@ -103,6 +109,28 @@ namespace VelveLor.Tests
             Assert.Equal("1,Storm,S1,10.00,Sewer,W2,10.10,0.100,0.850,Critical", lines[1]);
             Assert.Equal("2,Storm,S1,10.00,Sewer,W1,10.60,0.600,0.350,High", lines[2]);
             File.Delete(csv);
+        }
+
+        [Fact]
+        public void N1_ParallelPipesAndNearestPointsAtAPipeEndAreFound()
+        {
+            Database db = Cad.NewDrawing().Database;
+            // S1 and WA run side by side 0.6 apart; S2 and WB come nearest (about 0.352) by S2's end.
+            AddNetwork(db, "Storm", ("S1", "300 mm Concrete Pipe", new Point3d(0, 0, 10), new Point3d(20, 0, 10)),
+                                    ("S2", "300 mm Concrete Pipe", new Point3d(19, 4, 10), new Point3d(10, 16, 10)));
+            AddNetwork(db, "Water", ("WA", "300 mm Concrete Pipe", new Point3d(5, 0.6, 10), new Point3d(15, 0.6, 10)),
+                                    ("WB", "300 mm Concrete Pipe", new Point3d(8, 19, 10), new Point3d(11, 14, 10.5)));
+            string grid = null;
+            FindCollisionsOfAllNetworks();
+            Cad.OnDialog<FrmPipeInterferenceResults>(f =>
+            {
+                grid = ResultRows(f, 2, 5, 7, 8, 9);
+                ClickField(f, "btn_close");
+            });
+            string output = Cad.Run(Commands.GARDERA_PipeInterference, "");
+
+            Assert.Contains("Detected 2 interference(s)", output);
+            Assert.Equal("S2/WB/0.352/0.508/Critical;S1/WA/0.600/0.260/High", grid);
         }
 
         // ------------------------------------------------ N2 ------------------------------------------------
