@@ -3,6 +3,7 @@ using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
@@ -84,7 +85,9 @@ namespace VelveLor
                 TxtElevationChange.BackColor = System.Drawing.Color.LightGreen;
                 BtnProcessText.Enabled = true;
                 //Patron para extraer numeros de un string
-                Regex rx = new Regex(@"\d+\.?\d*");
+                // A minus sign is part of the number unless it follows a letter or digit, as in
+                // "C-12".
+                Regex rx = new Regex(@"(?:(?<!\w)-)?\d+\.?\d*");
                 //Se recorren los textos encontrados
                 foreach (DataGridViewRow item in DgvText.Rows)
                 {
@@ -102,27 +105,28 @@ namespace VelveLor
                         if (!numeroEncontrado.Contains("."))
                         {
                             decimales = 0;
-                            // The match holds only digits here, so int.Parse accepts it unless it
-                            // is longer than int allows.
-                            numeroConvertido = int.Parse(numeroEncontrado);
+                            // The match holds only digits here, read as a double so that a long
+                            // digit run still parses.
+                            numeroConvertido = double.Parse(numeroEncontrado, CultureInfo.InvariantCulture);
                             //Redondea
                             numeroConvertido = Math.Round(numeroConvertido + Diferencia, decimales);
                             //Añade decimales segun redondeo 
-                            newText = string.Format("{0:N" + decimales.ToString() + "}", numeroConvertido);
+                            newText = string.Format(CultureInfo.InvariantCulture, "{0:F" + decimales.ToString() + "}", numeroConvertido);
                         }
                         else
                         {
                             // Keeps the label's own precision. "105.250" has 3 decimals, and with
                             // +0.5 it becomes 105.750, formatted as "105.750".
                             decimales = numeroEncontrado.Split('.')[1].Length;
-                            numeroConvertido = double.Parse(numeroEncontrado);
+                            // The label's number has a decimal point whatever the culture, and it
+                            // is written back the same way, with no group separator: 1234.5 stays
+                            // "1234.5".
+                            numeroConvertido = double.Parse(numeroEncontrado, CultureInfo.InvariantCulture);
                             numeroConvertido = Math.Round(numeroConvertido + Diferencia, decimales);
-                            // The N format inserts the culture's group separator. For example,
-                            // 1234.5 with one decimal becomes "1,234.5" in en-US.
-                            newText = string.Format("{0:N" + decimales.ToString() + "}", numeroConvertido);
+                            newText = string.Format(CultureInfo.InvariantCulture, "{0:F" + decimales.ToString() + "}", numeroConvertido);
                         }
-                        //Se modifica el texto de la celda
-                        originalText = originalText.Replace(numeroEncontrado, newText);
+                        //Se modifica el texto de la celda (only the matched number, not its other occurrences)
+                        originalText = rx.Replace(originalText, newText, 1);
                         item.Cells[1].Value = originalText;
                     }
                     else
@@ -191,8 +195,8 @@ namespace VelveLor
                                 case "AcDbMText":
                                     MText MTextEntity = (MText)tr.GetObject(id, OpenMode.ForWrite);
                                     // Text returns the MText contents without formatting codes.
-                                    // The write-back sets Contents from this plain text, so any
-                                    // formatting codes are dropped.
+                                    // The write-back replaces this plain text inside Contents, so
+                                    // the formatting codes around it stay.
                                     originalText = MTextEntity.Text;
                                     DgvText.Rows.Add(new object[] { originalText, "", MTextEntity.Location.X.ToString(), MTextEntity.Location.Y.ToString(), MTextEntity.Location.Z.ToString() });
                                     break;
@@ -285,12 +289,20 @@ namespace VelveLor
                         case "AcDbText":
                             DBText dBTextEntity = (DBText)tr.GetObject(ids[i], OpenMode.ForWrite);
                             // Relies on row i matching ids[i]. The grid does not allow users to
-                            // add, delete or sort rows, so that match still holds here.
+                            // add, delete or sort rows (its columns are not sortable), so that
+                            // match still holds here.
                             dBTextEntity.TextString = DgvText.Rows[i].Cells[1].Value.ToString();
                             break;
                         case "AcDbMText":
                             MText MTextEntity = (MText)tr.GetObject(ids[i], OpenMode.ForWrite);
-                            MTextEntity.Contents = DgvText.Rows[i].Cells[1].Value.ToString();
+                            // The grid holds the text without formatting codes. Its last place in
+                            // the contents (codes come before the text they format) is replaced,
+                            // so the codes stay; a text split by codes is written plain, and only
+                            // when it changed.
+                            string sPlain = DgvText.Rows[i].Cells[0].Value.ToString(), sNew = DgvText.Rows[i].Cells[1].Value.ToString();
+                            int iAt = MTextEntity.Contents.LastIndexOf(sPlain, StringComparison.Ordinal);
+                            if (iAt >= 0) MTextEntity.Contents = MTextEntity.Contents.Remove(iAt, sPlain.Length).Insert(iAt, sNew);
+                            else if (sNew != sPlain) MTextEntity.Contents = sNew;
                             break;
                         default:
                             break;
@@ -436,6 +448,7 @@ namespace VelveLor
             ColOriginal.HeaderText = "Original Text";
             ColOriginal.Name = "ColOriginal";
             ColOriginal.ReadOnly = true;
+            ColOriginal.SortMode = DataGridViewColumnSortMode.NotSortable;
             ColOriginal.Width = 150;
             // 
             // ColNew
@@ -443,6 +456,7 @@ namespace VelveLor
             ColNew.HeaderText = "Processed Text";
             ColNew.Name = "ColNew";
             ColNew.ReadOnly = true;
+            ColNew.SortMode = DataGridViewColumnSortMode.NotSortable;
             ColNew.Width = 150;
             // 
             // ColX
@@ -450,6 +464,7 @@ namespace VelveLor
             ColX.HeaderText = "X";
             ColX.Name = "ColX";
             ColX.ReadOnly = true;
+            ColX.SortMode = DataGridViewColumnSortMode.NotSortable;
             ColX.Width = 75;
             // 
             // ColY
@@ -457,6 +472,7 @@ namespace VelveLor
             ColY.HeaderText = "Y";
             ColY.Name = "ColY";
             ColY.ReadOnly = true;
+            ColY.SortMode = DataGridViewColumnSortMode.NotSortable;
             ColY.Width = 75;
             // 
             // ColZ
@@ -465,6 +481,7 @@ namespace VelveLor
             ColZ.HeaderText = "Z";
             ColZ.Name = "ColZ";
             ColZ.ReadOnly = true;
+            ColZ.SortMode = DataGridViewColumnSortMode.NotSortable;
             // 
             // toolStrip1
             // 

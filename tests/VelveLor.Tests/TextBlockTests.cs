@@ -176,27 +176,39 @@ namespace VelveLor.Tests
         public void T4_EditTextElevationPreviewsAndWritesShiftedNumbers()
         {
             Database db = Cad.NewDrawing().Database;
-            DBText t1 = Text("EL 105.250", 1, 2), t2 = Text("98", 3, 4), t3 = Text("BM", 5, 6);
-            var m = new MText { Contents = "12.5 m", Location = new Point3d(7, 8, 0) };
-            Add(db, t1); Add(db, t2); Add(db, t3); Add(db, m);
+            DBText t1 = Text("EL 105.250", 1, 2), t2 = Text("98", 3, 4), t3 = Text("BM", 5, 6), t4 = Text("1234.5", 1, 1),
+                t5 = Text("-5.5", 2, 1), t6 = Text("5 TO 105", 3, 1), t7 = Text("PT 12345678901", 4, 1);
+            var m = new MText { Contents = "{\\fArial|b1;12.5 m}", Location = new Point3d(7, 8, 0) };
+            var m2 = new MText { Contents = "{\\C1;BM}", Location = new Point3d(9, 8, 0) };
+            foreach (Entity e in new Entity[] { t1, t2, t3, m, t4, t5, t6, t7, m2 }) Add(db, e);
             string[] preview = null;
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
 
-            Cad.Run(() =>
+            try
             {
-                Commands.GARDERA_EditTextElev();
-                FrmEditTextElevation form = Application.OpenForms.OfType<FrmEditTextElevation>().Single();
-                Item<ToolStripButton>(form, "BtnFindText").PerformClick();
-                Item<ToolStripTextBox>(form, "TxtElevationChange").Text = "2";
-                preview = Cad.Find<DataGridView>(form, "DgvText").Rows.Cast<DataGridViewRow>()
-                    .Select(r => r.Cells[0].Value + ">" + r.Cells[1].Value).ToArray();
-                Item<ToolStripButton>(form, "BtnProcessText").PerformClick();
-                form.Close();
-            });
+                Cad.Run(() =>
+                {
+                    Commands.GARDERA_EditTextElev();
+                    FrmEditTextElevation form = Application.OpenForms.OfType<FrmEditTextElevation>().Single();
+                    Item<ToolStripButton>(form, "BtnFindText").PerformClick();
+                    var grid = Cad.Find<DataGridView>(form, "DgvText");
+                    typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid,
+                        new object[] { new DataGridViewCellMouseEventArgs(0, -1, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+                    Item<ToolStripTextBox>(form, "TxtElevationChange").Text = "2";
+                    preview = grid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + ">" + r.Cells[1].Value).ToArray();
+                    Item<ToolStripButton>(form, "BtnProcessText").PerformClick();
+                    form.Close();
+                });
+            }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
 
-            Assert.Equal(new[] { "EL 105.250>EL 107.250", "98>100", "BM>BM", "12.5 m>14.5 m" }, preview);
-            Assert.Equal("EL 107.250", t1.TextString);
-            Assert.Equal("100", t2.TextString);
-            Assert.Equal("14.5 m", m.Contents);
+            Assert.Equal(new[] { "EL 105.250>EL 107.250", "98>100", "BM>BM", "12.5 m>14.5 m", "1234.5>1236.5", "-5.5>-3.5",
+                "5 TO 105>7 TO 105", "PT 12345678901>PT 12345678903", "BM>BM" }, preview);
+            Assert.Equal(new[] { "EL 107.250", "100", "1236.5", "-3.5", "7 TO 105", "PT 12345678903" },
+                new[] { t1, t2, t4, t5, t6, t7 }.Select(t => t.TextString));
+            Assert.Equal("{\\fArial|b1;14.5 m}", m.Contents);
+            Assert.Equal("{\\C1;BM}", m2.Contents);
         }
 
         [Fact]
