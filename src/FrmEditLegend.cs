@@ -52,17 +52,17 @@ namespace VelveLor
         }
         private void BtnChange_Click(object sender, EventArgs e)
         {
-            // The table is replaced before the dialog opens, so cancelling the dialog still leaves
-            // an empty table with no columns.
-            dtLegend = new DataTable();                        // Info is read from the csv file to a datatable
-            LstLegend.Items.Clear();
-            TxtEdit.Clear();
-
             OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Filter = "Legend File(*.csv)|*.csv";
 
             if (openFileDialog.ShowDialog() == DialogResult.OK)       // Get the file directory
             {
+                // The table is replaced only once a file is chosen, so cancelling the dialog keeps
+                // the one being edited.
+                dtLegend = new DataTable();                        // Info is read from the csv file to a datatable
+                LstLegend.Items.Clear();
+                TxtEdit.Clear();
+
                 TxtDBFfile.Text = openFileDialog.FileName;           // Show database file name in the form
 
                 // Create columns in the datatable
@@ -82,11 +82,12 @@ namespace VelveLor
                 while (!srPol.EndOfStream)
                 {
                     string sRegLn = srPol.ReadLine();
-                    // Each line must hold at least three comma-separated fields. Only the first
-                    // three are kept and any further fields are dropped. Fields are not unquoted,
-                    // so a value containing a comma moves the rest of the line into the next
-                    // columns.
+                    // A line with fewer than three comma-separated fields (a blank one too) is
+                    // skipped. Only the first three are kept and any further fields are dropped.
+                    // Fields are not unquoted, so a value containing a comma moves the rest of the
+                    // line into the next columns.
                     string[] sFileInfo = sRegLn.Split(',');
+                    if (sFileInfo.Length < 3) continue;
 
                     // adding row
                     DataRow dr = dtLegend.NewRow();
@@ -312,7 +313,12 @@ namespace VelveLor
         {
             if (e.KeyCode == Keys.Enter)
             {
-                if (LstLegend.SelectedItems.Count == 1)
+                // The file separates its fields with bare commas, so a value may not hold one.
+                if (TxtEdit.Text.Contains(","))
+                {
+                    MessageBox.Show("A value cannot contain a comma.");
+                }
+                else if (LstLegend.SelectedItems.Count == 1)
                 {
                     // TxtRowNumber is one-based, so row 3 on screen is Rows[2].
                     int iRowNum = Convert.ToInt32(TxtRowNumber.Text);        // Current row value

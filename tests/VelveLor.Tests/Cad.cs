@@ -105,7 +105,7 @@ namespace VelveLor.Tests
 
         /// <summary>
         /// When the next open or save file dialog opens, types the path and presses its Open/Save button, as a
-        /// person would (Mono's dialog keeps its parts in private fields of FileDialog).
+        /// person would (Mono's dialog keeps its parts in private fields of FileDialog); a null path presses Cancel.
         /// </summary>
         public static void OnFileDialog(string path)
         {
@@ -117,6 +117,7 @@ namespace VelveLor.Tests
                 Application.Idle -= handler;
                 var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
                 var dialog = (FileDialog)form.GetType().GetField("owner", flags).GetValue(form);
+                if (path == null) { ((Button)typeof(FileDialog).GetField("cancelButton", flags).GetValue(dialog)).PerformClick(); return; }
                 ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", flags).GetValue(dialog)).Text = path;
                 ((Button)typeof(FileDialog).GetField("openSaveButton", flags).GetValue(dialog)).PerformClick();
             };

@@ -382,9 +382,13 @@ namespace VelveLor.Tests
                 EditValue(form, 1, "MH2");
                 Cad.Click(form, "BtnNew");
                 EditValue(form, 0, "PLANT");
+                EditValue(form, 2, "Tree, small");
+                Cad.OnFileDialog(null);
+                Cad.Click(form, "BtnChange");
                 Cad.Click(form, "BtnFirst");
                 Assert.Equal("BM", Cad.Find<ListView>(form, "LstLegend").Items[1].SubItems[1].Text);
                 Assert.Equal("4", Cad.Find<Label>(form, "LblRows").Text);
+                Assert.Equal(new[] { "A value cannot contain a comma." }, Cad.Messages);
             });
             Assert.Equal(new[] { "CATEGORY,NAME,DESCRIPTION", "CONTROL,BM,Benchmark", "UTIL,MH,", "UTIL,MH2,", "PLANT,," },
                 File.ReadAllLines(csv));
