@@ -116,6 +116,12 @@ namespace VelveLor
                 MessageBox.Show("Please select at least one Point Style.");
                 return;
             }
+            double dInsertionX, dInsertionY;
+            if (!double.TryParse(TxtInsertionX.Text, out dInsertionX) || !double.TryParse(TxtInsertionY.Text, out dInsertionY))
+            {
+                MessageBox.Show("Please enter the insertion point.");
+                return;
+            }
 
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
@@ -250,9 +256,14 @@ namespace VelveLor
                         ed.WriteMessage("\n" + ex.Message);
                     }
                 }
+                // Rows sized above for rows that failed would stay blank at the end, so they are removed.
+                if (i < acTable.Rows.Count)
+                {
+                    acTable.DeleteRows(i, acTable.Rows.Count - i);
+                }
 
                 //Position the table
-                acTable.Position = new Point3d(Convert.ToDouble(TxtInsertionX.Text), Convert.ToDouble(TxtInsertionY.Text), 0);
+                acTable.Position = new Point3d(dInsertionX, dInsertionY, 0);
                 // Scaling is about the insertion point, so the table's corner stays where the user
                 // put it while the table grows by annoScale.
                 acTable.TransformBy(Matrix3d.Scaling(annoScale, acTable.Position));

@@ -67,8 +67,7 @@ namespace VelveLor
         {
             try
             {
-                // An empty or missing path skips drawing but still closes the form and shows the
-                // success message.
+                // An empty or missing path draws nothing and keeps the form open.
                 if (TxtFileName.Text.Length > 0 && new FileInfo(TxtFileName.Text).Exists)
                 {
                     Autodesk.AutoCAD.ApplicationServices.Document doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
@@ -80,11 +79,11 @@ namespace VelveLor
                         BlockTable bt = (BlockTable)trans.GetObject(db.BlockTableId, OpenMode.ForRead);
                         BlockTableRecord btr = (BlockTableRecord)trans.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
 
-                        // This reader is closed only on the normal path; an exception or the
-                        // empty-header return leaves it open.
-                        StreamReader reader = new StreamReader(TxtFileName.Text);
+                        // The reader is disposed with this block, also on an exception or the
+                        // empty-header return.
+                        using StreamReader reader = new StreamReader(TxtFileName.Text);
                         string line = reader.ReadLine();
-                        // Returning here disposes the lock and the uncommitted transaction, so
+                        // Returning here disposes the reader, the lock and the uncommitted transaction, so
                         // nothing is drawn, and no message is shown.
                         if (string.IsNullOrWhiteSpace(line)) return;
 
@@ -113,6 +112,11 @@ namespace VelveLor
                         // single bad row draws nothing.
                         trans.Commit();
                     }
+                }
+                else
+                {
+                    MessageBox.Show("Choose an existing file to import", "draw circles", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
                 }
                 this.Close();
                 MessageBox.Show("The circles has been drawing successfully", "draw circles", MessageBoxButtons.OK, MessageBoxIcon.Information);

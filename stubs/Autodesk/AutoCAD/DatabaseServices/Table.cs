@@ -106,6 +106,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
             }
         }
 
+        /// <summary>Removes <paramref name="rows"/> rows from row <paramref name="row"/> on.</summary>
+        public void DeleteRows(int row, int rows)
+        {
+            if (row < 0 || rows < 1 || row + rows > rowHeights.Count) throw new ArgumentOutOfRangeException(nameof(row), "eInvalidIndex");
+            AssertWriteEnabled();
+            rowHeights.RemoveRange(row, rows);
+            cells.RemoveRange(row, rows);
+        }
+
         /// <summary>Whether a block in the cell is scaled to fit it.</summary>
         public void SetAutoScale(int row, int column, bool autoFit)
         {
