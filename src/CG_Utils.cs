@@ -340,16 +340,16 @@ namespace VelveLor
                         if (i == 0) { ptStart = theLine.StartPoint; }
                         if (i == ents.Count - 1) { ptEnd = theLine.EndPoint; }
 
-                        // Latitude = L·cos θ and departure = L·sin θ, with θ measured from the X
-                        // axis. For L = 100 at θ = 30°, that gives 86.6025 and 50.0000.
-                        dTotalLat += System.Convert.ToDouble((System.Math.Cos(theLine.Angle) * theLine.Length));
-                        dTotalDep += System.Convert.ToDouble((System.Math.Sin(theLine.Angle) * theLine.Length));
+                        // Latitude = L·sin θ (north) and departure = L·cos θ (east), with θ measured
+                        // from the X axis. For L = 100 at θ = 30°, that gives 50.0000 and 86.6025.
+                        dTotalLat += System.Convert.ToDouble((System.Math.Sin(theLine.Angle) * theLine.Length));
+                        dTotalDep += System.Convert.ToDouble((System.Math.Cos(theLine.Angle) * theLine.Length));
                         dPerimeter += theLine.Length;
 
                         acEd.WriteMessage("\n" +
-                            (System.Math.Cos(theLine.Angle) * theLine.Length).ToString("N4") +
+                            (System.Math.Sin(theLine.Angle) * theLine.Length).ToString("N4") +
                             "  " +
-                            (System.Math.Sin(theLine.Angle) * theLine.Length).ToString("N4"));
+                            (System.Math.Cos(theLine.Angle) * theLine.Length).ToString("N4"));
                     }
                 }
 

@@ -83,38 +83,53 @@ namespace VelveLor
             double MINUS = 0;
             string DESC = "";
             string PREV = "";
-            while (!(TRV.EndOfStream))
+            string LINE = "";
+            try
             {
-                string LINE = TRV.ReadLine();
-                if (LINE.StartsWith("BM"))
+                while (!(TRV.EndOfStream))
                 {
-                    if (PREV == "FS") CSV.WriteLine(",," + MINUS.ToString() + "," + BACK.ToString() + "," + DESC);
-                    string[] FIELDS = LINE.Split(delimiter);
-                    DESC = FIELDS[1].Substring(2);
-                    BACK = Convert.ToDouble(FIELDS[2].Substring(2));
-                    PREV = "BM";
+                    LINE = TRV.ReadLine();
+                    if (LINE.StartsWith("BM"))
+                    {
+                        if (PREV == "FS") CSV.WriteLine(",," + MINUS.ToString() + "," + BACK.ToString() + "," + DESC);
+                        string[] FIELDS = LINE.Split(delimiter);
+                        DESC = FIELDS[1].Substring(2);
+                        BACK = Convert.ToDouble(FIELDS[2].Substring(2));
+                        PREV = "BM";
+                    }
+                    else if (LINE.StartsWith("BS"))
+                    {
+                        PREV = "BS";
+                        string[] FIELDS = LINE.Split(delimiter);
+                        DESC = FIELDS[1].Substring(2);
+                        FORE = Convert.ToDouble(FIELDS[2].Substring(2));
+                        ELEV = BACK + FORE;
+                        CSV.WriteLine(FORE.ToString() + "," + ELEV.ToString() + "," + MINUS.ToString() + "," + BACK.ToString() + "," + DESC);
+                    }
+                    else if (LINE.StartsWith("FS"))
+                    {
+                        PREV = "FS";
+                        string[] FIELDS = LINE.Split(delimiter);
+                        DESC = FIELDS[1].Substring(2);
+                        MINUS = Convert.ToDouble(FIELDS[2].Substring(2));
+                        BACK = ELEV - MINUS;
+                        ELEV = BACK + FORE;
+                    }
                 }
-                else if (LINE.StartsWith("BS"))
-                {
-                    PREV = "BS";
-                    string[] FIELDS = LINE.Split(delimiter);
-                    DESC = FIELDS[1].Substring(2);
-                    FORE = Convert.ToDouble(FIELDS[2].Substring(2));
-                    ELEV = BACK + FORE;
-                    CSV.WriteLine(FORE.ToString() + "," + ELEV.ToString() + "," + MINUS.ToString() + "," + BACK.ToString() + "," + DESC);
-                }
-                else if (LINE.StartsWith("FS"))
-                {
-                    PREV = "FS";
-                    string[] FIELDS = LINE.Split(delimiter);
-                    DESC = FIELDS[1].Substring(2);
-                    MINUS = Convert.ToDouble(FIELDS[2].Substring(2));
-                    BACK = ELEV - MINUS;
-                    ELEV = BACK + FORE;
-                }
+                // A run that ends on a foresight has its closing point written here, as a
+                // following benchmark would write it.
+                if (PREV == "FS") CSV.WriteLine(",," + MINUS.ToString() + "," + BACK.ToString() + "," + DESC);
             }
-            TRV.Close();
-            CSV.Close();
+            catch (Exception ex) when (ex is IndexOutOfRangeException || ex is ArgumentOutOfRangeException || ex is FormatException)
+            {
+                MessageBox.Show("The level run file has a bad record: " + LINE);
+                return;
+            }
+            finally
+            {
+                TRV.Close();
+                CSV.Close();
+            }
             Close();
 
         }

@@ -162,10 +162,11 @@ namespace VelveLor
                
                 pLine = (Polyline)trans.GetObject(oID, OpenMode.ForRead);
 
-                // If either text box fails to parse, pline_offset stays null and plantDiameter
-                // stays 0, and the offset calls below then fail. A spacing of 0 would also make
-                // the grid size divide by zero.
-                if (double.TryParse(TxtBufferDistance.Text, out bufferDistance) && double.TryParse(TxtPlantDiameter.Text, out plantDiameter))
+                // The typed row angle is read here too, whether or not Enter was pressed in its
+                // box. If a box fails to parse, nothing is drawn and the form stays open. A
+                // spacing of 0 would also make the grid size divide by zero.
+                if (double.TryParse(TxtBufferDistance.Text, out bufferDistance) && double.TryParse(TxtPlantDiameter.Text, out plantDiameter)
+                    && double.TryParse(TxtAngle.Text, out dAngle))
                 {
                     // 1. create outer buffer
                     if (bufferDistance != 0)
@@ -182,6 +183,11 @@ namespace VelveLor
                     }
                     else
                         pline_offset = (Polyline)trans.GetObject(oID, OpenMode.ForRead);
+                }
+                else
+                {
+                    MessageBox.Show("Please enter a valid Spacing, Buffer Distance and Row Angle.");
+                    return;
                 }
 
                 Polyline pOffsetInner = null;
@@ -547,16 +553,19 @@ namespace VelveLor
             Document doc = Application.DocumentManager.MdiActiveDocument;
             Editor ed = doc.Editor;
 
-            PromptEntityOptions peo = new PromptEntityOptions("\nSelect Polyline to be planted");
-            peo.SetRejectMessage("\nObject must be a LWPOLYLINE.");
-            peo.AddAllowedClass(typeof(Polyline), true);
-            PromptEntityResult per = ed.GetEntity(peo);
-
-            if (per.Status == PromptStatus.OK)
+            using (EditorExtension.StartUserInteraction(ed, this))
             {
-                oID = per.ObjectId;
+                PromptEntityOptions peo = new PromptEntityOptions("\nSelect Polyline to be planted");
+                peo.SetRejectMessage("\nObject must be a LWPOLYLINE.");
+                peo.AddAllowedClass(typeof(Polyline), true);
+                PromptEntityResult per = ed.GetEntity(peo);
+
+                if (per.Status == PromptStatus.OK)
+                {
+                    oID = per.ObjectId;
                 
-                PreviewBorder();
+                    PreviewBorder();
+                }
             }
         }
 

@@ -31,10 +31,12 @@ namespace VelveLor
         private void ListRootEntities()
         {
             Database db = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Database;
-            _trans = db.TransactionManager.StartTransaction();
-            CivilDocument civilDoc = CivilApplication.ActiveDocument;
-            ListStyles(_trans, civilDoc);
-            _trans.Commit();
+            using (_trans = db.TransactionManager.StartTransaction())
+            {
+                CivilDocument civilDoc = CivilApplication.ActiveDocument;
+                ListStyles(_trans, civilDoc);
+                _trans.Commit();
+            }
         }
         private void ListStyles(Transaction trans, CivilDocument civilDoc)
         {
