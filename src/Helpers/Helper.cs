@@ -515,9 +515,9 @@ namespace VelveLor.Helpers
                 if (stream == null)
                     throw new System.Exception($"Resource '{resourceName}' not found.");
 
-                // The BMP decoder only accepts BMP data. The returned frame is read while the
-                // stream is still open.
-                var decoder = new BmpBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+                // The BMP decoder only accepts BMP data. OnLoad decodes the frame while the
+                // stream is still open, so it stays usable after the stream is disposed.
+                var decoder = new BmpBitmapDecoder(stream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
                 return decoder.Frames[0];
             }
         }

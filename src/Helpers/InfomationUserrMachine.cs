@@ -80,13 +80,15 @@ namespace VelveLor.Helpers
             int strLen;
             // strLen is in bytes including the terminator, so a value of 1 or less means the user
             // name is empty.
-            if (WTSQuerySessionInformation(IntPtr.Zero, sessionId, WTS_INFO_CLASS.WTSUserName, out buf, out strLen) && strLen > 1)
+            if (WTSQuerySessionInformation(IntPtr.Zero, sessionId, WTS_INFO_CLASS.WTSUserName, out buf, out strLen))
             {
                 // This is read as ANSI to match the non-Unicode import, and the buffer is freed
-                // only after copying. When the query fails, nothing was allocated to free.
-                string result = Marshal.PtrToStringAnsi(buf);
+                // only after copying, empty name or not. When the query fails, nothing was
+                // allocated to free.
+                string result = strLen > 1 ? Marshal.PtrToStringAnsi(buf) : null;
                 WTSFreeMemory(buf);
-                return result;
+                if (result != null)
+                    return result;
             }
             return "No Active User Found";
         }
