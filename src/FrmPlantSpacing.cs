@@ -163,10 +163,10 @@ namespace VelveLor
                 pLine = (Polyline)trans.GetObject(oID, OpenMode.ForRead);
 
                 // The typed row angle is read here too, whether or not Enter was pressed in its
-                // box. If a box fails to parse, nothing is drawn and the form stays open. A
-                // spacing of 0 would also make the grid size divide by zero.
+                // box. If a box fails to parse, or the spacing is not above 0 (the offsets and the
+                // grid size need it), nothing is drawn and the form stays open.
                 if (double.TryParse(TxtBufferDistance.Text, out bufferDistance) && double.TryParse(TxtPlantDiameter.Text, out plantDiameter)
-                    && double.TryParse(TxtAngle.Text, out dAngle))
+                    && plantDiameter > 0 && double.TryParse(TxtAngle.Text, out dAngle))
                 {
                     // 1. create outer buffer
                     if (bufferDistance != 0)
