@@ -595,7 +595,7 @@ namespace VelveLor
 
         /// <summary>
         /// Sets each selected structure's rim to the surface elevation at its insertion point after
-        /// clearing the surface adjustment. Every selected object is cast to Structure.
+        /// clearing the surface adjustment. The selection keeps structures only.
         /// </summary>
         [CommandMethod("GARDERA_STRUCTURESTOSURFACE")]
         public static void GARDERA_StructuresToSurface()
@@ -614,7 +614,8 @@ namespace VelveLor
 
             PromptSelectionOptions pSelOpt = new PromptSelectionOptions();
             pSelOpt.MessageForAdding = "\nSelect structures";
-            PromptSelectionResult pSelRes = edAD.GetSelection(pSelOpt);
+            SelectionFilter selFilter = new SelectionFilter(new TypedValue[] { new TypedValue((int)DxfCode.Start, "AECC_STRUCTURE") });
+            PromptSelectionResult pSelRes = edAD.GetSelection(pSelOpt, selFilter);
 
             if (pSelRes.Status == PromptStatus.OK)
             {

@@ -339,7 +339,7 @@ namespace VelveLor
                 }
 
                 // Existing network — require part selection so new pipes can be created
-                if (cmb_PartFamily.Items.Count > 0 && cmb_PartFamily.SelectedItem == null)
+                if (cmb_PartFamily.Items.Count > 0 && (cmb_PartFamily.SelectedItem == null || cmb_PartSize.SelectedItem == null))
                 {
                     MessageBox.Show(
                         "Please select a Part Family and Part Size in the 'Default Part' section.\n" +
@@ -348,8 +348,7 @@ namespace VelveLor
                     return;
                 }
 
-                // Either id falls back to ObjectId.Null when nothing is chosen, for example when a
-                // family is picked but no size.
+                // Both ids fall back to ObjectId.Null when the parts list has no pipe families.
                 partFamilyId = (cmb_PartFamily.SelectedItem as PartFamilyItem)?.Id ?? ObjectId.Null;
                 partSizeId = (cmb_PartSize.SelectedItem as PartSizeItem)?.Id ?? ObjectId.Null;
             }

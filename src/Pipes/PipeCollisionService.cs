@@ -58,7 +58,9 @@ namespace VelveLor.Pipes
                             EndPoint = pipe.EndPoint,
                             Diameter = pipe.InnerDiameterOrWidth,
                             OuterDiameter = pipe.OuterDiameterOrWidth,
-                            Length = pipe.Length3D
+                            Length = pipe.Length3D,
+                            StartElevation = pipe.StartPoint.Z,
+                            EndElevation = pipe.EndPoint.Z
                         };
 
                         // Diameter holds the inner size and OuterDiameter the outer size.

@@ -118,8 +118,8 @@ namespace VelveLor.Tests
             // S1 and WA run side by side 0.6 apart; S2 and WB come nearest (about 0.352) by S2's end.
             AddNetwork(db, "Storm", ("S1", "300 mm Concrete Pipe", new Point3d(0, 0, 10), new Point3d(20, 0, 10)),
                                     ("S2", "300 mm Concrete Pipe", new Point3d(19, 4, 10), new Point3d(10, 16, 10)));
-            AddNetwork(db, "Water", ("WA", "300 mm Concrete Pipe", new Point3d(5, 0.6, 10), new Point3d(15, 0.6, 10)),
-                                    ("WB", "300 mm Concrete Pipe", new Point3d(8, 19, 10), new Point3d(11, 14, 10.5)));
+            ObjectId waterId = AddNetwork(db, "Water", ("WA", "300 mm Concrete Pipe", new Point3d(5, 0.6, 10), new Point3d(15, 0.6, 10)),
+                                                       ("WB", "300 mm Concrete Pipe", new Point3d(8, 19, 10), new Point3d(11, 14, 10.5)));
             string grid = null;
             FindCollisionsOfAllNetworks();
             Cad.OnDialog<FrmPipeInterferenceResults>(f =>
@@ -131,6 +131,14 @@ namespace VelveLor.Tests
 
             Assert.Contains("Detected 2 interference(s)", output);
             Assert.Equal("S2/WB/0.352/0.508/Critical;S1/WA/0.600/0.260/High", grid);
+
+            // One network read alone: its clash table gives each pipe's lower end elevation.
+            var doc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+            List<VelveLor.Pipes.PipeData> water = VelveLor.Pipes.PipeCollisionService.GetAllPipesOfNetwork(CivilApplication.ActiveDocument, db, doc.Editor, waterId);
+            VelveLor.Pipes.PipeCollisionService.DrawInterferenceTable(VelveLor.Pipes.PipeCollisionService.FindPipeCollisions(water, 20, true, doc.Editor), db, doc.Editor, new Point3d(100, 0, 0));
+            List<string> texts = Cad.ModelSpace<DBText>(db).Select(t => t.TextString).ToList();
+            Assert.Contains("Top 10.00", texts);
+            Assert.Contains("Bottom 10.00", texts);
         }
 
         // ------------------------------------------------ N2 ------------------------------------------------
@@ -353,7 +361,8 @@ namespace VelveLor.Tests
                 tr.Commit();
             }
 
-            Cad.Run(Commands.GARDERA_StructuresToSurface, string.Join(" ", ids.Select(i => i.Handle.ToString())));
+            // The selection also takes the surface; only the structures are kept.
+            Cad.Run(Commands.GARDERA_StructuresToSurface, string.Join(" ", ids.Append(surfaceId).Select(i => i.Handle.ToString())));
 
             var structures = Cad.ModelSpace<Structure>(db);
             Assert.Equal(new[] { 103.5, 107.5 }, structures.Select(s => Math.Round(s.RimElevation, 9)));
