@@ -498,13 +498,14 @@ namespace VelveLor
             }
 
             // The range must be digits, with commas or hyphens allowed only between two digits,
-            // for example "10-15,20". IsMatch is not anchored, so a string matches if any part of
-            // it fits this pattern.
-            Regex reIs = new Regex(@"((\d\,(?=\d))|(\d\-(?=\d))|\d)+");
+            // for example "10-15,20". The pattern is anchored, so the whole reply must fit it.
+            Regex reIs = new Regex(@"^((\d\,(?=\d))|(\d\-(?=\d))|\d)+$");
             CivilDocument civDoc = CivilApplication.ActiveDocument;
             Autodesk.AutoCAD.ApplicationServices.Document adDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             Database adCurDb = adDoc.Database;
             Editor edAD = adDoc.Editor;
+            // The points GetPointByNumber reads stay open in this enclosing transaction while they are used.
+            using Transaction trPoints = adCurDb.TransactionManager.StartTransaction();
 
             // Zero and negative numbers are refused because point numbers are handled as unsigned
             // values in the lookup.
@@ -764,14 +765,14 @@ namespace VelveLor
             ObjectId surfId = ObjectId.Null;
 
             PromptEntityOptions pEntOpt1 = new PromptEntityOptions("\nSelect Surface");
-            pEntOpt1.AddAllowedClass(typeof(AeccTinSurface), true);
+            pEntOpt1.AddAllowedClass(typeof(TinSurface), true);
             PromptEntityResult pEntRes1 = edAD.GetEntity(pEntOpt1);
             if (pEntRes1.Status == PromptStatus.OK)
             {
                 surfId = pEntRes1.ObjectId;
                 using (Transaction dbTran = adCurDb.TransactionManager.StartTransaction())
                 {
-                    AeccTinSurface tinSurf = (AeccTinSurface)dbTran.GetObject(surfId, OpenMode.ForWrite);
+                    TinSurface tinSurf = (TinSurface)dbTran.GetObject(surfId, OpenMode.ForWrite);
                     edAD.WriteMessage("\nSurface \"" + tinSurf.Name + "\" selected...");
 
                     bool stillAdding = true;
@@ -783,7 +784,7 @@ namespace VelveLor
                         if (prPtRes.Status == PromptStatus.OK)
                         {
                             Point3d newPoint = new Point3d(prPtRes.Value.X, prPtRes.Value.Y, prPtRes.Value.Z);
-                            tinSurf.AddPointMultiple(newPoint);
+                            tinSurf.AddVertex(newPoint);
                             // The rebuild runs inside the loop, so every pick pays for a full
                             // surface rebuild. All the edits commit together at the end.
                             tinSurf.Rebuild();
@@ -880,8 +881,9 @@ namespace VelveLor
                                         if (pointStyle.SizeType == MarkerSizeType.UseDrawingScale)
                                         {
                                             // For example, a marker size of 0.1 with ScaleXY 50
-                                            // inserts the block at a scale of 5 in X and Y, while
-                                            // Z stays at 1.
+                                            // gives 5 in X and Y, while Z stays at 1: the scale of
+                                            // an annotative block, else the marker size InsertBlock
+                                            // scales a plain block to.
                                             double blockSize = pointStyle.MarkerSize * constantScale;
                                             scale = new Scale3d(blockSize, blockSize, 1);
                                         }
@@ -906,6 +908,8 @@ namespace VelveLor
                                         }
                                         else if (pointStyle.SizeType == MarkerSizeType.UseSizeInAbsoluteUnits) { scale = new Scale3d(pointStyle.MarkerSize * constantScale, pointStyle.MarkerSize * constantScale, 1); }
                                         else if (pointStyle.SizeType == MarkerSizeType.UseFixedScale) { scale = new Scale3d(pointStyle.MarkerFixedScale.X * constantScale, pointStyle.MarkerFixedScale.Y * constantScale, 1); }
+                                        // A custom marker is drawn by the style and has no block to insert.
+                                        edAD.WriteMessage("\nPoint " + cogoPoint.PointNumber + " has a custom marker, which is no block: its marker is not extracted.");
                                     }
                                 }
                             }
@@ -1383,8 +1387,8 @@ namespace VelveLor
                 {
                     PromptIntegerResult prIntRes1 = edAD.GetInteger(prInt);
                     // Writing NextPointNumber throws when the number is not usable, and the user
-                    // is asked again. If the prompt is cancelled, Value is then whatever the
-                    // prompt returned, and that value is what gets written.
+                    // is asked again. A cancelled prompt ends the command with nothing written.
+                    if (prIntRes1.Status != PromptStatus.OK) return;
                     try { spts.PointIdentity.NextPointNumber.Value = (uint)prIntRes1.Value; validRange = true; }
                     catch { MessageBox.Show("Please start with an unused number."); }
 
@@ -1404,14 +1408,15 @@ namespace VelveLor
                                     Structure str = (Structure)dbTran.GetObject(objId, OpenMode.ForRead);
                                     if (str.PartDescription != "Null Structure")
                                     {
-                                        // The loop tries at most up to number 999999. Each failed
-                                        // Add is swallowed and tried again, and after a success
-                                        // the next number moves to one past the number actually
-                                        // assigned (when that number is used already, the write is
-                                        // refused and the point is not added a second time).
+                                        // The loop tries at most up to number 999999. Each number
+                                        // that cannot be set or added is passed over for the next
+                                        // one, and after a success the next number moves to one
+                                        // past the number actually assigned (when that number is
+                                        // used already, the write is refused and the point is not
+                                        // added a second time).
                                         for (uint k = spts.PointIdentity.NextPointNumber.Value; k < 1000000; k++)
                                         {
-                                            try { ObjectId idCogo = civDoc.CogoPoints.Add(str.Location, str.Name, true);
+                                            try { spts.PointIdentity.NextPointNumber.Value = k; ObjectId idCogo = civDoc.CogoPoints.Add(str.Location, str.Name, true);
                                                 CogoPoint cogoPt = (CogoPoint)dbTran.GetObject(idCogo, OpenMode.ForRead);
                                                 try { spts.PointIdentity.NextPointNumber.Value = cogoPt.PointNumber + 1; } catch { } break; }
                                             catch { }
@@ -1421,7 +1426,7 @@ namespace VelveLor
                                     {
                                         for (uint k = spts.PointIdentity.NextPointNumber.Value; k < 1000000; k++)
                                         {
-                                            try { ObjectId idCogo = civDoc.CogoPoints.Add(str.Location, str.Name, true);
+                                            try { spts.PointIdentity.NextPointNumber.Value = k; ObjectId idCogo = civDoc.CogoPoints.Add(str.Location, str.Name, true);
                                                 CogoPoint cogoPt = (CogoPoint)dbTran.GetObject(idCogo, OpenMode.ForRead);
                                                 try { spts.PointIdentity.NextPointNumber.Value = cogoPt.PointNumber + 1; } catch { } break; }
                                             catch { }
@@ -1865,14 +1870,14 @@ namespace VelveLor
 
                     SelectionFilter selFilter1 = new SelectionFilter(new TypedValue[] { new TypedValue((int)DxfCode.Start, "AECC_COGO_POINT") });
                     // SelectAll collects every COGO point in the drawing, not only the visible
-                    // ones. Value is null when there are none.
+                    // ones. Value is null when there are none, and then none is selected.
                     SelectionSet ss1 = edAD.SelectAll(selFilter1).Value;
                     ObjectIdCollection oIdCol = new ObjectIdCollection();
                     using (Transaction dbTran = adCurDb.TransactionManager.StartTransaction())
                     {
                         Polyline pl = (Polyline)dbTran.GetObject(ss[0].ObjectId, OpenMode.ForRead);
 
-                        for (int i = 0; i < ss1.Count; i++)
+                        for (int i = 0; ss1 != null && i < ss1.Count; i++)
                         {
                             CogoPoint cPoint = (CogoPoint)dbTran.GetObject(ss1[i].ObjectId, OpenMode.ForWrite);
                             // Z is dropped from the point, so the buffer is measured in plan.

@@ -249,7 +249,7 @@ namespace VelveLor
         void mi_Click(object sender, EventArgs e)
         {
             // open your WinForms
-            FrmPointStyleLabelStyle frm = new FrmPointStyleLabelStyle();
+            using FrmPointStyleLabelStyle frm = new FrmPointStyleLabelStyle();
             frm.ShowDialog();
         }
 

@@ -100,9 +100,9 @@ namespace VelveLor.Helpers
                             OpenMode.ForWrite);
                 Autodesk.AutoCAD.DatabaseServices.BlockReference objBlkRef =
                     new Autodesk.AutoCAD.DatabaseServices.BlockReference(insPt, objId);
-                // Non-annotative blocks keep the caller's scale, and they get the current
-                // annotation scale added as a context.
-                if (objBTR.Annotative == AnnotativeStates.False)
+                // Annotative blocks keep the caller's scale, and they get the current annotation
+                // scale added as a context. Other blocks are scaled below by the marker size type.
+                if (objBTR.Annotative == AnnotativeStates.True)
                 {
                     // Get the annotation scales Object Context Data (OCD)
                     // collection
@@ -141,15 +141,15 @@ namespace VelveLor.Helpers
                         double AScale = 1.0 / doc.Database.Cannoscale.Scale;
                         if (civedoc.Settings.DrawingSettings.UnitZoneSettings.DrawingUnits == DrawingUnitType.Feet)
                         {
-                            // For feet, the factor of 12 converts the marker size to inches. For
-                            // example, AScale 50, size 0.1, block height 1 gives 50*0.1/1*12 = 60.
-                            dScb = AScale * dScale.Y / (dExtdY) * 12;
+                            // For feet, the marker size in inches is divided by 12. For example,
+                            // AScale 50, size 0.6, block height 1 gives 50*0.6/1/12 = 2.5.
+                            dScb = AScale * dScale.Y / (dExtdY) / 12;
                         }
                         else
                         {
-                            // For other units the factor of 1000 is applied. For example, AScale
-                            // 50, size 2.5, block height 1 gives 125000.
-                            dScb = (AScale * dScale.Y * 1000) / (dExtdY);
+                            // For other units the marker size in millimetres is divided by 1000.
+                            // For example, AScale 50, size 2.5, block height 1 gives 0.125.
+                            dScb = (AScale * dScale.Y / 1000) / (dExtdY);
                         }
                         dScale = new Scale3d(dScb, dScb, 1);
 
@@ -205,8 +205,8 @@ namespace VelveLor.Helpers
         }
         /// <summary>
         /// Returns null when no point has that number, because the lookup exception is swallowed.
-        /// The point is opened read-only, and the returned object is used after its transaction has
-        /// closed.
+        /// The point is opened read-only in a transaction nested in the caller's, which keeps it
+        /// open after this returns; the caller holds that transaction while it uses the point.
         /// </summary>
         public static CogoPoint GetPointByNumber(uint iNumber)
         {

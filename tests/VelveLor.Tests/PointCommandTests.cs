@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.DatabaseServices;
+using Autodesk.AutoCAD.EditorInput;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.Civil;
 using Autodesk.Civil.ApplicationServices;
@@ -45,11 +46,11 @@ namespace VelveLor.Tests
             AddPoint(db, 3, 3, 0, 0);
             AddPoint(db, 4, -1, -3, 0);
 
-            string output = Cad.Run(Commands.HAInversePoints, "1", "2", "9", "Range", "x", "Range", "3-4");
+            string output = Cad.Run(Commands.HAInversePoints, "1", "2", "9", "Range", "x", "Range", "4x", "Range", "3-4");
 
             Assert.Contains("Inverse from Point 1 to Point 2\nDistance: 5.000 Bearing: N 36°52'12\" E", output);
             Assert.Contains("Point not found.", output);
-            Assert.Contains("Range not valid.", output);
+            Assert.Equal(2, output.Split(new[] { "Range not valid." }, StringSplitOptions.None).Length - 1);
             Assert.Contains("Inverse from Point 2 to Point 3\nDistance: 4.000 Bearing: S 00°00'00\"", output);
             Assert.Contains("Inverse from Point 3 to Point 4\nDistance: 5.000 Bearing: S 53°07'48\" W", output);
         }
@@ -158,13 +159,16 @@ namespace VelveLor.Tests
         {
             Database db = Cad.NewDrawing().Database;
             var civ = CivilApplication.ActiveDocument;
-            ObjectId drawingScaleId, fixedScaleId;
+            ObjectId drawingScaleId, fixedScaleId, annotativeId, customId;
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 var bt = (BlockTable)tr.GetObject(db.BlockTableId, OpenMode.ForWrite);
                 var mk = new BlockTableRecord { Name = "MK" };
                 bt.Add(mk);
                 mk.AppendEntity(new Circle(Point3d.Origin, Vector3d.ZAxis, 0.5));
+                var amk = new BlockTableRecord { Name = "AMK", Annotative = AnnotativeStates.True };
+                bt.Add(amk);
+                amk.AppendEntity(new Circle(Point3d.Origin, Vector3d.ZAxis, 2));
                 drawingScaleId = civ.Styles.PointStyles.Add("ByDrawingScale");
                 var s1 = (PointStyle)tr.GetObject(drawingScaleId, OpenMode.ForWrite);
                 s1.MarkerType = PointMarkerDisplayType.UseSymbolForMarker;
@@ -176,28 +180,44 @@ namespace VelveLor.Tests
                 s2.MarkerSymbolName = "MK";
                 s2.SizeType = MarkerSizeType.UseFixedScale;
                 s2.MarkerFixedScale = new Vector3d(2, 3, 1);
+                annotativeId = civ.Styles.PointStyles.Add("Annotative");
+                var s3 = (PointStyle)tr.GetObject(annotativeId, OpenMode.ForWrite);
+                s3.MarkerType = PointMarkerDisplayType.UseSymbolForMarker;
+                s3.MarkerSymbolName = "AMK";
+                customId = civ.Styles.PointStyles.Add("Custom");
                 tr.Commit();
             }
             CogoPoint p1 = AddPoint(db, 1, 10, 20, 5, "MH");
             CogoPoint p2 = AddPoint(db, 2, 30, 40, 6, "TREE");
+            CogoPoint p3 = AddPoint(db, 3, 50, 60, 7);
+            CogoPoint p4 = AddPoint(db, 4, 70, 80, 8);
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 var w1 = (CogoPoint)tr.GetObject(p1.ObjectId, OpenMode.ForWrite);
                 w1.StyleId = drawingScaleId; w1.ScaleXY = 50; w1.MarkerRotation = 0.5;
                 ((CogoPoint)tr.GetObject(p2.ObjectId, OpenMode.ForWrite)).StyleId = fixedScaleId;
+                ((CogoPoint)tr.GetObject(p3.ObjectId, OpenMode.ForWrite)).StyleId = annotativeId;
+                ((CogoPoint)tr.GetObject(p4.ObjectId, OpenMode.ForWrite)).StyleId = customId;
                 tr.Commit();
             }
 
-            Cad.Run(Commands.GARDERA_ExtractPtBlocksNew, "Markers", H(p1) + " " + H(p2));
+            string output = Cad.Run(Commands.GARDERA_ExtractPtBlocksNew, "Markers", H(p1) + " " + H(p2) + " " + H(p3) + " " + H(p4));
             Cad.Run(Commands.GARDERA_ExtractPtBlocksNew, "Labels", H(p1));
+            civ.Settings.DrawingSettings.UnitZoneSettings.DrawingUnits = DrawingUnitType.Meters;
+            Cad.Run(Commands.GARDERA_ExtractPtBlocksNew, "Markers", H(p1));
 
+            // A plain block at drawing scale is sized from the marker size (5 inches, then 5 mm) and its height (1);
+            // an annotative one keeps the computed scale.
             var refs = Cad.ModelSpace<BlockReference>(db);
-            Assert.Equal(2, refs.Count);
+            Assert.Equal(4, refs.Count);
             Assert.Equal(new Point3d(10, 20, 5), refs[0].Position);
-            Assert.Equal(new Scale3d(5, 5, 1), refs[0].ScaleFactors);
+            Assert.Equal(5.0 / 12, refs[0].ScaleFactors.X, 9);
             Assert.Equal(0.5, refs[0].Rotation);
             Assert.Equal(new Point3d(30, 40, 6), refs[1].Position);
             Assert.Equal(new Scale3d(2, 3, 1), refs[1].ScaleFactors);
+            Assert.Equal(new Scale3d(0.1, 0.1, 1), refs[2].ScaleFactors);
+            Assert.Equal(0.005, refs[3].ScaleFactors.Y, 9);
+            Assert.Contains("Point 4 has a custom marker, which is no block: its marker is not extracted.", output);
             MText label = Assert.Single(Cad.ModelSpace<MText>(db));
             Assert.Contains("MH", label.Contents);
             Assert.Equal(new Point3d(10, 20, 5), label.Location);
@@ -208,9 +228,6 @@ namespace VelveLor.Tests
         {
             Document doc = Cad.NewDrawing();
             Database db = doc.Database;
-            CogoPoint near = AddPoint(db, 1, 5, 1, 9);
-            CogoPoint atEdge = AddPoint(db, 2, 12, 5, 0);
-            AddPoint(db, 3, 5, -3, 0);
             var pl = new Polyline();
             pl.AddVertexAt(0, new Point2d(0, 0), 0, 0, 0);
             pl.AddVertexAt(1, new Point2d(10, 0), 0, 0, 0);
@@ -220,6 +237,12 @@ namespace VelveLor.Tests
                 ((BlockTableRecord)tr.GetObject(SymbolUtilityServices.GetBlockModelSpaceId(db), OpenMode.ForWrite)).AppendEntity(pl);
                 tr.Commit();
             }
+            // A drawing without COGO points: none is selected.
+            Cad.Run(Commands.GARDERA_PlinePoints, H(pl), "2");
+            Assert.Equal(PromptStatus.Error, doc.Editor.SelectImplied().Status);
+            CogoPoint near = AddPoint(db, 1, 5, 1, 9);
+            CogoPoint atEdge = AddPoint(db, 2, 12, 5, 0);
+            AddPoint(db, 3, 5, -3, 0);
 
             Cad.Run(Commands.GARDERA_PlinePoints, H(pl), "2");
 
@@ -256,6 +279,11 @@ namespace VelveLor.Tests
             Assert.Equal(new uint[] { 4, 6 }, points.Select(p => p.PointNumber).ToArray());
             Assert.Equal(new[] { new Point3d(1, 2, 3), new Point3d(7, 8, 9) }, points.Select(p => p.Location).ToArray());
             Assert.Equal(new[] { Get<Structure>(s1).Name, Get<Structure>(s2).Name }, points.Select(p => p.RawDescription).ToArray());
+            Assert.Equal(7u, civ.Settings.GetSettings<SettingsCmdCreatePoints>().PointIdentity.NextPointNumber.Value);
+
+            // Cancelling the number prompt ends the command: no number is written, no point is added.
+            Cad.Run(Commands.SetPointsOnStructures, "ALL", "ESC", "8", "");
+            Assert.Equal(3, Cad.ModelSpace<CogoPoint>(db).Count);
             Assert.Equal(7u, civ.Settings.GetSettings<SettingsCmdCreatePoints>().PointIdentity.NextPointNumber.Value);
         }
     }

@@ -1,6 +1,6 @@
 // Stand-in of the host's API (Civil 3D COM, Autodesk.AECC.Interop.Land): the COM faces of Civil objects that the
-// add-in reaches through AcadObject. In the stand-in the Civil object itself is its COM object: TinSurface is an
-// AeccTinSurface and FeatureLine (so SurveyFigure) an IAeccLandFeatureLine, each doing the work on itself.
+// add-in reaches through AcadObject. In the stand-in the Civil object itself is its COM object: FeatureLine (so
+// SurveyFigure) is an IAeccLandFeatureLine, doing the work on itself.
 namespace Autodesk.AECC.Interop.Land
 {
     public enum AeccLandFeatureLinePointType
@@ -8,15 +8,6 @@ namespace Autodesk.AECC.Interop.Land
         aeccLandFeatureLinePointPI = 1,
         aeccLandFeatureLinePointElevation = 2,
         aeccLandFeatureLinePointAll = 3
-    }
-
-    /// <summary>COM TIN surface.</summary>
-    public partial interface AeccTinSurface
-    {
-        string Name { get; set; }
-        /// <summary>Adds points (a Point3d, a Point3dCollection or a flat array of x, y, z values).</summary>
-        void AddPointMultiple(object points);
-        void Rebuild();
     }
 
     /// <summary>COM feature line.</summary>

@@ -1,12 +1,10 @@
 // Stand-in of the host's API (Civil 3D): surfaces and the TIN surface. A TIN surface keeps its points and its
 // breaklines (3D point chains) and triangulates them all (Delaunay in plan, see TinMesh); its elevation at a
-// point in plan is read off the triangle that holds it. The TIN surface object is also the COM surface
-// (AeccTinSurface) that its AcadObject gives.
+// point in plan is read off the triangle that holds it.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Autodesk.AECC.Interop.Land;
 using Autodesk.AutoCAD.DatabaseServices;
 using Autodesk.AutoCAD.Geometry;
 using Autodesk.AutoCAD.Runtime;
@@ -23,7 +21,7 @@ namespace Autodesk.Civil.DatabaseServices
     }
 
     [DxfName("AECC_TIN_SURFACE", "AeccDbSurfaceTin")]
-    public partial class TinSurface : Surface, AeccTinSurface
+    public partial class TinSurface : Surface
     {
         private List<Point3d> points = new List<Point3d>();
         private List<List<Point3d>> breaklines = new List<List<Point3d>>();
@@ -48,7 +46,7 @@ namespace Autodesk.Civil.DatabaseServices
             mesh = null;
         }
 
-        internal void AddVertex(Point3d location)
+        public void AddVertex(Point3d location)
         {
             AssertWriteEnabled();
             points.Add(location);
@@ -86,25 +84,6 @@ namespace Autodesk.Civil.DatabaseServices
         public TinSurfaceTriangleCollection Triangles => new TinSurfaceTriangleCollection(Mesh());
 
         public SurfaceDefinitionBreaklines BreaklinesDefinition => new SurfaceDefinitionBreaklines(this);
-
-        // ------------------------------------------------ COM ------------------------------------------------
-
-        /// <summary>COM: adds points given as a Point3d, a Point3dCollection or a flat array of x, y, z values.</summary>
-        void AeccTinSurface.AddPointMultiple(object points)
-        {
-            switch (points)
-            {
-                case Point3d p: AddVertex(p); break;
-                case Point3dCollection c: AddVertices(c); break;
-                case double[] a:
-                    if (a.Length % 3 != 0) throw new ArgumentException("The array must hold x, y, z triples.");
-                    AssertWriteEnabled();
-                    for (int i = 0; i < a.Length; i += 3) this.points.Add(new Point3d(a[i], a[i + 1], a[i + 2]));
-                    mesh = null;
-                    break;
-                default: throw new ArgumentException("Points must be a Point3d, a Point3dCollection or an array of doubles.");
-            }
-        }
 
         // ------------------------------------------------ stand-in ------------------------------------------------
 
