@@ -52,7 +52,7 @@ namespace VelveLor
 
         /// <summary>
         /// Returns true when COGO_POINT already exists or was created here; false if anything
-        /// threw, with the cause swallowed.
+        /// threw, after writing the cause.
         /// </summary>
         public static bool PointBlockDefExists()
         {
@@ -151,8 +151,9 @@ namespace VelveLor
                     bRetValue = true;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                ed.WriteMessage("\nError creating COGO_POINT block definition: " + ex.Message);
                 bRetValue = false;
             }
 
@@ -303,10 +304,12 @@ namespace VelveLor
                     acTrans.Commit();
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 // Any failure leaves no partial block, since the transaction is never committed.
-                acEd.WriteMessage("\nError creating point block.");
+                // The caller is told by the exception thrown on.
+                acEd.WriteMessage("\nError creating point block: " + ex.Message);
+                throw;
             }
 
         }

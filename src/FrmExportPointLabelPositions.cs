@@ -173,11 +173,17 @@ namespace VelveLor
                     else
                     {
                         MessageBox.Show("Please select a Point Group");
+                        return;
                     }
                 }
 
                 // Selection mode writes only once at least one point has been picked. With an
                 // empty list no file is opened.
+                if (OptSelection.Checked && lstPointsFinal.Count == 0)
+                {
+                    MessageBox.Show("Please select the points to export");
+                    return;
+                }
                 if (OptSelection.Checked && lstPointsFinal.Count > 0)
                 {
                     ProgBar.Maximum = lstPointsFinal.Count;
@@ -204,7 +210,8 @@ namespace VelveLor
                     }
                 }
 
-                // Shown after whichever mode branch ran. Errors skip it and reach the catch below.
+                // Shown after whichever mode branch wrote the file. A missing group or pick returns
+                // before it; errors skip it and reach the catch below.
                 MessageBox.Show("The points have been successfully exported!", "Export Successful", MessageBoxButtons.OK, MessageBoxIcon.Information);
             }
             catch (Exception ex)

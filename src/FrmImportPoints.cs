@@ -51,8 +51,8 @@ namespace VelveLor
         /// </summary>
         private char[] chrSplitter = new char[] { '.' };
         /// <summary>
-        /// Figures built from coded descriptions. This list is a field, so it holds its contents
-        /// for the life of the form.
+        /// Figures built from coded descriptions. This list is a field; OK empties it before each
+        /// import, so a failed import leaves nothing behind for the next one.
         /// </summary>
         List<Linework> Figures = new List<Linework>();
 
@@ -69,6 +69,7 @@ namespace VelveLor
             {
 				try
 				{
+					Figures.Clear();
 					// Parse the points
 					foreach (DataGridViewRow Row in DgvPreview.Rows)
 					{
@@ -413,10 +414,10 @@ namespace VelveLor
                 if (CmbFileFormat.Text == "Point Number, Northing, Easting, Elevation, Description")
                 {
                     TxtStartingPointNumber.Enabled = false;
-                    StreamReader SR = new(TxtFileName.Text);
+                    using StreamReader SR = new(TxtFileName.Text);
                     while (!SR.EndOfStream)
                     {
-                        string[] sRow = SR.ReadLine().Split(chrSplitter);
+                        string[] sRow = SR.ReadLine().Split(chrSplitter, 5);
                         if (sRow.Length >= 5)
                         {
                             if (int.TryParse(sRow[0], out _))
@@ -442,10 +443,10 @@ namespace VelveLor
                 if (CmbFileFormat.Text == "Point Number, Easting, Northing, Elevation, Description")
                 {
                     TxtStartingPointNumber.Enabled = false;
-                    StreamReader SR = new(TxtFileName.Text);
+                    using StreamReader SR = new(TxtFileName.Text);
                     while (!SR.EndOfStream)
                     {
-                        string[] sRow = SR.ReadLine().Split(chrSplitter);
+                        string[] sRow = SR.ReadLine().Split(chrSplitter, 5);
                         if (sRow.Length >= 5)
                         {
                             if (int.TryParse(sRow[0], out _))
@@ -473,11 +474,11 @@ namespace VelveLor
                     // Formats with no number column take numbers from the starting point number
                     // field.
                     TxtStartingPointNumber.Enabled = true;
-                    StreamReader SR = new(TxtFileName.Text);
+                    using StreamReader SR = new(TxtFileName.Text);
                     int iRow = iStartNum;
                     while (!SR.EndOfStream)
                     {
-                        string[] sRow = SR.ReadLine().Split(chrSplitter);
+                        string[] sRow = SR.ReadLine().Split(chrSplitter, 4);
                         if (sRow.Length >= 4)
                         {
                             if (double.TryParse(sRow[0], out _))
@@ -501,11 +502,11 @@ namespace VelveLor
                 if (CmbFileFormat.Text == "Easting, Northing, Elevation, Description")
                 {
                     TxtStartingPointNumber.Enabled = true;
-                    StreamReader SR = new(TxtFileName.Text);
+                    using StreamReader SR = new(TxtFileName.Text);
                     int iRow = iStartNum;
                     while (!SR.EndOfStream)
                     {
-                        string[] sRow = SR.ReadLine().Split(chrSplitter);
+                        string[] sRow = SR.ReadLine().Split(chrSplitter, 4);
                         if (sRow.Length >= 4)
                         {
                             if (double.TryParse(sRow[0], out _))
@@ -536,7 +537,7 @@ namespace VelveLor
             {
                 TxtFileName.Text = ofd.FileName;
                 StreamReader SR = new(ofd.FileName);
-                string sFirstRow = SR.ReadLine();
+                string sFirstRow = SR.ReadLine() ?? "";
                 SR.Close();
 
                 // Figure out the splitter.
@@ -619,11 +620,15 @@ namespace VelveLor
         {
             int iStartNum = 1;
             // An invalid entry is reset to "1", so the handlers that convert this text with
-            // Convert.ToInt32 see a number again.
+            // Convert.ToInt32 see a number again. A valid one numbers the preview anew.
             if (!int.TryParse(TxtStartingPointNumber.Text, out iStartNum))
             {
                 MessageBox.Show("Enter a valid starting number.");
                 TxtStartingPointNumber.Text = "1";
+            }
+            else
+            {
+                ParseFile(iStartNum);
             }
         }
 

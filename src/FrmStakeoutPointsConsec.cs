@@ -350,7 +350,7 @@ namespace VelveLor
                         foreach (ObjectId id in ids)
                         {
                             Autodesk.AutoCAD.Runtime.RXObject.GetClass(pointType);
-                            Autodesk.AutoCAD.DatabaseServices.Entity thisObj = tr.GetObject(id, OpenMode.ForWrite) as Autodesk.AutoCAD.DatabaseServices.Entity;
+                            Autodesk.AutoCAD.DatabaseServices.Entity thisObj = tr.GetObject(id, OpenMode.ForRead) as Autodesk.AutoCAD.DatabaseServices.Entity;
                             
                             // Only entities whose runtime class is a COGO point add their numbers.
                             // The numbers are replaced, not merged, on each pick.
@@ -483,7 +483,29 @@ namespace VelveLor
             }
             // Order and duplicates from the range text are kept as written, so "5,1-3" is
             // processed as 5,1,2,3.
-            ArrayList arrNums = GetPointsFromRange(TxtPointRange.Text);
+            ArrayList arrNums;
+            try
+            {
+                arrNums = GetPointsFromRange(TxtPointRange.Text);
+            }
+            catch
+            {
+                MessageBox.Show("Please enter a valid Point Range.");
+                return;
+            }
+            if (arrNums.Count < 2)
+            {
+                MessageBox.Show("Please select at least two points.");
+                return;
+            }
+            foreach (uint num in arrNums)
+            {
+                if (!CheckPointExists(num))
+                {
+                    MessageBox.Show("Point " + num + " does not exist.");
+                    return;
+                }
+            }
 
             Database db = Autodesk.AutoCAD.ApplicationServices.
                     Application.DocumentManager.MdiActiveDocument.Database;
@@ -493,8 +515,8 @@ namespace VelveLor
             {
                 // Each row covers one point in list order, with the previous point as BS and the
                 // following point as FS. The last number is only ever used as an FS, so n numbers
-                // give n-1 rows. The loop reads arrNums[i + 1] on the first pass, so the range
-                // must hold at least two numbers.
+                // give n-1 rows. The loop reads arrNums[i + 1] on the first pass, so a range of
+                // fewer than two numbers is refused above.
                 for (int i = 0; i < arrNums.Count; i++)
                 {
                     double dAngle = 0;

@@ -215,8 +215,8 @@ namespace VelveLor
                     }
                 }
 
-                // Runs even when the pick is cancelled, so the azimuth text reflects whatever
-                // points are currently entered.
+                // Runs even when the pick is cancelled, so in backsight point mode the azimuth
+                // text reflects whatever points are currently entered.
                 ValidateStationBacksight();
             }
         }
@@ -261,8 +261,9 @@ namespace VelveLor
         }
 
         /// <summary>
-        /// Checks that both point boxes are numeric. When both are filled, it sets
-        /// dBacksightAzimuth from setup to backsight and shows it in the selected angle units.
+        /// Checks that both point boxes are numeric. When both are filled in backsight point mode,
+        /// it sets dBacksightAzimuth from setup to backsight and shows it in the selected angle
+        /// units.
         /// </summary>
         private void ValidateStationBacksight()
         {
@@ -299,9 +300,9 @@ namespace VelveLor
                 }
             }
 
-            // The azimuth is recomputed only when both point numbers are present. Otherwise
-            // dBacksightAzimuth keeps its previous value.
-            if (TxtSetupPoint.TextLength > 0 && TxtBacksightPoint.TextLength > 0)
+            // The azimuth is recomputed only in backsight point mode with both point numbers
+            // present. Otherwise dBacksightAzimuth keeps its previous value.
+            if (OptBacksightPoint.Checked && TxtSetupPoint.TextLength > 0 && TxtBacksightPoint.TextLength > 0)
             {
                 Autodesk.AutoCAD.ApplicationServices.Document AcDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
                 Database acCurDb = AcDoc.Database;
@@ -538,7 +539,7 @@ namespace VelveLor
 
                         foreach (ObjectId Id in Ids)
                         {
-                            RXObject obj = Tr.GetObject(Id, OpenMode.ForWrite);
+                            RXObject obj = Tr.GetObject(Id, OpenMode.ForRead);
                             
                             RXClass rxClass = obj.GetRXClass();
 
@@ -704,7 +705,16 @@ namespace VelveLor
 
             // The range text is always the source, even in group mode. ProcessPointGroups keeps it
             // in step with the checked groups.
-            ArrayList arPts = GetPointsFromRange(TxtPointRange.Text);
+            ArrayList arPts;
+            try
+            {
+                arPts = GetPointsFromRange(TxtPointRange.Text);
+            }
+            catch
+            {
+                MessageBox.Show("Please enter a valid Point Range.");
+                return;
+            }
 
             Autodesk.AutoCAD.ApplicationServices.Document AcDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             Database acCurDb = AcDoc.Database;
@@ -714,6 +724,12 @@ namespace VelveLor
             {
                 double dAngleRight = 0;
 
+                if (!CheckPointExists((uint)arPts[i]))
+                {
+                    DgvPreview.Rows.Clear();
+                    MessageBox.Show("Point " + arPts[i] + " does not exist.");
+                    return;
+                }
                 ObjectId cid = Cdoc.CogoPoints.GetPointByPointNumber((uint)arPts[i]);
 
                 CogoPoint cpt;
@@ -722,30 +738,30 @@ namespace VelveLor
                 {
                     cpt = (CogoPoint)Tr.GetObject(cid, OpenMode.ForRead);
 
+                    Point2d ptTo = new Point2d(cpt.Easting, cpt.Northing);
+                    double dToAzimuth = CalcAzimuth(ptSetup, ptTo);
+
+                    // Angle right is measured clockwise from the backsight to the target. Example: a
+                    // backsight of 300 and a target of 30 give 360 - 300 + 30 = 90. Equal azimuths
+                    // leave 0.
+                    if (dToAzimuth > dBacksightAzimuth)
+                        dAngleRight = dToAzimuth - dBacksightAzimuth;
+
+                    if (dToAzimuth < dBacksightAzimuth)
+                        dAngleRight = 360 - dBacksightAzimuth + dToAzimuth;
+
+                    // This is a plane distance on northing and easting only; elevation is not used.
+                    double dDistance = Math.Sqrt((ptSetup.Y - cpt.Northing) * (ptSetup.Y - cpt.Northing) + (ptSetup.X - cpt.Easting) * (ptSetup.X - cpt.Easting));
+
+                    // The column order here (number, angle, distance, N, E, elevation, description) is
+                    // the cell index order that BtnOK_Click reads.
+                    if (OptDMS.Checked)
+                        DgvPreview.Rows.Add(cpt.PointNumber, DecimalToDMS(dAngleRight), dDistance.ToString("N3"), cpt.Northing.ToString("N4"), cpt.Easting.ToString("N4"), cpt.Elevation, cpt.FullDescription);
+                    else
+                        DgvPreview.Rows.Add(cpt.PointNumber, dAngleRight.ToString("##0.000000"), dDistance.ToString("N3"), cpt.Northing.ToString("N4"), cpt.Easting.ToString("N4"), cpt.Elevation, cpt.FullDescription);
+
                     Tr.Commit();
                 }
-
-                Point2d ptTo = new Point2d(cpt.Easting, cpt.Northing);
-                double dToAzimuth = CalcAzimuth(ptSetup, ptTo);
-
-                // Angle right is measured clockwise from the backsight to the target. Example: a
-                // backsight of 300 and a target of 30 give 360 - 300 + 30 = 90. Equal azimuths
-                // leave 0.
-                if (dToAzimuth > dBacksightAzimuth)
-                    dAngleRight = dToAzimuth - dBacksightAzimuth;
-
-                if (dToAzimuth < dBacksightAzimuth)
-                    dAngleRight = 360 - dBacksightAzimuth + dToAzimuth;
-
-                // This is a plane distance on northing and easting only; elevation is not used.
-                double dDistance = Math.Sqrt((ptSetup.Y - cpt.Northing) * (ptSetup.Y - cpt.Northing) + (ptSetup.X - cpt.Easting) * (ptSetup.X - cpt.Easting));
-
-                // The column order here (number, angle, distance, N, E, elevation, description) is
-                // the cell index order that BtnOK_Click reads.
-                if (OptDMS.Checked)
-                    DgvPreview.Rows.Add(cpt.PointNumber, DecimalToDMS(dAngleRight), dDistance.ToString("N3"), cpt.Northing.ToString("N4"), cpt.Easting.ToString("N4"), cpt.Elevation, cpt.FullDescription);
-                else
-                    DgvPreview.Rows.Add(cpt.PointNumber, dAngleRight.ToString("##0.000000"), dDistance.ToString("N3"), cpt.Northing.ToString("N4"), cpt.Easting.ToString("N4"), cpt.Elevation, cpt.FullDescription);
             }
         }
 
@@ -919,7 +935,7 @@ namespace VelveLor
 
         /// <summary>
         /// On leaving the box, the setup number must be numeric and must exist in the drawing. Only
-        /// then is ptSetup set and the backsight azimuth recomputed.
+        /// then is ptSetup set and, in backsight point mode, the backsight azimuth recomputed.
         /// </summary>
         private void TxtSetupPoint_Leave(object sender, EventArgs e)
         {

@@ -74,6 +74,9 @@ namespace VelveLor.Tests
                 Cad.Click(f, "BtnPickSetup");
                 Cad.Click(f, "BtnPickBacksight");
                 Cad.Find<RadioButton>(f, "OptPointRange").Checked = true;
+                Cad.Click(f, "BtnPreview");
+                Cad.Find<TextBox>(f, "TxtPointRange").Text = "3-6";
+                Cad.Click(f, "BtnPreview");
                 Cad.Find<TextBox>(f, "TxtPointRange").Text = "3-5";
                 Cad.Click(f, "BtnPreview");
                 Cad.Find<RadioButton>(f, "OptDrawTable").Checked = true;
@@ -82,6 +85,7 @@ namespace VelveLor.Tests
 
             Cad.Run(Commands.GARDERA_StakePointsRadial, H(setup), H(back), "0,0");
 
+            Assert.Equal(new[] { "Please enter a valid Point Range.", "Point 6 does not exist." }, Cad.Messages);
             Table table = Cad.ModelSpace<Table>(doc.Database).Single();
             Assert.Equal("Stakeout Report - Setup : 1 Backsight : 2", table.Cells[0, 0].TextString);
             string[] Row(int r) => Enumerable.Range(0, 7).Select(c => table.Cells[r, c].TextString).ToArray();
@@ -100,8 +104,11 @@ namespace VelveLor.Tests
             Cad.OnDialog<FrmStakeoutPointsRadial>(f =>
             {
                 Cad.Click(f, "BtnPickSetup");
+                Cad.Find<TextBox>(f, "TxtBacksightPoint").Text = "2";
                 Cad.Find<RadioButton>(f, "OptAzimuth").Checked = true;
                 Cad.Click(f, "BtnPickAzimuth");
+                // Picking the setup again in azimuth mode keeps the azimuth, not the one to point 2.
+                Cad.Click(f, "BtnPickSetup");
                 azimuth = Cad.Find<TextBox>(f, "TxtAzimuth").Text;
                 Cad.Find<RadioButton>(f, "OptPointRange").Checked = true;
                 Cad.Find<TextBox>(f, "TxtPointRange").Text = "2";
@@ -111,7 +118,7 @@ namespace VelveLor.Tests
             });
 
             // 44.5 degrees from the X axis is the azimuth 45.5 degrees, 45°30'00" in DD.MMSS.
-            Cad.Run(Commands.GARDERA_StakePointsRadial, H(setup), "44.5");
+            Cad.Run(Commands.GARDERA_StakePointsRadial, H(setup), "44.5", H(setup));
 
             Assert.Equal("45.3000", azimuth);
             Assert.Equal("44.3000", angle);
@@ -126,14 +133,18 @@ namespace VelveLor.Tests
             Cad.OnDialog<FrmStakeoutPointsConsec>(f =>
             {
                 Cad.Find<RadioButton>(f, "OptPointRange").Checked = true;
-                Cad.Find<TextBox>(f, "TxtPointRange").Text = "1-4";
-                Cad.Click(f, "BtnPreview");
+                foreach (string range in new[] { "", "1", "1-5", "1-4" })
+                {
+                    Cad.Find<TextBox>(f, "TxtPointRange").Text = range;
+                    Cad.Click(f, "BtnPreview");
+                }
                 Cad.OnFileDialog(file);
                 ClickOkOpeningReport(f);
             });
 
             Cad.Run(Commands.GARDERA_StakePointsConsec);
 
+            Assert.Equal(new[] { "Please enter a valid Point Range.", "Please select at least two points.", "Point 5 does not exist." }, Cad.Messages);
             string[] lines = File.ReadAllLines(file);
             string[] header = lines[5].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             Assert.Equal(new[] { "BS", "Point", "Angle-Right", "Distance", "FS", "Northing", "Easting", "Elevation", "Description" }, header);
@@ -160,6 +171,11 @@ namespace VelveLor.Tests
                 Cad.OnFileDialog(file);
                 Cad.Click(f, "BtnBrowse");
                 Cad.Click(f, "BtnExport");
+                // With no group chosen, or no point picked, nothing is exported.
+                Cad.Find<RadioButton>(f, "OptPointGroup").Checked = true;
+                Cad.Click(f, "BtnExport");
+                Cad.Find<RadioButton>(f, "OptSelection").Checked = true;
+                Cad.Click(f, "BtnExport");
                 Cad.Click(f, "BtnCancel");
             });
 
@@ -167,7 +183,7 @@ namespace VelveLor.Tests
 
             // By default only labels that were dragged or turned are written.
             Assert.Equal(new[] { "1|12.5|21.25|0.5|0", "3|50|60|0.75|1.25" }, File.ReadAllLines(file));
-            Assert.Contains("The points have been successfully exported!", Cad.Messages);
+            Assert.Equal(new[] { "The points have been successfully exported!", "Please select a Point Group", "Please select the points to export" }, Cad.Messages);
 
             p1.LabelLocation = new Point3d(90, 90, 1);
             p1.LabelRotation = p3.LabelRotation = p3.MarkerRotation = 0;
@@ -245,6 +261,40 @@ namespace VelveLor.Tests
             var attributes = blocks[0].AttributeCollection.Cast<ObjectId>().Select(id => Open<AttributeReference>(id)).ToDictionary(a => a.Tag, a => a.TextString);
             Assert.Equal(new[] { "101", "7.25", "HYD" }, new[] { attributes["NUMLBL"], attributes["ELEVLBL"], attributes["DESCLBL"] });
             Assert.Equal("102", Open<AttributeReference>(blocks[1].AttributeCollection.Cast<ObjectId>().First()).TextString);
+        }
+
+        [Fact]
+        public void P14_LineworkProRetriesAfterAFailedImportWithTheFileReread()
+        {
+            Document doc = Cad.NewDrawing();
+            string empty = TempFile("empty.txt"), file = TempFile("spaced.txt");
+            File.WriteAllText(empty, "");
+            // Space-delimited, descriptions with their codes; the curve's three points are on one line.
+            File.WriteAllText(file, "0 0 10 EP B\n0 10 10 EP BC\n0 20 10 EP\n0 30 10 EP E\n");
+            Cad.OnDialog<FrmImportPoints>(f =>
+            {
+                Cad.OnFileDialog(empty);
+                Cad.Click(f, "BtnBrowse");
+                Cad.OnFileDialog(file);
+                Cad.Click(f, "BtnBrowse");
+                Cad.Find<ComboBox>(f, "CmbFileFormat").SelectedIndex = 2;
+                Cad.Click(f, "BtnOK");
+                // The file is mended while the dialog stays open, and a new starting number re-reads it.
+                File.WriteAllText(file, "0 0 10 EP B\n0 10 10 EP BC\n10 20 10 EP\n0 30 10 EP E\n");
+                Cad.Find<TextBox>(f, "TxtStartingPointNumber").Text = "100";
+                Cad.Click(f, "BtnOK");
+                f.Close();
+            });
+
+            Cad.Run(Commands.LineworkPro);
+
+            Assert.Equal(new[] { "An error has occurred imported the points", "The points have been imported successfully" }, Cad.Messages);
+            var points = Cad.ModelSpace<CogoPoint>(doc.Database);
+            Assert.Equal(new uint[] { 100, 101, 102, 103 }, points.Select(p => p.PointNumber));
+            Assert.Equal("EP B", points[0].RawDescription);
+            Polyline figure = Cad.ModelSpace<Polyline>(doc.Database).Single();
+            Assert.Equal(3, figure.NumberOfVertices);
+            Assert.Equal(10 + 10 * Math.PI, figure.Length, 6);
         }
 
         [Fact]
