@@ -231,9 +231,10 @@ namespace VelveLor
                                 TxtSectionGridLinesSwath.Text = (dMaxOffset * 2).ToString();
                                 // This counts whole spacings that fit inside the widest offset.
                                 // With offset 37.5 and spacing 12 it is 3.125, truncated to 3
-                                // lines per side. It reads the spacing box directly, so text that
-                                // does not parse throws here.
-                                TxtNumOffsetGridLines.Text = Math.Truncate(dMaxOffset / Convert.ToDouble(TxtOffsetGridLinesSpacing.Text)).ToString();
+                                // lines per side. With no spacing entered yet the count is left
+                                // for IsBoundary to work out at OK.
+                                if (double.TryParse(TxtOffsetGridLinesSpacing.Text, out double dOffsetSpacing))
+                                    TxtNumOffsetGridLines.Text = Math.Truncate(dMaxOffset / dOffsetSpacing).ToString();
                                 break;
                             }
                         }
@@ -292,8 +293,9 @@ namespace VelveLor
             }
 
             double dOffsetSpacing = 0;
-            // These checks only confirm that each box parses. The parsed value is thrown away, and
-            // the text is converted again with Convert at 290, 291, 349 and 350.
+            // These checks only confirm that each box parses, and that the sectional spacing the
+            // cross lines step by is above zero. The parsed value is thrown away, and the text is
+            // converted again with Convert at 290, 291, 349 and 350.
             if (double.TryParse(TxtOffsetGridLinesSpacing.Text, out dOffsetSpacing) == false)
             {
                 MessageBox.Show("Enter a positive number for Offset Grid Lines Spacing.");
@@ -301,7 +303,7 @@ namespace VelveLor
             }
 
             dOffsetSpacing = 0;
-            if (double.TryParse(TxtSectionalGridLinesSpacing.Text, out dOffsetSpacing) == false)
+            if (double.TryParse(TxtSectionalGridLinesSpacing.Text, out dOffsetSpacing) == false || dOffsetSpacing <= 0)
             {
                 MessageBox.Show("Enter a positive number for Sectional Grid Lines Spacing.");
                 return;
@@ -341,15 +343,17 @@ namespace VelveLor
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 // The drawing is changed from a form event, so the document is locked for the
-                // whole transaction. The lock is released at 493, after the commit.
-                Autodesk.AutoCAD.ApplicationServices.DocumentLock docLock = doc.LockDocument();
+                // whole transaction. The lock is released when the block ends, after the commit or
+                // on an error.
+                using Autodesk.AutoCAD.ApplicationServices.DocumentLock docLock = doc.LockDocument();
                 BlockTable bt = tr.GetObject(db.BlockTableId, OpenMode.ForRead) as BlockTable;
                 BlockTableRecord btr =
                     tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
-                // The offset count and spacing are read once here and reused for the slope labels
-                // at 462 and 464.
+                // The offset count, spacing and half swath are read once here and reused for the
+                // slope labels at 462 and 464.
                 iNumOffsets = Convert.ToInt32(TxtNumOffsetGridLines.Text);
                 double dOffset = Convert.ToDouble(TxtOffsetGridLinesSpacing.Text);
+                double dHalfSwath = Math.Abs(Convert.ToDouble(TxtSectionGridLinesSwath.Text)) / 2;
 
                 foreach (ObjectId objId in civilDoc.GetAlignmentIds())
                 {
@@ -559,8 +563,9 @@ namespace VelveLor
                                 // Slope labels chain outward along the cross line in steps of the
                                 // offset spacing, each from the previous point to the next one.
                                 // With spacing 12 the left side gets mid→12, then 12→24, and so
-                                // on. The right side does the same at 474 and 486.
-                                for (int i1 = 1; i1 <= iNumOffsets; i1++)
+                                // on. The right side does the same at 474 and 486. The chains stop
+                                // at the ends of the cross line, half the swath from the midpoint.
+                                for (int i1 = 1; i1 <= iNumOffsets && Math.Abs(dOffset) * i1 <= dHalfSwath; i1++)
                                 {
                                     // The distance is measured from the start of the line. Half
                                     // the length minus the offset moves left of the midpoint, and
@@ -598,7 +603,6 @@ namespace VelveLor
                 // Everything above, including the erased offset alignments, is committed together
                 // here.
                 tr.Commit();
-                docLock.Dispose();
             }
         }
 

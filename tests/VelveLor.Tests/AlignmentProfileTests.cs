@@ -137,15 +137,17 @@ namespace VelveLor.Tests
                 var f = Application.OpenForms.OfType<FrmAlignmentGridLabels>().Single();
                 foreach (string c in new[] { "CmbAlignments", "CmbSurface", "CmbLabelStyle", "CmbMarkerStyle" })
                     Cad.Find<ComboBox>(f, c).SelectedIndex = 0;
-                Cad.Find<TextBox>(f, "TxtOffsetGridLinesSpacing").Text = "10";
+                Cad.Find<TextBox>(f, "TxtOffsetGridLinesSpacing").Text = "";
                 Cad.Find<TextBox>(f, "TxtSectionalGridLinesSpacing").Text = "25";
                 Cad.Find<CheckBox>(f, "ChkUsePolylineBoundary").Checked = true;
+                Cad.Click(f, "BtnPickBoundary");
+                Cad.Find<TextBox>(f, "TxtOffsetGridLinesSpacing").Text = "10";
                 Cad.Click(f, "BtnPickBoundary");
                 Assert.Equal("30", Cad.Find<TextBox>(f, "TxtSectionGridLinesSwath").Text);
                 Assert.Equal("1", Cad.Find<TextBox>(f, "TxtNumOffsetGridLines").Text);
                 Cad.Click(f, "BtnOK");
                 Cad.Pump();
-            }, H(boundary));
+            }, H(boundary), H(boundary));
 
             // Cross lines at the grid stations 50 and 75 within 30..75, labels where they meet the
             // centreline and the offset lines at ±10.
@@ -154,6 +156,38 @@ namespace VelveLor.Tests
             Assert.Equal(new[] { "50,-10,104.5", "50,0,105", "50,10,105.5", "75,-10,107", "75,0,107.5", "75,10,108" }, labels);
             Assert.Equal(2, All<Line>(db).Length);
             Assert.True(All<SurfaceElevationLabel>(db).All(l => l.FeatureId == surface));
+        }
+
+        [Fact]
+        public void C2_AlignmentGridLabelsRefusesZeroSectionalSpacingAndKeepsSlopeLabelsOnTheSwath()
+        {
+            Database db = Cad.NewDrawing().Database;
+            NewAlignment("CL", 0, 0, 100, 0);
+            PlaneSurface(db);
+            void Grid(string sectionalSpacing) => Cad.Run(() =>
+            {
+                Commands.GARDERA_AlignmentGridLabels();
+                var f = Application.OpenForms.OfType<FrmAlignmentGridLabels>().Single();
+                foreach (string c in new[] { "CmbAlignments", "CmbSurface", "CmbLabelStyle", "CmbMarkerStyle" })
+                    Cad.Find<ComboBox>(f, c).SelectedIndex = 0;
+                string[] values = { "TxtSectionalGridLinesSpacing=" + sectionalSpacing, "TxtSectionGridLinesSwath=30", "TxtOffsetGridLinesSpacing=10", "TxtNumOffsetGridLines=3" };
+                foreach (string v in values) Cad.Find<TextBox>(f, v.Split('=')[0]).Text = v.Split('=')[1];
+                Cad.Find<CheckBox>(f, "ChkSlopeLabels").Checked = true;
+                Cad.Find<ComboBox>(f, "CmbSlopeLabels").SelectedIndex = 0;
+                Cad.Click(f, "BtnOK");
+                Cad.Pump();
+            });
+
+            Grid("0");
+            Assert.Equal(new[] { "Enter a positive number for Sectional Grid Lines Spacing." }, Cad.Messages);
+            Assert.Empty(All<Line>(db));
+
+            // Cross lines at 0, 40 and 80, each 30 wide: spot labels at 0 and ±10, slope labels
+            // from the centre to ±10 only, as the offsets at ±20 and ±30 lie beyond the line.
+            Grid("40");
+            Assert.Equal(3, All<Line>(db).Length);
+            Assert.Equal(9, All<SurfaceElevationLabel>(db).Length);
+            Assert.Equal(6, All<SurfaceSlopeLabel>(db).Length);
         }
 
         [Fact]
