@@ -108,23 +108,27 @@ namespace VelveLor
                     // Cycle through the array of polylines IDs 
                     foreach (ObjectId id in idsPlines)
                     {
-                        // Create a variable to access the polyline
-                        Polyline polyline = (Polyline)tr.GetObject(id, OpenMode.ForWrite);
+                        // Create a variable to access the polyline; an old-style 2D polyline keeps
+                        // its own Elevation, and any other POLYLINE fails the cast.
+                        DBObject polyline = tr.GetObject(id, OpenMode.ForWrite);
+                        Polyline2d polyline2d = polyline as Polyline2d;
+                        double elevation = polyline2d != null ? polyline2d.Elevation : ((Polyline)polyline).Elevation;
                         // Only Elevation is scaled, so a plain Polyline is moved as a whole and
                         // its vertex X and Y stay where they are.
                         if (ChkRoundElevations.Checked == false)
                         {
                             // The factor is parsed from the read-only text box on every pass, so
                             // the radio buttons alone decide which factor is applied.
-                            polyline.Elevation = polyline.Elevation * Convert.ToDouble(TxtScaleFactor.Text);
+                            elevation = elevation * Convert.ToDouble(TxtScaleFactor.Text);
                         }
                         else
                         {
                             // Rounds the scaled value, never the input: 100 m at 3.2808333333333
                             // gives 328.08333333333 US ft, which becomes 328.08 at 2 places. The
                             // place count comes from the drop-down, which only offers 0 to 8.
-                            polyline.Elevation = Math.Round(polyline.Elevation * Convert.ToDouble(TxtScaleFactor.Text), Convert.ToInt32(CmbDecimalPlaces.Text));
+                            elevation = Math.Round(elevation * Convert.ToDouble(TxtScaleFactor.Text), Convert.ToInt32(CmbDecimalPlaces.Text));
                         }
+                        if (polyline2d != null) polyline2d.Elevation = elevation; else ((Polyline)polyline).Elevation = elevation;
 
                     }
                     // Save the changes and dispose of the transaction
@@ -134,8 +138,8 @@ namespace VelveLor
             }
             catch (System.Exception ex)
             {
-                // A cast failure means the selection held something other than a Polyline. The
-                // filter also admits POLYLINE entities, and those do not cast to Polyline.
+                // A cast failure means the selection held something other than a Polyline or an
+                // old-style 2D polyline: the filter also admits 3D polylines and meshes (POLYLINE).
                 if (ex.GetType().FullName == "System.InvalidCastException")
                 {
                     MessageBox.Show("The selected object is not a polyline. Please select a plyline", "information", MessageBoxButtons.OK, MessageBoxIcon.Stop);

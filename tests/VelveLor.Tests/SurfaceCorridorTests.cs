@@ -73,6 +73,7 @@ namespace VelveLor.Tests
         {
             Database db = Cad.NewDrawing().Database;
             ObjectId a = Add(db, Pline(100, false, 0, 0, 5, 0)), b = Add(db, Pline(33.3333, false, 0, 1, 5, 1)), c = Add(db, Pline(7, false, 0, 2, 5, 2));
+            ObjectId old = Add(db, new Polyline2d { Elevation = 50 });
             Cad.OnDialog<FrmConvertContourElevations>(f =>
             {
                 Cad.Find<RadioButton>(f, "OptInternationalFeetToMeters").Checked = true;
@@ -82,9 +83,10 @@ namespace VelveLor.Tests
                 Cad.Click(f, "BtnOK");
             });
 
-            Cad.Run(Commands.ConvertContourElevations, H(a) + " " + H(b));
+            Cad.Run(Commands.ConvertContourElevations, H(a) + " " + H(old) + " " + H(b));
 
             Assert.Equal(new[] { 30.48, 10.16, 7 }, Read<Polyline>(db, a, b, c).Select(p => p.Elevation));
+            Assert.Equal(15.24, Read<Polyline2d>(db, old)[0].Elevation);
         }
 
         [Fact]
