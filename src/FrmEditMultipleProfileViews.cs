@@ -496,7 +496,8 @@ namespace VelveLor
                                     profView.ElevationMax = Convert.ToDouble(itm.SubItems[4].Text);
                                 }
 
-                                if (ChkProfileViewStyle.Checked == true)
+                                // As in Apply Values, with no style picked the view keeps its own.
+                                if (ChkProfileViewStyle.Checked == true && CmbProfileViewStyle.SelectedIndex != -1)
                                 {
                                     // The style is looked up by its displayed name in the
                                     // drawing's profile view style collection.
@@ -514,8 +515,9 @@ namespace VelveLor
             }
             catch (System.Exception ex)
             {
-
-                throw ex;
+                // A value that cannot be written, such as a station that is not a number, ends
+                // here; the transaction is not committed, so nothing is changed.
+                MessageBox.Show("The changes could not be made: " + ex.Message, "Edit profiles", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

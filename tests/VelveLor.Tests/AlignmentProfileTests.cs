@@ -243,8 +243,14 @@ namespace VelveLor.Tests
                 Assert.Equal(new[] { "PV1", "PV2", "PV3" }, list.Items.Cast<ListViewItem>().Select(i => i.Text));
                 list.Items[0].Checked = list.Items[1].Checked = true;
                 Cad.Find<CheckBox>(f, "ChkEndStation").Checked = Cad.Find<CheckBox>(f, "ChkMinElevation").Checked = false;
-                Cad.Find<TextBox>(f, "TxtStartStation").Text = "20";
+                Cad.Find<TextBox>(f, "TxtStartStation").Text = "";
                 Cad.Find<TextBox>(f, "TxtMaxElevation").Text = "110";
+                Cad.Click(f, "BtnApplyValues");
+                Cad.Click(f, "Btn_OK");
+                Cad.Find<TextBox>(f, "TxtStartStation").Text = "20";
+                Cad.Click(f, "BtnApplyValues");
+                Cad.Click(f, "Btn_OK");
+                Assert.NotEqual(wide, Get<ProfileView>(pv1).StyleId);
                 Cad.Find<ComboBox>(f, "CmbProfileViewStyle").SelectedItem = "Wide";
                 Cad.Click(f, "BtnApplyValues");
                 Cad.Click(f, "Btn_OK");
@@ -252,7 +258,9 @@ namespace VelveLor.Tests
             });
             Cad.Run(Commands.EditMultipleProfileViews);
 
-            Assert.Contains("The changes were made successfully", Cad.Messages);
+            // An empty station is refused with nothing changed; with no style picked the views keep theirs.
+            Assert.StartsWith("The changes could not be made", Cad.Messages[0]);
+            Assert.Equal(new[] { "The changes were made successfully", "The changes were made successfully" }, Cad.Messages.Skip(1));
             foreach (ObjectId id in new[] { pv1, pv2 })
             {
                 ProfileView pv = Get<ProfileView>(id);
