@@ -146,7 +146,15 @@ namespace VelveLor
             {
                 using (Transaction tr = db.TransactionManager.StartTransaction())
                 {
-                    pline3d = (Polyline3d)tr.GetObject(sr.Value[0].ObjectId, OpenMode.ForRead);
+                    // The POLYLINE filter also admits old-style 2D polylines and polyface meshes;
+                    // those are refused and an earlier pick stays.
+                    Polyline3d picked = tr.GetObject(sr.Value[0].ObjectId, OpenMode.ForRead) as Polyline3d;
+                    if (picked == null)
+                    {
+                        MessageBox.Show("Please select a 3DPOLY.");
+                        return;
+                    }
+                    pline3d = picked;
 
                     // Plan length adds only the XY distance between consecutive vertices, ignoring
                     // Z. For example, vertices (0,0,10) and (3,4,12) give 5, not about 5.39.
@@ -227,6 +235,9 @@ namespace VelveLor
 
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
+                // The pick's transaction has ended, so the polyline is opened again in this one.
+                pline3d = (Polyline3d)tr.GetObject(pline3d.ObjectId, OpenMode.ForRead);
+
                 // Existing alignment names are only echoed to the command line. Duplicate names
                 // were already rejected in CheckAlignment.
                 ObjectIdCollection alignmentIds = civilDoc.GetAlignmentIds();
@@ -312,8 +323,9 @@ namespace VelveLor
                 // a cancelled pick, the new alignment is erased before committing.
                 if(ppr.Status == PromptStatus.OK)
                 {
-                    Dbx.ProfileView.Create
+                    ObjectId idProfileView = Dbx.ProfileView.Create
                         (idAlignment, ppr.Value, TxtProfileViewName.Text, idProfileViewBandSet, idProfileViewStyle);
+                    ((Dbx.ProfileView)tr.GetObject(idProfileView, OpenMode.ForWrite)).LayerId = oProfileViewLayer.LayerId;
                     tr.Commit();
                 }
                 else
@@ -442,7 +454,7 @@ namespace VelveLor
             {
                 Civil.CivilDocument civilDoc = Civil.CivilApplication.ActiveDocument;
                 // The style and band set found here go to ProfileView.Create in BtnOK_Click with the
-                // view's name; the layer setting is only read.
+                // view's name, and the view is then put on the layer setting's layer.
                 oProfileViewLayer = civilDoc.Settings.DrawingSettings.ObjectLayerSettings.GetObjectLayerSetting(Set.SettingsObjectLayerType.ProfileView);
                 idProfileViewStyle = civilDoc.Styles.ProfileViewStyles[CmbProfileViewStyle.Text];
                 idProfileViewBandSet = civilDoc.Styles.ProfileViewBandSetStyles[CmbProfileViewBandSet.Text];

@@ -199,6 +199,16 @@ namespace VelveLor.Tests
             styles.ProfileViewBandSetStyles.Add("_No Bands");
             var pts = new Point3dCollection { new Point3d(0, 0, 10), new Point3d(3, 4, 12), new Point3d(3, 10, 11) };
             ObjectId poly = Add(db, new Polyline3d(Poly3dType.SimplePoly, pts, false));
+            ObjectId old = Add(db, new Polyline2d());
+            var viewLayer = new LayerTableRecord { Name = "C-PROF-VIEW" };
+            using (Transaction tr = db.TransactionManager.StartTransaction())
+            {
+                ((LayerTable)tr.GetObject(db.LayerTableId, OpenMode.ForWrite)).Add(viewLayer);
+                tr.AddNewlyCreatedDBObject(viewLayer, true);
+                tr.Commit();
+            }
+            CivilApplication.ActiveDocument.Settings.DrawingSettings.ObjectLayerSettings
+                .GetObjectLayerSetting(Autodesk.Civil.Settings.SettingsObjectLayerType.ProfileView).LayerId = viewLayer.ObjectId;
 
             Cad.OnDialog<FrmPlineToProfile>(f =>
             {
@@ -208,10 +218,13 @@ namespace VelveLor.Tests
                 foreach (string c in new[] { "CmbAlignmentStyle", "CmbAlignmentLabelSet", "CmbProfileStyle", "CmbProfileLabelSet" })
                     Cad.Find<ComboBox>(f, c).SelectedIndex = 0;
                 Cad.Click(f, "BtnSelectPolyline");
+                Cad.Click(f, "BtnSelectPolyline");
                 Assert.Equal("11.00", Cad.Find<Label>(f, "LblLength").Text);
                 Cad.Click(f, "BtnOK");
             });
-            Cad.Run(Commands.GARDERA_PlineToProfile, H(poly), "200,0");
+            Cad.Run(Commands.GARDERA_PlineToProfile, H(old), H(poly), "200,0");
+
+            Assert.Equal(new[] { "Please select a 3DPOLY." }, Cad.Messages);
 
             Alignment al = CivilApplication.ActiveDocument.GetAlignmentIds().Cast<ObjectId>().Select(Get<Alignment>).Single();
             Assert.Equal("AL1", al.Name);
@@ -222,6 +235,7 @@ namespace VelveLor.Tests
             ProfileView pv = Get<ProfileView>(al.GetProfileViewIds()[0]);
             Assert.Equal("PV1", pv.Name);
             Assert.Equal(fullGrid, pv.StyleId);
+            Assert.Equal("C-PROF-VIEW", pv.Layer);
             Assert.Equal(new Point3d(200, 0, 0), pv.Location);
         }
 
