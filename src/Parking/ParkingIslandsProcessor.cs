@@ -181,17 +181,17 @@ namespace VelveLor.Parking
                     // Try to get elevation from surface at this point
                     try
                     {
-                        // FindElevationAtXY throws outside the surface. The catch below then uses
-                        // an elevation of 0 plus the adjustment, so such vertices sit near datum.
+                        // FindElevationAtXY throws outside the surface. The catch below then leaves
+                        // the vertex out, so the line keeps to the surface.
                         double elevation = surface.FindElevationAtXY(pt2d.X, pt2d.Y);
                         Point3d pt3d = new Point3d(pt2d.X, pt2d.Y, elevation + elevationAdjustment);
                         points3d.Add(pt3d);
                     }
                     catch
                     {
-                        // If we can't get surface elevation, use zero elevation + adjustment
-                        Point3d pt3d = new Point3d(pt2d.X, pt2d.Y, 0 + elevationAdjustment);
-                        points3d.Add(pt3d);
+                        // If we can't get surface elevation, the vertex is left out
+                        Application.DocumentManager.MdiActiveDocument?.Editor.WriteMessage(
+                            $"\nWarning: No surface elevation at {pt2d.X:0.###},{pt2d.Y:0.###}; the vertex is left out of the {layerName} line");
                     }
                 }
                 

@@ -249,6 +249,21 @@ namespace VelveLor.Tests
         }
 
         [Fact]
+        public void C15_ParkingIslandsLeavesOutVerticesOffTheSurface()
+        {
+            Database db = ParkingDrawing(out _).Database;
+            ObjectId boundary = Add(db, Pline(0, true, 60, 40, 120, 50, 60, 60));
+            var config = new VelveLor.Parking.ParkingIslandsConfig { SurfaceId = new ObjectId(db, 0x20) };
+
+            string output = Cad.Run(() => new VelveLor.Parking.ParkingIslandsProcessor().CreateIsland(db, config, boundary));
+
+            Assert.Contains("Warning: No surface elevation at 120,50; the vertex is left out of the C-PARK-EDGE line", output);
+            List<FeatureLine> lines = Read<FeatureLine>(db);
+            Assert.Equal(4, lines.Count);
+            Assert.All(lines.SelectMany(l => l.GetPoints(FeatureLinePointType.PIPoint).Cast<Point3d>()), p => Assert.True(p.X < 100 && p.Z > 99, p.ToString()));
+        }
+
+        [Fact]
         public void C15_ParkingIslandsDialogRefusesBadNumberAndCancelCreatesNothing()
         {
             Database db = ParkingDrawing(out ObjectId boundary).Database;
