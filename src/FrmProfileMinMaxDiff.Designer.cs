@@ -251,6 +251,14 @@ public class FrmProfileMinMaxDiff : Form
 	    }
 
 
+	    // Nothing was compared when the two profiles share no station, so no result is shown.
+	    if (MinElevationDiff > MaxElevationDiff)
+	    {
+	        TxtMinElevation.Text = TxtMaxElevation.Text = TxtMinStation.Text = TxtMaxStation.Text = "";
+	        MessageBox.Show("The two profiles have no station in common.");
+	        return;
+	    }
+
 	    TxtMaxElevation.Text = String.Format("{0:F2}", MaxElevationDiff);
 	    TxtMinElevation.Text = String.Format("{0:F2}", MinElevationDiff);
 	    double q = Math.Truncate(MinElevationStation / 100.0);
