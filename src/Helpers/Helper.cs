@@ -527,7 +527,7 @@ namespace VelveLor.Helpers
         /// </summary>
         /// <param name="arc"></param>
         /// <returns></returns>
-        private static string GetDregreeofCurve(Arc arc)
+        private static string GetDegreeOfCurve(Arc arc)
         {
             double dDegCurve = 0;
             Line objline_1 = new Line(arc.Center, arc.StartPoint);
@@ -555,7 +555,7 @@ namespace VelveLor.Helpers
         /// </summary>
         /// <param name="arc"></param>
         /// <returns></returns>
-        private static string GetDregreeofCurve(CircularArc2d arc)
+        private static string GetDegreeOfCurve(CircularArc2d arc)
         {
             double dDegCurve = 0;
             LineSegment2d objline_1 = new LineSegment2d(arc.Center, arc.StartPoint);
