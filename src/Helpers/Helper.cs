@@ -673,22 +673,22 @@ namespace VelveLor.Helpers
                 strEW = "E";
                 dAngle = dAngle - Math.PI * 3 / 2;
             }
-            double q = Math.Abs(dAngle * 180 / Math.PI);
-            double f = Math.Truncate(q);
-            double v = (60 * (q - f));
-            double v0 = Math.Truncate(v);
-            double sec = Math.Round(60 * (v - v0));
+            double dDegrees = Math.Abs(dAngle * 180 / Math.PI);
+            double dDeg = Math.Truncate(dDegrees);
+            double dMin = (60 * (dDegrees - dDeg));
+            double dMin0 = Math.Truncate(dMin);
+            double sec = Math.Round(60 * (dMin - dMin0));
             if (sec == 60)
             {
-                v0 += 1;
+                dMin0 += 1;
                 sec = 0;
             }
-            if (v0 == 60)
+            if (dMin0 == 60)
             {
-                f += 1;
-                v0 = 0;
+                dDeg += 1;
+                dMin0 = 0;
             }
-            strResult = strNS + " " + f.ToString() + "°" + string.Format("{0:00}", v0) + "'" +
+            strResult = strNS + " " + dDeg.ToString() + "°" + string.Format("{0:00}", dMin0) + "'" +
                         string.Format("{0:00}", sec) + "\" " + strEW;
             return strResult;
         }
