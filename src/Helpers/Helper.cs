@@ -177,12 +177,12 @@ namespace VelveLor.Helpers
         /// <returns></returns>
         public static ObjectId GetLayer(string strLayerName)
         {
-            ObjectId disLayer = ObjectId.Null;
+            ObjectId layerId = ObjectId.Null;
             Document document = AcApp.DocumentManager.MdiActiveDocument;
             Database database = document.Database;
             if ((strLayerName == string.Empty) || (strLayerName == ""))
             {
-                return disLayer;
+                return layerId;
             }
             else
             {
@@ -194,13 +194,13 @@ namespace VelveLor.Helpers
                     {
                         if (((LayerTableRecord)transaction1.GetObject(id, OpenMode.ForRead)).Name == strLayerName)
                         {
-                            disLayer = id;
+                            layerId = id;
                             break;
                         }
                     }
                     transaction1.Commit();
                 }
-                return disLayer;
+                return layerId;
             }
         }
         /// <summary>
