@@ -345,8 +345,8 @@ namespace VelveLor
 
                         // Latitude = L·sin θ (north) and departure = L·cos θ (east), with θ measured
                         // from the X axis. For L = 100 at θ = 30°, that gives 50.0000 and 86.6025.
-                        dTotalLat += System.Convert.ToDouble((System.Math.Sin(theLine.Angle) * theLine.Length));
-                        dTotalDep += System.Convert.ToDouble((System.Math.Cos(theLine.Angle) * theLine.Length));
+                        dTotalLat += System.Math.Sin(theLine.Angle) * theLine.Length;
+                        dTotalDep += System.Math.Cos(theLine.Angle) * theLine.Length;
                         dPerimeter += theLine.Length;
 
                         acEd.WriteMessage("\n" +
