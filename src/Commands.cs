@@ -488,7 +488,7 @@ namespace VelveLor
         /// the next. Each target becomes the source for the next leg, so the legs form a traverse.
         /// </summary>
         [CommandMethod("GARDERA_INVERSEPOINTS", CommandFlags.Modal)]
-        public static void HAInversePoints()
+        public static void GARDERA_InversePoints()
         {
             // ------------ CHECK LICENSE -------------- //
             if (!GlobalVariables.LicenseValid)

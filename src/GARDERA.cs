@@ -123,7 +123,7 @@ namespace VelveLor
                         Commands.GARDERA_ExtractPtBlocksNew();
                         break;
                     case "GARDERA_INVERSEPOINTS":
-                        Commands.HAInversePoints();
+                        Commands.GARDERA_InversePoints();
                         break;
                     case "GARDERA_STRUCTURESTOSURFACE":
                         Commands.GARDERA_StructuresToSurface();

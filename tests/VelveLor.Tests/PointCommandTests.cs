@@ -46,7 +46,7 @@ namespace VelveLor.Tests
             AddPoint(db, 3, 3, 0, 0);
             AddPoint(db, 4, -1, -3, 0);
 
-            string output = Cad.Run(Commands.HAInversePoints, "1", "2", "9", "Range", "x", "Range", "4x", "Range", "3-4");
+            string output = Cad.Run(Commands.GARDERA_InversePoints, "1", "2", "9", "Range", "x", "Range", "4x", "Range", "3-4");
 
             Assert.Contains("Inverse from Point 1 to Point 2\nDistance: 5.000 Bearing: N 36°52'12\" E", output);
             Assert.Contains("Point not found.", output);
