@@ -38,7 +38,7 @@ namespace VelveLor
     {
         // ---------------- OTHER TOOLS ---------------- //
         [CommandMethod("LOADCUIX")]
-        public static void CheckCuixStatus()
+        public static void LoadCuix()
         {
             // Loads the add-in's partial CUIX into the main customization file so its ribbon tab
             // appears. It does nothing if the CUIX path does not exist.

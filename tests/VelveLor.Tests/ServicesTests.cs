@@ -217,8 +217,8 @@ namespace VelveLor.Tests
             {
                 using (new Restore().MenuName(Path.Combine(folder, "acad")))
                 {
-                    string first = Cad.Run(Commands.CheckCuixStatus);
-                    string second = Cad.Run(Commands.CheckCuixStatus);
+                    string first = Cad.Run(Commands.LoadCuix);
+                    string second = Cad.Run(Commands.LoadCuix);
 
                     Assert.Contains("Partial CUIX added successfully!", first);
                     Assert.Contains("already loaded", second);
