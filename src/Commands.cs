@@ -1618,7 +1618,7 @@ namespace VelveLor
 
             // The searches start beyond any elevation, so only a surface without triangles
             // reports that no low or high point was found.
-            double Lowest2 = double.MaxValue;
+            double elevLow = double.MaxValue;
             Point3d pointLow = new Point3d(0, 0, 0);
             double elevHigh = double.MinValue; // high pt z
             Point3d pointHigh = new Point3d(0, 0, 0); // high pt point3d
@@ -1640,11 +1640,11 @@ namespace VelveLor
 
                     foreach (TinSurfaceTriangle tinSurfTriangle in tinSurfColl)
                     {
-                        if (tinSurfTriangle.Vertex1.Location.Z < Lowest2) { Lowest2 = tinSurfTriangle.Vertex1.Location.Z; pointLow = tinSurfTriangle.Vertex1.Location; }
-                        if (tinSurfTriangle.Vertex2.Location.Z < Lowest2) { Lowest2 = tinSurfTriangle.Vertex2.Location.Z; pointLow = tinSurfTriangle.Vertex2.Location; }
-                        if (tinSurfTriangle.Vertex3.Location.Z < Lowest2) { Lowest2 = tinSurfTriangle.Vertex3.Location.Z; pointLow = tinSurfTriangle.Vertex3.Location; }
+                        if (tinSurfTriangle.Vertex1.Location.Z < elevLow) { elevLow = tinSurfTriangle.Vertex1.Location.Z; pointLow = tinSurfTriangle.Vertex1.Location; }
+                        if (tinSurfTriangle.Vertex2.Location.Z < elevLow) { elevLow = tinSurfTriangle.Vertex2.Location.Z; pointLow = tinSurfTriangle.Vertex2.Location; }
+                        if (tinSurfTriangle.Vertex3.Location.Z < elevLow) { elevLow = tinSurfTriangle.Vertex3.Location.Z; pointLow = tinSurfTriangle.Vertex3.Location; }
                     }
-                    if (Lowest2 == double.MaxValue) { edAD.WriteMessage("\nLow Point not found."); }
+                    if (elevLow == double.MaxValue) { edAD.WriteMessage("\nLow Point not found."); }
                     else
                     {
                         edAD.WriteMessage("\nLow Point X,Y found at: " + pointLow.X.ToString() + "," + pointLow.Y.ToString());
