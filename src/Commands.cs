@@ -1224,7 +1224,7 @@ namespace VelveLor
             if (prRes.Status == PromptStatus.OK)
             {
                 ArrayList lstOfRange = Helpers.Helper.GetPointsFromRange(prRes.StringResult);
-                CogoPoint cogoPoint1 = null;
+                CogoPoint previousPoint = null;
 
                 using (Transaction dbTran = adCurDb.TransactionManager.StartTransaction())
                 {
@@ -1232,9 +1232,9 @@ namespace VelveLor
                     {
                         ObjectId objId = civDoc.CogoPoints.GetPointByPointNumber(Convert.ToUInt32(lstOfRange[i]));
                         CogoPoint cogoPoint = (CogoPoint)dbTran.GetObject(objId, OpenMode.ForRead);
-                        if (cogoPoint != null && cogoPoint1 != null)
+                        if (cogoPoint != null && previousPoint != null)
                         {
-                            Line line = new Line(cogoPoint1.Location, cogoPoint.Location);
+                            Line line = new Line(previousPoint.Location, cogoPoint.Location);
                             BlockTable bt = (BlockTable)dbTran.GetObject(adCurDb.BlockTableId, OpenMode.ForWrite);
                             BlockTableRecord btr = (BlockTableRecord)dbTran.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
                             btr.AppendEntity(line);
@@ -1242,7 +1242,7 @@ namespace VelveLor
                         }
                         // The previous point is replaced only when the current lookup succeeded,
                         // so a missing point does not break the chain.
-                        if (cogoPoint != null) { cogoPoint1 = cogoPoint; }
+                        if (cogoPoint != null) { previousPoint = cogoPoint; }
                     }
                     dbTran.Commit();
                 }
