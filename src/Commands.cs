@@ -1147,8 +1147,8 @@ namespace VelveLor
             Document adDoc = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
             Database adCurDb = adDoc.Database;
             Editor edAD = adDoc.Editor;
-            double lastDepth = 0.0;
-            double nextDepth = 0.0;
+            double lastElevation = 0.0;
+            double nextElevation = 0.0;
             double increment = 0.0;
             bool stillChoosing = true;
 
@@ -1161,7 +1161,7 @@ namespace VelveLor
                 PromptDoubleResult pDbRes1 = edAD.GetDouble(pDbOpts1);
                 if (pDbRes1.Status == PromptStatus.OK)
                 {
-                    lastDepth = pDbRes1.Value;
+                    lastElevation = pDbRes1.Value;
                     PromptDoubleOptions pDbOpts2 = new PromptDoubleOptions("\nEnter interval");
                     pDbOpts2.AllowNone = false;
                     PromptDoubleResult pDbRes2 = edAD.GetDouble(pDbOpts2);
@@ -1174,22 +1174,22 @@ namespace VelveLor
                         pSelOpt.MessageForAdding = "\nSelect contour polylines";
                         while (stillChoosing)
                         {
-                            edAD.WriteMessage("\nCurrent elevation: " + lastDepth.ToString());
+                            edAD.WriteMessage("\nCurrent elevation: " + lastElevation.ToString());
                             PromptSelectionResult pSelRes = edAD.GetSelection(pSelOpt, selFilter);
                             if (pSelRes.Status == PromptStatus.OK)
                             {
-                                nextDepth = lastDepth;
+                                nextElevation = lastElevation;
                                 ObjectId[] objIds = pSelRes.Value.GetObjectIds();
                                 for (int i = 0; i < pSelRes.Value.Count; i++)
                                 {
                                     Polyline pl = (Polyline)dbTran.GetObject(objIds[i], OpenMode.ForWrite);
-                                    pl.Elevation = nextDepth;
+                                    pl.Elevation = nextElevation;
                                     // For example, a start of 100 with an interval of 2 and three
                                     // picks gives 100, 102 and 104. The next selection then starts
                                     // at 106.
-                                    nextDepth = nextDepth + increment;
+                                    nextElevation = nextElevation + increment;
                                 }
-                                lastDepth = nextDepth;
+                                lastElevation = nextElevation;
                             }
                             else { stillChoosing = false; }
                         }
