@@ -1785,15 +1785,15 @@ namespace VelveLor
                         SurveyFigure sFig = (SurveyFigure)dbTran.GetObject(selObj.ObjectId, OpenMode.ForRead);
                         IAeccLandFeatureLine acLdFtLn = (IAeccLandFeatureLine)sFig.AcadObject;
                         double[] tempPoints = (double[])acLdFtLn.GetPoints(AeccLandFeatureLinePointType.aeccLandFeatureLinePointPI);
-                        int endPos = 0;
+                        int startPos = 0;
 
                         // GetPoints returns a flat array of X, Y, Z triples, so point i begins at
                         // index 3*i. For example, 9 values give 3 points.
                         for (int i = 0; i <= tempPoints.Length / 3 - 1; i++)
                         {
-                            endPos = 3 * i;
+                            startPos = 3 * i;
                             double zVal = 0;
-                            double[] newPoint = new double[3] { tempPoints[endPos], tempPoints[endPos + 1], zVal };
+                            double[] newPoint = new double[3] { tempPoints[startPos], tempPoints[startPos + 1], zVal };
                             acLdFtLn.SetPointElevation(newPoint);
                         }
 
