@@ -1889,9 +1889,9 @@ namespace VelveLor
                         dbTran.Commit();
                     }
 
-                    ObjectId[] atmArray = new ObjectId[oIdCol.Count];
-                    for (int i = 0; i < oIdCol.Count; i++) { atmArray[i] = oIdCol[i]; }
-                    edAD.SetImpliedSelection(atmArray);
+                    ObjectId[] pointIds = new ObjectId[oIdCol.Count];
+                    for (int i = 0; i < oIdCol.Count; i++) { pointIds[i] = oIdCol[i]; }
+                    edAD.SetImpliedSelection(pointIds);
                 }
             }
         }
