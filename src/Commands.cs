@@ -628,8 +628,7 @@ namespace VelveLor
                         // The adjustment is cleared before the rim is set, so the rim ends up at
                         // the plain surface elevation with no offset added.
                         str.SurfaceAdjustmentValue = 0;
-                        double newValue = str.SurfaceElevationAtInsertionPoint;
-                        str.RimElevation = newValue;
+                        str.RimElevation = str.SurfaceElevationAtInsertionPoint;
                     }
                     dbTran.Commit();
                 }
