@@ -2426,10 +2426,10 @@ namespace VelveLor
                     {
                         foreach (SelectedObject selObj in pSelRes.Value)
                         {
-                            SurfaceElevationLabel cogoLbl = (SurfaceElevationLabel)dbTran.GetObject(selObj.ObjectId, OpenMode.ForWrite);
+                            SurfaceElevationLabel spotLbl = (SurfaceElevationLabel)dbTran.GetObject(selObj.ObjectId, OpenMode.ForWrite);
                             // Z is set to 0 before finding the closest point, so the tangent is
                             // taken in plan.
-                            Point3d pointLocation = new Point3d(cogoLbl.Location.X, cogoLbl.Location.Y, 0);
+                            Point3d pointLocation = new Point3d(spotLbl.Location.X, spotLbl.Location.Y, 0);
 
                             if (pEntRes1.ObjectId.ObjectClass.DxfName == "LINE")
                             {
@@ -2475,7 +2475,7 @@ namespace VelveLor
                                 if ((rotationAngle > (Math.PI / 2)) & (rotationAngle < (3 * Math.PI / 2))) { rotationAngle = rotationAngle + Math.PI; }
                             }
 
-                            cogoLbl.RotationAngle = rotationAngle;
+                            spotLbl.RotationAngle = rotationAngle;
 
                         }
 
@@ -2493,9 +2493,9 @@ namespace VelveLor
                             foreach (SelectedObject selObj in pSelRes.Value)
                             {
 
-                                SurfaceElevationLabel cogoLbl = (SurfaceElevationLabel)dbTran.GetObject(selObj.ObjectId, OpenMode.ForWrite);
+                                SurfaceElevationLabel spotLbl = (SurfaceElevationLabel)dbTran.GetObject(selObj.ObjectId, OpenMode.ForWrite);
 
-                                cogoLbl.RotationAngle = cogoLbl.RotationAngle - Math.PI;
+                                spotLbl.RotationAngle = spotLbl.RotationAngle - Math.PI;
 
                             }
                             dbTran.Commit();
