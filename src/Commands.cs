@@ -842,7 +842,6 @@ namespace VelveLor
                     {
                         double rotationAngle = 0;
                         Point3d offsetPoint = new Point3d(0, 0, 0);
-                        RXClass rxCogoPoint = RXObject.GetClass(typeof(CogoPoint));
                         // Only objects whose runtime class name is AeccDbCogoPoint are processed.
                         // Anything else that got past the selection filter is skipped.
                         if (((DBObject)dbTran.GetObject(objId, OpenMode.ForWrite)).GetRXClass().Name == "AeccDbCogoPoint")
