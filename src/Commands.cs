@@ -844,7 +844,7 @@ namespace VelveLor
                         Point3d offsetPoint = new Point3d(0, 0, 0);
                         // Only objects whose runtime class name is AeccDbCogoPoint are processed.
                         // Anything else that got past the selection filter is skipped.
-                        if (((DBObject)dbTran.GetObject(objId, OpenMode.ForWrite)).GetRXClass().Name == "AeccDbCogoPoint")
+                        if (dbTran.GetObject(objId, OpenMode.ForWrite).GetRXClass().Name == "AeccDbCogoPoint")
                         {
                             CogoPoint cogoPoint = (CogoPoint)dbTran.GetObject(objId, OpenMode.ForRead);
                             if (addMarkers | addBoth)
