@@ -73,7 +73,7 @@ namespace VelveLor
 					// Parse the points
 					foreach (DataGridViewRow Row in DgvPreview.Rows)
 					{
-						bool isNew = false;
+						bool joinedFigure = false;
 						string sDesc = (string)Row.Cells[4].Value;
 						// Double quotes are stripped so that a quoted description still ends with
 						// the plain code text and the suffix tests below match.
@@ -91,7 +91,7 @@ namespace VelveLor
 						// example, with the default codes, "CURB B" and "CURB E" both give "CURB",
 						// so they join the same figure.
 						p.Name = GetPointName(p.Description);
-						// A point is added to every open figure whose name matches. isNew records
+						// A point is added to every open figure whose name matches. joinedFigure records
 						// that it joined at least one figure, so it does not also start a new one.
 						foreach (Linework Figure in Figures)
 						{
@@ -100,7 +100,7 @@ namespace VelveLor
 								if (Figure.Name == p.Name)
 								{
 									Figure.Points.Add(p);
-									isNew = true;
+									joinedFigure = true;
 									// The end code closes the figure. A later point with the same
 									// name then starts a new figure only if it carries the begin
 									// code.
@@ -112,7 +112,7 @@ namespace VelveLor
 							}
 						}
 
-						if (!isNew)
+						if (!joinedFigure)
 						{
 							// A figure starts only when the begin code appears at the end of the
 							// description or as a separate word inside it. An unmatched point
