@@ -797,19 +797,19 @@ namespace VelveLor
 
                 if (theDialog.ShowDialog() == DialogResult.OK)
                 {
-                    System.IO.StreamWriter objReader;
-                    objReader = new System.IO.StreamWriter(theDialog.FileName);
+                    System.IO.StreamWriter objWriter;
+                    objWriter = new System.IO.StreamWriter(theDialog.FileName);
 
-                    objReader.WriteLine(theDialog.FileName);
-                    objReader.WriteLine();
-                    objReader.WriteLine(System.DateTime.Now.ToShortDateString());
-                    objReader.WriteLine();
-                    objReader.WriteLine("Setup Point: " + TxtSetupPoint.Text);
+                    objWriter.WriteLine(theDialog.FileName);
+                    objWriter.WriteLine();
+                    objWriter.WriteLine(System.DateTime.Now.ToShortDateString());
+                    objWriter.WriteLine();
+                    objWriter.WriteLine("Setup Point: " + TxtSetupPoint.Text);
                     
                     if (OptAzimuth.Checked)
-                        objReader.WriteLine("Backsight Azimuth: " + TxtAzimuth.Text);
+                        objWriter.WriteLine("Backsight Azimuth: " + TxtAzimuth.Text);
                     else
-                        objReader.WriteLine("Backsight Point: " + TxtBacksightPoint.Text);
+                        objWriter.WriteLine("Backsight Point: " + TxtBacksightPoint.Text);
                     
                     strPtNum = "";
                     strAzBr = "";
@@ -819,8 +819,8 @@ namespace VelveLor
                     strElev = "";
                     strDesc = "";
 
-                    objReader.WriteLine();
-                    objReader.WriteLine("Point  Angle-Right  Distance  Northing  Easting  Elevation  Description");
+                    objWriter.WriteLine();
+                    objWriter.WriteLine("Point  Angle-Right  Distance  Northing  Easting  Elevation  Description");
 
                     foreach (DataGridViewRow supRow in DgvPreview.Rows)
                     {
@@ -835,10 +835,10 @@ namespace VelveLor
                         strElev = string.Format("{0:N2}", supRow.Cells[5].Value);
                         strDesc = supRow.Cells[6].Value.ToString();
 
-                        objReader.WriteLine(strPtNum + " " + strAzBr + " " + strDist + " " + strNorth + " " + strEast + " " + strElev + " " + strDesc);
+                        objWriter.WriteLine(strPtNum + " " + strAzBr + " " + strDist + " " + strNorth + " " + strEast + " " + strElev + " " + strDesc);
                     }
 
-                    objReader.Close();
+                    objWriter.Close();
 
                     // UseShellExecute opens the saved report with the program associated with .txt
                     // files.
