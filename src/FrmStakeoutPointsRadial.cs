@@ -569,7 +569,7 @@ namespace VelveLor
             string strResult = "";
             // The separator also records state. "" or "-" means the current run is still open, and
             // a number string means a new item was just written.
-            string strSperator = "";
+            string strSeparator = "";
             int iLast = 0;
             int iCurrent = 0;
 
@@ -582,7 +582,7 @@ namespace VelveLor
 
                 if (i == 0)
                 {
-                    strSperator = iCurrent.ToString();
+                    strSeparator = iCurrent.ToString();
                     iLast = iCurrent;
                 }
                 else
@@ -591,38 +591,38 @@ namespace VelveLor
                     // nothing until the run breaks.
                     if (iCurrent == (iLast + 1))
                     {
-                        if (strSperator == "-" || strSperator == "")
+                        if (strSeparator == "-" || strSeparator == "")
                         {
-                            strSperator = "";
+                            strSeparator = "";
                         }
                         else
                         {
-                            strSperator = "-";
+                            strSeparator = "-";
                         }
                     }
                     else
                     {
                         // When a run breaks, its last number is written after the dash, then a
                         // comma and the new number.
-                        if (strSperator == "-" || strSperator == "")
+                        if (strSeparator == "-" || strSeparator == "")
                         {
-                            strSperator = iLast.ToString() + "," + iCurrent.ToString();
+                            strSeparator = iLast.ToString() + "," + iCurrent.ToString();
                         }
                         else
                         {
-                            strSperator = "," + iCurrent.ToString();
+                            strSeparator = "," + iCurrent.ToString();
                         }
                     }
                     iLast = iCurrent;
                 }
 
-                strResult = strResult + strSperator;
+                strResult = strResult + strSeparator;
                 i++;
             }
 
             // An open run at the end still needs its last number. For example, 1,2,3 leaves "1-"
             // here and becomes "1-3".
-            if (strSperator == "" || strSperator == "-")
+            if (strSeparator == "" || strSeparator == "-")
             {
                 strResult = strResult + iCurrent.ToString();
             }
