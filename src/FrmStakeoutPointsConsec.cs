@@ -455,11 +455,11 @@ namespace VelveLor
                 {
                     char[] delimiter = { '-' };
                     string[] nums = words[i].Split(delimiter);
-                    uint strBeg = Convert.ToUInt32(nums[0]);
-                    uint strEnd = Convert.ToUInt32(nums[1]);
+                    uint rangeStart = Convert.ToUInt32(nums[0]);
+                    uint rangeEnd = Convert.ToUInt32(nums[1]);
 
-                    // This loop is inclusive of strEnd, so "4-4" yields the single value 4.
-                    for (uint p = strBeg; p <= strEnd; p++)
+                    // This loop is inclusive of rangeEnd, so "4-4" yields the single value 4.
+                    for (uint p = rangeStart; p <= rangeEnd; p++)
                     {
                         arrValues.Add(p);
                     }
