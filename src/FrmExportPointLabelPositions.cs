@@ -94,7 +94,7 @@ namespace VelveLor
                         StreamWriter writer = new StreamWriter(TxtFileName.Text);
                         // The bar's maximum is the full point count and the value rises for
                         // skipped points too, so the bar still finishes when labels are ignored.
-                        ProgBar.Maximum = (Int32)cdoc.CogoPoints.Count;
+                        ProgBar.Maximum = cdoc.CogoPoints.Count;
 
                         // Process all points
                         foreach (ObjectId id in cdoc.CogoPoints)
@@ -143,7 +143,7 @@ namespace VelveLor
                             // Getting points from the selected point group
                             ObjectId idPointGroup = cdoc.PointGroups[LstPointGroups.Text];
                             PointGroup pg = (PointGroup)trans.GetObject(idPointGroup, OpenMode.ForRead);
-                            ProgBar.Maximum = (Int32)pg.PointsCount;
+                            ProgBar.Maximum = pg.PointsCount;
                             uint[] pointNumbers = pg.GetPointNumbers();
                             // In Group mode the list is rebuilt from the group's own numbers, so
                             // any earlier pick is discarded.
