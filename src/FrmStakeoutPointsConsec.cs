@@ -188,7 +188,6 @@ namespace VelveLor
                     {
                         CogoPoint cPt =
                             tr.GetObject(selResult.Value[0].ObjectId, OpenMode.ForRead) as CogoPoint;
-                        string pID = cPt.PointNumber.ToString();
                         ptSetup = new Point2d(cPt.Easting, cPt.Northing);
                         tr.Commit();
                     }
@@ -228,7 +227,6 @@ namespace VelveLor
                     {
                         CogoPoint cPt =
                             tr.GetObject(selResult.Value[0].ObjectId, OpenMode.ForRead) as CogoPoint;
-                        string pID = cPt.PointNumber.ToString();
                         tr.Commit();
                     }
                 }
