@@ -331,7 +331,7 @@ namespace VelveLor
 
             // The checked state is read before removal, because after Remove the index points to a
             // different item.
-            bool checked1 = lstBox.GetItemChecked(lstBox.SelectedIndex);
+            bool wasChecked = lstBox.GetItemChecked(lstBox.SelectedIndex);
             object selected = lstBox.SelectedItem;
 
             // Removing removable element
@@ -339,7 +339,7 @@ namespace VelveLor
             // Insert it in new position
             lstBox.Items.Insert(newIndex, selected);
             // Restore selection
-            lstBox.SetItemChecked(newIndex, checked1);
+            lstBox.SetItemChecked(newIndex, wasChecked);
             lstBox.SetSelected(newIndex, true);
         }
 
