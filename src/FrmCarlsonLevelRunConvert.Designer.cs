@@ -51,9 +51,9 @@ namespace VelveLor
                 MessageBox.Show("Please select a path for output file", "select path", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            FileInfo XML = new FileInfo(TxtCarlson.Text);
+            FileInfo trvFile = new FileInfo(TxtCarlson.Text);
 
-            if (!(XML.Exists))
+            if (!(trvFile.Exists))
             {
                 MessageBox.Show("Please select a level run file.");
                 return;
