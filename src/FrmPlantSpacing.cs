@@ -243,12 +243,12 @@ namespace VelveLor
                 int iPointsInX = (int) Math.Truncate(dXExtent / plantDiameter) * 3;
                 double dHexAccross = Math.Sin(60.0 * Math.PI / 180.0);
 
-                double startX = 0.0;
-                double startY = startX;
+                double startY = 0.0;
+                double startX = startY;
                 double dYStep = 0;
 
                 double dX = 0.0;
-                double dY = 0.0;
+                double dRowShift = 0.0;
                 double dVertX = 0.0;
                 double dVertY = 0.0;
 
@@ -268,18 +268,18 @@ namespace VelveLor
 
                     // Odd rows are shifted sideways by half the spacing (cos 60° = 0.5), which
                     // staggers each row against its neighbours to make the triangular pattern.
-                    dY = plantDiameter * Math.Cos(60.0 * Math.PI / 180.0);
+                    dRowShift = plantDiameter * Math.Cos(60.0 * Math.PI / 180.0);
                     if (iRowNo % 2 == 0)
-                        dY = 0.0;
+                        dRowShift = 0.0;
 
-                    startY = dY;
+                    startX = dRowShift;
                     // Rows are spaced at spacing times sin 60° (about 0.866), the height of an
                     // equilateral triangle. With spacing 2, row 3 sits at about 5.196.
-                    dYStep = startX + (iRowNo) * plantDiameter * Math.Sin(60.0 * Math.PI / 180.0) ;
+                    dYStep = startY + (iRowNo) * plantDiameter * Math.Sin(60.0 * Math.PI / 180.0) ;
 
                     for (int iColInRow = 0; iColInRow < iPointsInX; iColInRow++)
                     {
-                        dX = startY + (iColInRow) * plantDiameter;
+                        dX = startX + (iColInRow) * plantDiameter;
                         dVertY = dYStep;
 
                         // The circle normal is negative Z, so the circle is drawn with a mirrored
