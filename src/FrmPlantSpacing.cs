@@ -460,12 +460,12 @@ namespace VelveLor
 
                     // The far end lies beyond the boundary's extents, so it is outside the
                     // boundary wherever the drawing is, and the parity test holds.
-                    Line boundary = new Line(ent.Center, pline_offset.GeometricExtents.MaxPoint + new Vector3d(101.0, 103.0, 0.0));
+                    Line ray = new Line(ent.Center, pline_offset.GeometricExtents.MaxPoint + new Vector3d(101.0, 103.0, 0.0));
                     Point3dCollection py3coll = new Point3dCollection();
                   
                   
 
-                    pline_offset.IntersectWith(boundary, Intersect.OnBothOperands, py3coll, (IntPtr)0, (IntPtr)0);
+                    pline_offset.IntersectWith(ray, Intersect.OnBothOperands, py3coll, (IntPtr)0, (IntPtr)0);
 
                     if(py3coll.Count == 0 || py3coll.Count % 2 == 0)
                     {
