@@ -388,7 +388,7 @@ namespace VelveLor
                     if (circle.IsErased == false)
                     {
                         Point3dCollection py3coll = new Point3dCollection();
-                        plIn.IntersectWith(circle, Intersect.OnBothOperands, py3coll, (IntPtr)0, (IntPtr)0);
+                        plIn.IntersectWith(circle, Intersect.OnBothOperands, py3coll, IntPtr.Zero, IntPtr.Zero);
 
                         // Without a buffer, one intersection point is a tangent touch and the
                         // circle is kept; two or more points mean it crosses the edge. With a
@@ -435,7 +435,7 @@ namespace VelveLor
                         {
                             Point3dCollection py3coll = new Point3dCollection();
                             // ExtendBoth is used here. Two or more points count as a crossing.
-                            plIn2.IntersectWith(circle, Intersect.ExtendBoth, py3coll, (IntPtr)0, (IntPtr)0);
+                            plIn2.IntersectWith(circle, Intersect.ExtendBoth, py3coll, IntPtr.Zero, IntPtr.Zero);
 
                             if ((py3coll.Count > 1) && (circle.IsErased == false))
                             {
@@ -465,7 +465,7 @@ namespace VelveLor
                   
                   
 
-                    pline_offset.IntersectWith(ray, Intersect.OnBothOperands, py3coll, (IntPtr)0, (IntPtr)0);
+                    pline_offset.IntersectWith(ray, Intersect.OnBothOperands, py3coll, IntPtr.Zero, IntPtr.Zero);
 
                     if(py3coll.Count == 0 || py3coll.Count % 2 == 0)
                     {
