@@ -157,7 +157,6 @@ namespace VelveLor
                 BlockTable blockTable = (BlockTable)trans.GetObject(db.BlockTableId, OpenMode.ForRead);
                 BlockTableRecord blockRecord = (BlockTableRecord)trans.GetObject(blockTable[BlockTableRecord.ModelSpace], OpenMode.ForWrite);
 
-                DBObjectCollection eCollection = new DBObjectCollection();
                 plantDiameter = 0.0;
                
                 pLine = (Polyline)trans.GetObject(oID, OpenMode.ForRead);
@@ -194,8 +193,6 @@ namespace VelveLor
                 Polyline pOffsetOuter = null;
                 Polyline pLineClosest = null;
 
-                DBObjectCollection entList = new DBObjectCollection();
-              
                 // // 2. Create inner pline and find closest point to userbase
                 foreach (Entity ent in pline_offset.GetOffsetCurves(-plantDiameter / 2.0))
                 {
@@ -241,7 +238,6 @@ namespace VelveLor
                 // example, an 18 by 9 extent with spacing 3 gives 18 columns and 9 rows.
                 int iPointsInY = (int)Math.Truncate(dYExtent / plantDiameter) * 3;
                 int iPointsInX = (int) Math.Truncate(dXExtent / plantDiameter) * 3;
-                double dHexAccross = Math.Sin(60.0 * Math.PI / 180.0);
 
                 double startY = 0.0;
                 double startX = startY;
@@ -249,7 +245,6 @@ namespace VelveLor
 
                 double dX = 0.0;
                 double dRowShift = 0.0;
-                double dVertX = 0.0;
                 double dVertY = 0.0;
 
                 Point3d ptCenter = Point3d.Origin;
