@@ -38,17 +38,17 @@ namespace VelveLor
             CivilDocument civilDoc = CivilApplication.ActiveDocument;
 
             //Get the info of the alignments and profilesView
-            ObjectIdCollection sitesId = civilDoc.GetAlignmentIds();
+            ObjectIdCollection alignmentIds = civilDoc.GetAlignmentIds();
 
             // Style ids are read once here; names are resolved inside the transaction below.
             List<ObjectId> profileViewsStylesIdList = civilDoc.Styles.ProfileViewStyles.ToList();
 
             // Verify if there is alignment on this drawing.
-            if (sitesId != null)
+            if (alignmentIds != null)
             {
                 using (Transaction ltr = db.TransactionManager.StartTransaction())
                 {
-                    foreach (ObjectId alignId in sitesId)
+                    foreach (ObjectId alignId in alignmentIds)
                     {
                         Alignment alignment = (Alignment)ltr.GetObject(alignId, OpenMode.ForRead);
                         // Add the alignments to the list
@@ -59,8 +59,8 @@ namespace VelveLor
 
                     foreach (ObjectId styleId in profileViewsStylesIdList)
                     {
-                        ProfileViewStyle lblS = (ProfileViewStyle)ltr.GetObject(styleId, OpenMode.ForRead);
-                        CmbProfileViewStyle.Items.Add(lblS.Name);
+                        ProfileViewStyle style = (ProfileViewStyle)ltr.GetObject(styleId, OpenMode.ForRead);
+                        CmbProfileViewStyle.Items.Add(style.Name);
                     }
 
                     ltr.Commit();
@@ -126,19 +126,19 @@ namespace VelveLor
             Database db = AcadApp.DocumentManager.CurrentDocument.Database;
 
             CivilDocument civilDoc = CivilApplication.ActiveDocument;
-            ObjectIdCollection sitesId = civilDoc.GetAlignmentIds();
+            ObjectIdCollection alignmentIds = civilDoc.GetAlignmentIds();
 
             using (Transaction ltr = db.TransactionManager.StartTransaction())
             {
                 // Get the alignment
-                foreach (ObjectId siteId in sitesId)
+                foreach (ObjectId alignmentId in alignmentIds)
                 {
-                    Alignment alignment = (Alignment)ltr.GetObject(siteId, OpenMode.ForRead);
+                    Alignment alignment = (Alignment)ltr.GetObject(alignmentId, OpenMode.ForRead);
 
                     // Verify if the name of the alignment match with the object in the drawing
                     if (strAlignmentName == alignment.Name)
                     {
-                        alignId = siteId;
+                        alignId = alignmentId;
                         break;
                     }
                 }
@@ -183,8 +183,8 @@ namespace VelveLor
                             foreach (ObjectId id in profIds)
                             {
                                 // Get the ProfileView
-                                Autodesk.Civil.DatabaseServices.ProfileView lblSetStyle = (Autodesk.Civil.DatabaseServices.ProfileView)ltr.GetObject(id, OpenMode.ForRead);
-                                if (lblSetStyle.Name == strProfileViewName)
+                                Autodesk.Civil.DatabaseServices.ProfileView profView = (Autodesk.Civil.DatabaseServices.ProfileView)ltr.GetObject(id, OpenMode.ForRead);
+                                if (profView.Name == strProfileViewName)
                                 {
                                     profId = id;
                                     break;
