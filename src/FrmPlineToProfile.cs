@@ -138,7 +138,7 @@ namespace VelveLor
 
             // DXF group code 0 filters by entity type name.
             SelectionFilter filter = new SelectionFilter
-                (new TypedValue[] { new TypedValue(0, "POLYLINE")});
+                (new TypedValue[] { new TypedValue((int)DxfCode.Start, "POLYLINE")});
 
             PromptSelectionResult sr = ed.GetSelection(op, filter);
 
