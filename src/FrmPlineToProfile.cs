@@ -254,7 +254,7 @@ namespace VelveLor
                 idAlignment = Dbx.Alignment.Create
                     (civilDoc, TxtAlignmentName.Text, ObjectId.Null, oAlignLayer.LayerId, idAlignmentStyle, idAlignmentLabelSet);
 
-                Dbx.Alignment alignment2 = tr.GetObject(idAlignment, OpenMode.ForWrite) as Dbx.Alignment;
+                Dbx.Alignment newAlignment = tr.GetObject(idAlignment, OpenMode.ForWrite) as Dbx.Alignment;
 
                 //ADD TANGENT MILLIONS TIMES TO CREATE A FIXEDLINE
                 //DO NOT BE PROUD OF THIS APPROACH...
@@ -269,7 +269,7 @@ namespace VelveLor
                     // n-1 tangent entities, added in polyline order.
                     if (v > 0)
                     {
-                        alignment2.Entities.AddFixedLine(lastPt, pline3dVert.Position);
+                        newAlignment.Entities.AddFixedLine(lastPt, pline3dVert.Position);
                     }
 
                     lastPt = pline3dVert.Position;
@@ -330,7 +330,7 @@ namespace VelveLor
                 }
                 else
                 {
-                    alignment2.Erase();
+                    newAlignment.Erase();
                     tr.Commit();
                 }
                 
