@@ -61,14 +61,14 @@ namespace VelveLor.Parking
             using (Transaction tr = db.TransactionManager.StartTransaction())
             {
                 // Retrieve boundary polyline
-                Polyline P = tr.GetObject(boundaryId, OpenMode.ForRead) as Polyline;
+                Polyline boundary = tr.GetObject(boundaryId, OpenMode.ForRead) as Polyline;
                 
                 // Retrieve TIN surface
                 TinSurface surface = tr.GetObject(config.SurfaceId, OpenMode.ForWrite) as TinSurface;
 
                 // A wrong object type gives null through 'as', so a non-polyline boundary or a
                 // non-TIN surface ends quietly with nothing created.
-                if (P == null || surface == null)
+                if (boundary == null || surface == null)
                 {
                     tr.Abort();
                     return;
@@ -83,22 +83,22 @@ namespace VelveLor.Parking
                 {
                     // Offset 0.0 skips GetOffsetCurves, so the edge follows the boundary vertices
                     // exactly.
-                    pavementFLine = CreateFeatureLineFromPolyline(P, surface, 0.0, 0.0, "C-PARK-EDGE", db, modelSpace, tr);
+                    pavementFLine = CreateFeatureLineFromPolyline(boundary, surface, 0.0, 0.0, "C-PARK-EDGE", db, modelSpace, tr);
                 }
 
                 // Create Gutter feature line
-                FeatureLine gutterFLine = CreateFeatureLineFromPolyline(P, surface,
+                FeatureLine gutterFLine = CreateFeatureLineFromPolyline(boundary, surface,
                     config.Gutter.Offset, config.Gutter.VerticalDistance,
                     config.Gutter.LayerName, db, modelSpace, tr);
 
                 // Create Curb Face feature line
-                FeatureLine curbFaceFLine = CreateFeatureLineFromPolyline(P, surface,
+                FeatureLine curbFaceFLine = CreateFeatureLineFromPolyline(boundary, surface,
                     config.Gutter.Offset + config.CurbFace.Offset,
                     config.Gutter.VerticalDistance + config.CurbFace.VerticalDistance,
                     config.CurbFace.LayerName, db, modelSpace, tr);
 
                 // Create Back of Curb feature line
-                FeatureLine backFLine = CreateFeatureLineFromPolyline(P, surface,
+                FeatureLine backFLine = CreateFeatureLineFromPolyline(boundary, surface,
                     config.Gutter.Offset + config.CurbFace.Offset + config.BackOfCurb.Offset,
                     config.Gutter.VerticalDistance + config.CurbFace.VerticalDistance + config.BackOfCurb.VerticalDistance,
                     config.BackOfCurb.LayerName, db, modelSpace, tr);
