@@ -155,7 +155,7 @@ namespace VelveLor
         {
             // The load handler sets the metres-to-US-feet factor itself because that radio button
             // is checked in the designer, so its CheckedChanged handler does not run at start-up.
-            TxtScaleFactor.Text = "3.2808333333333";
+            TxtScaleFactor.Text = MetersToUSFeet.ToString();
             CmbDecimalPlaces.SelectedIndex = 0;
         }
 
