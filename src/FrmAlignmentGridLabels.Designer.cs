@@ -137,7 +137,7 @@ namespace VelveLor
             this.TxtSectionGridLinesSwath.TabIndex = 10;
             this.TxtSectionGridLinesSwath.Text = "200";
             this.TxtSectionGridLinesSwath.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
-            this.TxtSectionGridLinesSwath.Enter += new System.EventHandler(this.TxtsectionGridLinesSwath_Enter);
+            this.TxtSectionGridLinesSwath.Enter += new System.EventHandler(this.TxtSectionGridLinesSwath_Enter);
             // 
             // label5
             // 

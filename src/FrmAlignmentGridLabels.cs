@@ -115,7 +115,7 @@ namespace VelveLor
 
         }
 
-        private void TxtsectionGridLinesSwath_Enter(object sender, EventArgs e)
+        private void TxtSectionGridLinesSwath_Enter(object sender, EventArgs e)
         {
 
         }
