@@ -438,9 +438,9 @@ namespace VelveLor
                             // π/2 gives the two perpendicular ends, each half the swath from the
                             // centre. The line's length therefore equals the swath width, whatever
                             // its sign.
-                            double dBearingAngleNorthing = Math.Atan2(vector3d.Y, vector3d.X);
-                            Autodesk.AutoCAD.Geometry.Point3d ptSectionalLineLeftStart = PolarPoint(pt3dLocation, dBearingAngleNorthing + Math.PI / 2, Math.Abs(dSectionSwathWidth / 2));
-                            Autodesk.AutoCAD.Geometry.Point3d ptSectionalLineRightEnd = PolarPoint(pt3dLocation, dBearingAngleNorthing - Math.PI / 2, Math.Abs(dSectionSwathWidth / 2));
+                            double dTangentAngle = Math.Atan2(vector3d.Y, vector3d.X);
+                            Autodesk.AutoCAD.Geometry.Point3d ptSectionalLineLeftStart = PolarPoint(pt3dLocation, dTangentAngle + Math.PI / 2, Math.Abs(dSectionSwathWidth / 2));
+                            Autodesk.AutoCAD.Geometry.Point3d ptSectionalLineRightEnd = PolarPoint(pt3dLocation, dTangentAngle - Math.PI / 2, Math.Abs(dSectionSwathWidth / 2));
                             Line line = new Line(ptSectionalLineLeftStart, ptSectionalLineRightEnd);
                             btr.AppendEntity(line);
                             tr.AddNewlyCreatedDBObject(line, true);
