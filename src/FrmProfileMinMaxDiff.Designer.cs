@@ -130,7 +130,6 @@ public class FrmProfileMinMaxDiff : Form
 	                {
 	                    // get the elevation at this point
 	                    double bElev = Prof1.ElevationAt(bStation);
-	                    double StationBackUp = bStation;
 
 	                    // get the corresponding elevation at the same station in the other profile
 	                    if (bStation <= Prof2.EndingStation && bStation >= Prof2.StartingStation)
@@ -141,14 +140,14 @@ public class FrmProfileMinMaxDiff : Form
 	                        if (ElevationDiff < MinElevationDiff)
 	                        {
 	                            MinElevationDiff = ElevationDiff;
-	                            MinElevationStation = StationBackUp;
+	                            MinElevationStation = bStation;
 	                        }
 
 	                        // record maximum elevation difference
 	                        if (ElevationDiff > MaxElevationDiff)
 	                        {
 	                            MaxElevationDiff = ElevationDiff;
-	                            MaxElevationStation = StationBackUp;
+	                            MaxElevationStation = bStation;
 	                        }
 	                    }
 
@@ -166,7 +165,6 @@ public class FrmProfileMinMaxDiff : Form
 	                {
 	                    // get the elevation at this point
 	                    double aElev = Prof2.ElevationAt(aStation);
-	                    double StationBackUp = aStation;
 
 	                    // get the corresponding elevation at the same station in the other profile
 	                    if (aStation <= Prof1.EndingStation && aStation >= Prof1.StartingStation)
@@ -177,14 +175,14 @@ public class FrmProfileMinMaxDiff : Form
 	                        if (ElevationDiff < MinElevationDiff)
 	                        {
 	                            MinElevationDiff = ElevationDiff;
-	                            MinElevationStation = StationBackUp;
+	                            MinElevationStation = aStation;
 	                        }
 
 	                        // record maximum elevation difference
 	                        if (ElevationDiff > MaxElevationDiff)
 	                        {
 	                            MaxElevationDiff = ElevationDiff;
-	                            MaxElevationStation = StationBackUp;
+	                            MaxElevationStation = aStation;
 	                        }
 	                    }
 
