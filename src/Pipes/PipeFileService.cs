@@ -92,7 +92,7 @@ namespace VelveLor.Pipes
                         {
                             // Any failure here leaves the family name empty, which also turns off
                             // the catalog fallback for this pipe.
-                            ObjectId partFamilyId = ((Part)pipe).PartFamilyId;
+                            ObjectId partFamilyId = pipe.PartFamilyId;
                             if (!partFamilyId.IsNull)
                             {
                                 var family = tr.GetObject(partFamilyId, OpenMode.ForRead) as PartFamily;
@@ -110,7 +110,7 @@ namespace VelveLor.Pipes
                         catch { }
 
                         // PartSizeName — actual size name from part
-                        try { partSizeName = ((Part)pipe).PartSizeName ?? string.Empty; } catch { }
+                        try { partSizeName = pipe.PartSizeName ?? string.Empty; } catch { }
 
                         // Hydraulic values are read late-bound; members a pipe type
                         // doesn't have throw and are skipped, trying the next name.
