@@ -196,7 +196,7 @@ namespace VelveLor.Pipes
                         // Violation is how far inside the required envelope the centrelines are.
                         // Example: radii 0.3 and 0.2, clearance 0.5, distance 0.6 gives 1.0 − 0.6
                         // = 0.4, which grades as High because 0.4 > 0.25.
-                        var insertion = new Interference
+                        var interference = new Interference
                         {
                             Pipe1 = pipe1,
                             Pipe2 = pipe2,
@@ -209,7 +209,7 @@ namespace VelveLor.Pipes
 
                         // InterferencePoint is the closest point on Pipe1's centreline, not a
                         // midpoint between the two pipes.
-                        interferences.Add(insertion);
+                        interferences.Add(interference);
                     }
                 }
             }
