@@ -453,9 +453,9 @@ namespace VelveLor.Pipes
             // The file is overwritten, not appended, and written as UTF-8.
             using (var writer = new StreamWriter(filePath, false, Encoding.UTF8))
             {
-                writer.WriteLine(string.Join("|", PipeImportExportRecord.Headers));
+                writer.WriteLine(string.Join(PipeImportExportRecord.Delimiter.ToString(), PipeImportExportRecord.Headers));
                 foreach (var record in records)
-                    writer.WriteLine(string.Join("|", record.ToStringArray()));
+                    writer.WriteLine(string.Join(PipeImportExportRecord.Delimiter.ToString(), record.ToStringArray()));
             }
         }
 
@@ -623,7 +623,7 @@ namespace VelveLor.Pipes
 
                     // Values are split on '|' with no escaping, so a pipe character inside any
                     // field shifts every later column.
-                    string[] fields = line.Split('|');
+                    string[] fields = line.Split(PipeImportExportRecord.Delimiter);
                     try
                     {
                         records.Add(PipeImportExportRecord.FromStringArray(fields, lineNumber));
