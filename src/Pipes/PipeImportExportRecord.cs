@@ -240,7 +240,7 @@ namespace VelveLor.Pipes
                 throw new InvalidDataException(
                     $"Line {line}: expected at least 42 fields, got {(f?.Length ?? 0)}.");
 
-            var r = new PipeImportExportRecord
+            return new PipeImportExportRecord
             {
                 NetworkName = f[0].Trim(),
                 PipeName = f[1].Trim(),
@@ -296,8 +296,6 @@ namespace VelveLor.Pipes
                 PartType = f.Length > 50 ? f[50]?.Trim() ?? string.Empty : string.Empty,
                 PartSubtype = f.Length > 51 ? f[51]?.Trim() ?? string.Empty : string.Empty
             };
-
-            return r;
         }
     }
 }
