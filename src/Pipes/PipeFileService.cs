@@ -294,7 +294,7 @@ namespace VelveLor.Pipes
 
                             // Resolve part family ID.
                             // Strategy 1: look up by family name in the network's parts list.
-                            // Strategy 2: use fallback ObjectIds resolved in the caller (Form1 parts-list combo).
+                            // Strategy 2: use fallback ObjectIds resolved in the caller (FrmImpExpPipes parts-list combo).
                             ObjectId famId   = ObjectId.Null;
                             ObjectId sizeId  = ObjectId.Null;
                             if (!string.IsNullOrWhiteSpace(r.PartFamilyName) && !string.IsNullOrWhiteSpace(r.PartSizeName))
@@ -311,7 +311,7 @@ namespace VelveLor.Pipes
                                 }
                             }
 
-                            // Fallback: use ObjectIds passed from Form1's parts-list combo selection.
+                            // Fallback: use ObjectIds passed from FrmImpExpPipes' parts-list combo selection.
                             if (famId.IsNull && !fallbackFamilyId.IsNull)
                             {
                                 famId  = fallbackFamilyId;
