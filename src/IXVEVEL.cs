@@ -32,7 +32,7 @@ namespace VelveLor
 
         // The ribbon is built on the first Idle event where both an active
         // document and ComponentManager.Ribbon are available.
-        private bool _cuixLoaded;
+        private bool _ribbonLoaded;
 
         /// <summary>
         /// Only subscribes to Idle; ribbon and document may not exist yet at load time.
@@ -58,12 +58,12 @@ namespace VelveLor
             // Idle.
             Application.Idle -= OnApplicationIdle;
 
-            // Guards against a second ribbon build if LoadCuixFile is reached twice in one
+            // Guards against a second ribbon build if LoadRibbon is reached twice in one
             // session.
-            if (!_cuixLoaded)
+            if (!_ribbonLoaded)
             {
-                _cuixLoaded = true;
-                LoadCuixFile();
+                _ribbonLoaded = true;
+                LoadRibbon();
             }
 
             // Iniciar el verificador de actualizaciones (una sola vez por sesión)
@@ -75,7 +75,7 @@ namespace VelveLor
         /// <summary>
         /// Builds the Civil Tools ribbon tab via code.
         /// </summary>
-        public void LoadCuixFile()
+        public void LoadRibbon()
         {
             // Editor may be null, so every message goes through the null-conditional.
             var ed = Application.DocumentManager.MdiActiveDocument?.Editor;

@@ -172,7 +172,7 @@ namespace VelveLor.Tests
             Assert.Equal(new[] { "ID_TabHome" }, ribbon.Tabs.Select(t => t.Id).ToArray());
 
             // At start-up the same error is caught and reported on the command line.
-            string output = Cad.Run(() => new IXVEVEL().LoadCuixFile());
+            string output = Cad.Run(() => new IXVEVEL().LoadRibbon());
             Assert.Contains("Civil Tools ribbon error", output);
             Assert.Single(ribbon.Tabs);
 
