@@ -56,9 +56,9 @@ namespace VelveLor
         {
             // A direct cast, so a parameter that is not a RibbonButton throws InvalidCastException
             // instead of being ignored.
-            var reg = (Autodesk.Windows.RibbonButton)parameter;
+            var btn = (Autodesk.Windows.RibbonButton)parameter;
 
-            if (reg.CommandParameter is string cmd)
+            if (btn.CommandParameter is string cmd)
             {
                 // Command strings not listed here fall through with no effect.
                 switch (cmd)
