@@ -39,7 +39,7 @@ namespace VelveLor
             ColNorthing = new System.Windows.Forms.DataGridViewTextBoxColumn();
             ColEasting = new System.Windows.Forms.DataGridViewTextBoxColumn();
             ColElevation = new System.Windows.Forms.DataGridViewTextBoxColumn();
-            ColRadius = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            ColDiameter = new System.Windows.Forms.DataGridViewTextBoxColumn();
             ColDescription = new System.Windows.Forms.DataGridViewTextBoxColumn();
             ((System.ComponentModel.ISupportInitialize)DgvPreview).BeginInit();
             groupBox1.SuspendLayout();
@@ -81,7 +81,7 @@ namespace VelveLor
             DgvPreview.AllowUserToDeleteRows = false;
             DgvPreview.AllowUserToResizeRows = false;
             DgvPreview.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            DgvPreview.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { ColPoint, ColNorthing, ColEasting, ColElevation, ColRadius, ColDescription });
+            DgvPreview.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { ColPoint, ColNorthing, ColEasting, ColElevation, ColDiameter, ColDescription });
             DgvPreview.Location = new System.Drawing.Point(20, 45);
             DgvPreview.Margin = new System.Windows.Forms.Padding(4, 5, 4, 5);
             DgvPreview.Name = "DgvPreview";
@@ -168,13 +168,13 @@ namespace VelveLor
             ColElevation.ReadOnly = true;
             ColElevation.Width = 125;
             // 
-            // ColRadius
+            // ColDiameter
             // 
-            ColRadius.HeaderText = "Diameter";
-            ColRadius.MinimumWidth = 6;
-            ColRadius.Name = "ColRadius";
-            ColRadius.ReadOnly = true;
-            ColRadius.Width = 125;
+            ColDiameter.HeaderText = "Diameter";
+            ColDiameter.MinimumWidth = 6;
+            ColDiameter.Name = "ColDiameter";
+            ColDiameter.ReadOnly = true;
+            ColDiameter.Width = 125;
             // 
             // ColDescription
             // 
@@ -223,7 +223,7 @@ namespace VelveLor
         private System.Windows.Forms.DataGridViewTextBoxColumn ColNorthing;
         private System.Windows.Forms.DataGridViewTextBoxColumn ColEasting;
         private System.Windows.Forms.DataGridViewTextBoxColumn ColElevation;
-        private System.Windows.Forms.DataGridViewTextBoxColumn ColRadius;
+        private System.Windows.Forms.DataGridViewTextBoxColumn ColDiameter;
         private System.Windows.Forms.DataGridViewTextBoxColumn ColDescription;
     }
 }
