@@ -152,8 +152,8 @@ namespace VelveLor
 
             Autodesk.Civil.ApplicationServices.CivilDocument civilDoc =
                 Autodesk.Civil.ApplicationServices.CivilApplication.ActiveDocument;
-            // The form is hidden so the user can pick in the drawing. It is shown again at 159
-            // whatever the outcome of the prompt.
+            // The form is hidden so the user can pick in the drawing. It is shown again after the prompt,
+            // whatever its outcome.
             this.Hide();
 
             PromptSelectionOptions pso = new PromptSelectionOptions();
@@ -184,7 +184,7 @@ namespace VelveLor
                         double dStation = 0;
                         double dOffset = 0;
                         // Sentinels, so the first vertex sets both the low and the high station.
-                        // These locals shadow the fields and are copied back at 202.
+                        // These locals shadow the fields and are copied back to them below.
                         double dStationLow = 1e300;
                         double dStationHigh = -1e300;
                         double dMaxOffset = 0;
@@ -295,7 +295,7 @@ namespace VelveLor
             double dOffsetSpacing = 0;
             // These checks only confirm that each box parses, and that the sectional spacing the
             // cross lines step by is above zero. The parsed value is thrown away, and the text is
-            // converted again with Convert at 290, 291, 349 and 350.
+            // converted again with Convert where it is used.
             if (double.TryParse(TxtOffsetGridLinesSpacing.Text, out dOffsetSpacing) == false)
             {
                 MessageBox.Show("Enter a positive number for Offset Grid Lines Spacing.");
@@ -350,7 +350,7 @@ namespace VelveLor
                 BlockTableRecord btr =
                     tr.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForWrite) as BlockTableRecord;
                 // The offset count, spacing and half swath are read once here and reused for the
-                // slope labels at 462 and 464.
+                // slope labels.
                 iNumOffsets = Convert.ToInt32(TxtNumOffsetGridLines.Text);
                 double dOffset = Convert.ToDouble(TxtOffsetGridLinesSpacing.Text);
                 double dHalfSwath = Math.Abs(Convert.ToDouble(TxtSectionGridLinesSwath.Text)) / 2;
@@ -563,13 +563,13 @@ namespace VelveLor
                                 // Slope labels chain outward along the cross line in steps of the
                                 // offset spacing, each from the previous point to the next one.
                                 // With spacing 12 the left side gets mid→12, then 12→24, and so
-                                // on. The right side does the same at 474 and 486. The chains stop
+                                // on. The right side does the same. The chains stop
                                 // at the ends of the cross line, half the swath from the midpoint.
                                 for (int i1 = 1; i1 <= iNumOffsets && Math.Abs(dOffset) * i1 <= dHalfSwath; i1++)
                                 {
                                     // The distance is measured from the start of the line. Half
                                     // the length minus the offset moves left of the midpoint, and
-                                    // plus the offset at 476 moves right.
+                                    // plus the offset moves right.
                                     Point3d ptLeft = (ln.GetPointAtDist(ln.Length / 2 - dOffset * i1));
                                     Point2d ln2dPtLeft = new Point2d(ptLeft.X, ptLeft.Y);
                                     try
